@@ -1,0 +1,165 @@
+namespace AlvaNex.Common.Enum.External
+{
+    /// <summary>
+    /// Each identifier is its explicit index, 0 through 132, so members must keep their numbers
+    /// when new ones are added.
+    /// </summary>
+    public enum ExternalControlUnitParameterIdValue
+    {
+        CmnProductId = 0,
+        CmnSystemParameterProfileId = 1,
+        CmnSystemEventProfileId = 2,
+        CmnFwVersion = 3,
+        CmnFwSignature = 4,
+        LogSize = 5,
+        LogCount = 6,
+        LogIndex = 7,
+        VersionRtos = 8,
+        VersionHal = 9,
+        VersionCmsis = 10,
+        VersionBdlc = 11,
+        FactoryProductName = 12,
+        FactoryItemNumber = 13,
+        FactorySerialNumber = 14,
+        FactoryAssemblyTime = 15,
+        FactoryOrderNumber = 16,
+        CustomerName = 17,
+        CustomerPhone = 18,
+        CustomerStreet = 19,
+        CustomerLocation = 20,
+        CustomerZip = 21,
+        CustomerCountry = 22,
+        CustomerSystemName = 23,
+        /// <summary>
+        /// Motor-specific entries come in pairs for motor 0 and motor 1.
+        /// </summary>
+        CustomerMotorType0 = 24,
+        CustomerMotorType1 = 25,
+        SystemType = 26,
+        SystemDoubleMotor = 27,
+        SystemMotorMode0 = 28,
+        SystemMotorMode1 = 29,
+        SystemMaintenanceWarningEnable = 30,
+        SystemMaintenanceWarningTrigger = 31,
+        SystemMaintenanceWarningInterval = 32,
+        SystemUnixTimestamp = 33,
+        SystemVirginIsActive = 34,
+        SystemFailure = 35,
+        SystemAlarm = 36,
+        SystemWarning = 37,
+        SystemStatus = 38,
+        /// <summary>
+        /// Motor 0 entries span 39 to 45 and motor 1 entries 46 to 52, seven apiece, so a motor 1
+        /// id is its motor 0 id plus 7.
+        /// </summary>
+        MotorModeMotor0 = 39,
+        MotorRatedCurrentMotor0 = 40,
+        MotorPhase1CurrentMotor0 = 41,
+        MotorPhase3CurrentMotor0 = 42,
+        MotorStatusMotor0 = 43,
+        MotorWskMotor0Enable = 44,
+        MotorMotorProtectionMotor0Enable = 45,
+        MotorModeMotor1 = 46,
+        MotorRatedCurrentMotor1 = 47,
+        MotorPhase1CurrentMotor1 = 48,
+        MotorPhase3CurrentMotor1 = 49,
+        MotorStatusMotor1 = 50,
+        MotorWskMotor1Enable = 51,
+        MotorMotorProtectionMotor1Enable = 52,
+        MotorOskEnable = 53,
+        MotorDelayedOffEnable = 54,
+        MotorDelayedOffTime = 55,
+        MotorForceRunningEnable = 56,
+        MotorForceRetentionTime = 57,
+        MotorForceRunningOnTime = 58,
+        MotorDelayedOnEnable = 59,
+        MotorDelayedOnTime = 60,
+        MotorRuntimeObserverEnable = 61,
+        MotorRuntimeObserverMaxCycle = 62,
+        MotorRuntimeObserverTimespan = 63,
+        MotorRuntimeObserverRetention = 64,
+        MotorAtexEnable = 65,
+        MotorAtexTimeout = 66,
+        MotorAtexTimeoutLock = 67,
+        LevelProbeConfiguration = 68,
+        LevelActiveLevel = 69,
+        /// <summary>
+        /// Four threshold statuses at 70 to 73 and four level switch statuses at 74 to 77, indexed
+        /// 0 to 3.
+        /// </summary>
+        LevelThreshold0Status = 70,
+        LevelThreshold1Status = 71,
+        LevelThreshold2Status = 72,
+        LevelThreshold3Status = 73,
+        LevelLevelswitch0Status = 74,
+        LevelLevelswitch1Status = 75,
+        LevelLevelswitch2Status = 76,
+        LevelLevelswitch3Status = 77,
+        LevelAnalogStatus = 78,
+        LevelAnalogActiveCurrent = 79,
+        LevelAnalogThreshold0Current = 80,
+        LevelAnalogThreshold1Current = 81,
+        LevelAnalogThreshold2Current = 82,
+        /// <summary>
+        /// Custom relays alternate value and configuration ids: relay n is 84 + 2n and its
+        /// configuration 85 + 2n.
+        /// </summary>
+        M2mOperatingRelay = 83,
+        M2mCustomRelay0 = 84,
+        M2mCustomRelay0Configuration = 85,
+        M2mCustomRelay1 = 86,
+        M2mCustomRelay1Configuration = 87,
+        M2mCustomRelay2 = 88,
+        M2mCustomRelay2Configuration = 89,
+        M2mExternalOffActive = 90,
+        DatalinkRemoteStatus = 91,
+        DatalinkServiceStatus = 92,
+        DatalinkRemotePendingTimeout = 93,
+        DatalinkConnectionTimeout = 94,
+        DatalinkResponseTimeout = 95,
+        HmiBtnMotor0ManualIn = 96,
+        HmiBtnMotor0AutoOffIn = 97,
+        HmiBtnMotor1ManualIn = 98,
+        HmiBtnMotor1AutoOffIn = 99,
+        HmiBtnMuteShortIn = 100,
+        HmiBtnMuteLongIn = 101,
+        HmiBtnConnectionIn = 102,
+        HmiKeylockStatus = 103,
+        HmiButtonFeedback = 104,
+        /// <summary>
+        /// Per-motor statistics come in blocks of eight; motor 1 ids are motor 0 ids plus 8, e.g.
+        /// 108 becomes 116.
+        /// </summary>
+        StatisticSystemOperatingTotal = 105,
+        StatisticMotorOperatingTotal = 106,
+        StatisticMotorSwitchesTotal = 107,
+        StatisticMotorOperatingMotor0Total = 108,
+        StatisticMotorOperatingMotor024h = 109,
+        StatisticMotorOperatingMotor07d = 110,
+        StatisticMotorOperatingMotor01m = 111,
+        StatisticMotorSwitchesMotor0Total = 112,
+        StatisticMotorSwitchesMotor024h = 113,
+        StatisticMotorSwitchesMotor07d = 114,
+        StatisticMotorSwitchesMotor01m = 115,
+        StatisticMotorOperatingMotor1Total = 116,
+        StatisticMotorOperatingMotor124h = 117,
+        StatisticMotorOperatingMotor17d = 118,
+        StatisticMotorOperatingMotor11m = 119,
+        StatisticMotorSwitchesMotor1Total = 120,
+        StatisticMotorSwitchesMotor124h = 121,
+        StatisticMotorSwitchesMotor17d = 122,
+        StatisticMotorSwitchesMotor11m = 123,
+        /// <summary>
+        /// Command ids start at 124 and run to 132.
+        /// </summary>
+        CmdSystemConfirmAlarm = 124,
+        CmdSystemConfirmMaintenanceWarning = 125,
+        CmdM2mTestAlarmRelay = 126,
+        CmdM2mTestCustomRelay0 = 127,
+        CmdM2mTestCustomRelay1 = 128,
+        CmdM2mTestCustomRelay2 = 129,
+        CmdHmiTestAlarmHorn = 130,
+        CmdHmiTestAlarmBuzzer = 131,
+        CmdStatisticReset = 132,
+    }
+}
