@@ -390,7 +390,7 @@ namespace AlvaNex.Managers
             // The loop below then copies Value, and Unit and Scaling when present, from every
             // decoded entry onto the first visible entry with the same ControlUnit/ModulA/VariA
             // ids. When several frames carry the same id, the last one wins.
-            var parametersToUpdate = parametersResult.Where(x => x.Read != ExternalAccessLevelValue.AccessLevelHidden && x.Write != ExternalAccessLevelValue.AccessLevelHidden).ToList();
+            var parametersToUpdate = parametersResult.Where(x => x.Read != ExternalAccessLevelValue.UnknownLevel && x.Write != ExternalAccessLevelValue.UnknownLevel).ToList();
             foreach (var currentParameter in parametersResult)
             {
                 var outdatedParameter = parametersToUpdate.FirstOrDefault(x => x.ControlUnit == currentParameter.ControlUnit && x.ModulA == currentParameter.ModulA && x.VariA == currentParameter.VariA);
@@ -401,7 +401,7 @@ namespace AlvaNex.Managers
 
                 outdatedParameter.Value = currentParameter.Value;
                 // A later entry with UnitNone keeps the unit already known instead of blanking it.
-                if (currentParameter.Unit != ExternalUnitTValue.UnitNone)
+                if (currentParameter.Unit != ExternalUnitTValue.UnknownUnit)
                 {
                     outdatedParameter.Unit = currentParameter.Unit;
                 }
@@ -443,7 +443,7 @@ namespace AlvaNex.Managers
                     }
 
                     return controlUnit;
-                case ExternalIdOneofCaseValue.PumpVarIA:
+                case ExternalIdOneofCaseValue.VariA:
                     var pump = new WriteParameterPumpVariAExternalContract()
                     {
                         VariA = (DataContracts.Enums.ExternalPumpVariAParameterIdEnumContract)Convert.ToInt32(parameter.VariA)
@@ -459,7 +459,7 @@ namespace AlvaNex.Managers
                     }
 
                     return pump;
-                case ExternalIdOneofCaseValue.PumpModulA:
+                case ExternalIdOneofCaseValue.ModulA:
                     var pumpModul = new WriteParameterPumpModulAExternalContract()
                     {
                         ModulA = (DataContracts.Enums.ExternalPumpModulAParameterIdEnumContract)Convert.ToInt32(parameter.ModulA)
@@ -503,10 +503,10 @@ namespace AlvaNex.Managers
                     case ExternalIdOneofCaseValue.ControlUnit:
                         contractControlUnit.Parameters.Add((WriteParameterControlUnitExternalContract)parameterContract);
                         break;
-                    case ExternalIdOneofCaseValue.PumpVarIA:
+                    case ExternalIdOneofCaseValue.VariA:
                         contractPumpVariA.Parameters.Add((WriteParameterPumpVariAExternalContract)parameterContract);
                         break;
-                    case ExternalIdOneofCaseValue.PumpModulA:
+                    case ExternalIdOneofCaseValue.ModulA:
                         {
                             contractPumpModulA.Parameters.Add((WriteParameterPumpModulAExternalContract)parameterContract);
                             break;
@@ -518,9 +518,9 @@ namespace AlvaNex.Managers
             {
                 case ExternalIdOneofCaseValue.ControlUnit:
                     return contractControlUnit;
-                case ExternalIdOneofCaseValue.PumpVarIA:
+                case ExternalIdOneofCaseValue.VariA:
                     return contractPumpVariA;
-                case ExternalIdOneofCaseValue.PumpModulA:
+                case ExternalIdOneofCaseValue.ModulA:
                     return contractPumpModulA;
             }
 
@@ -544,10 +544,10 @@ namespace AlvaNex.Managers
                             contract = (WriteParametersControlUnitExternalContract)contract;
                             break;
                         }
-                    case ExternalIdOneofCaseValue.PumpVarIA:
+                    case ExternalIdOneofCaseValue.VariA:
                         contract = (WriteParametersPumpVariAExternalContract)contract;
                         break;
-                    case ExternalIdOneofCaseValue.PumpModulA:
+                    case ExternalIdOneofCaseValue.ModulA:
                         contract = (WriteParametersPumpModulAExternalContract)contract;
                         break;
                 }

@@ -378,16 +378,16 @@ namespace AlvaNex.Managers
                     // is written for it.
                     switch (parameter.Unit)
                     {
-                        case ExternalUnitTValue.A:
+                        case ExternalUnitTValue.Ampere:
                             result = AppResources.Label_UnitOfMeasurement_Ampere;
                             break;
-                        case ExternalUnitTValue.Cubicmeter:
+                        case ExternalUnitTValue.M3:
                             result = AppResources.Label_UnitOfMeasurement_CubicMeter;
                             break;
-                        case ExternalUnitTValue.Degc:
+                        case ExternalUnitTValue.Celsius:
                             result = AppResources.Label_UnitOfMeasurement_Celsius;
                             break;
-                        case ExternalUnitTValue.Cubicmeterperhour:
+                        case ExternalUnitTValue.CubicMeterPerHour:
                             result = AppResources.Label_UnitOfMeasurement_CubicMeterPerHour;
                             break;
                         case ExternalUnitTValue.Days:
@@ -396,25 +396,25 @@ namespace AlvaNex.Managers
                         case ExternalUnitTValue.Hours:
                             result = AppResources.Label_UnitOfMeasurement_Hours;
                             break;
-                        case ExternalUnitTValue.Kilowatthour:
+                        case ExternalUnitTValue.Kwh:
                             result = AppResources.Label_UnitOfMeasurement_KiloWattHour;
                             break;
-                        case ExternalUnitTValue.M:
+                        case ExternalUnitTValue.Meter:
                             result = AppResources.Label_UnitOfMeasurement_Meter;
                             break;
-                        case ExternalUnitTValue.Ma:
+                        case ExternalUnitTValue.Miliampere:
                             result = AppResources.Label_UnitOfMeasurement_Milliampere;
                             break;
-                        case ExternalUnitTValue.Pct:
+                        case ExternalUnitTValue.Percent:
                             result = AppResources.Label_UnitOfMeasurement_Percent;
                             break;
-                        case ExternalUnitTValue.Permin:
+                        case ExternalUnitTValue.Pmin:
                             result = AppResources.Label_UnitOfMeasurement_PerMinute;
                             break;
-                        case ExternalUnitTValue.Secs:
+                        case ExternalUnitTValue.Seconds:
                             result = AppResources.Label_UnitOfMeasurement_Seconds;
                             break;
-                        case ExternalUnitTValue.W:
+                        case ExternalUnitTValue.Watt:
                             result = AppResources.Label_UnitOfMeasurement_Watt;
                             break;
                     }

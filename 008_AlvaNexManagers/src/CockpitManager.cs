@@ -50,7 +50,7 @@ namespace AlvaNex.Managers
 
                 // An Unknown unit in the reading keeps the unit already known from the initial
                 // parameter.
-                if (newParameter.Unit != Common.Enum.External.ExternalUnitTValue.Unknown)
+                if (newParameter.Unit != Common.Enum.External.ExternalUnitTValue.UnknownUnit)
                 {
                     oldParameter.Unit = newParameter.Unit;
                 }

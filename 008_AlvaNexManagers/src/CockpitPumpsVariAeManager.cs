@@ -162,7 +162,7 @@ namespace AlvaNex.Managers
 
                 // Only VariA-id parameters that carry a value are considered; all others add
                 // neither a property value nor a characteristic entry.
-                if (parameter.IdCase != ExternalIdOneofCaseValue.Variaparameterid ||
+                if (parameter.IdCase != ExternalIdOneofCaseValue.VariA ||
                     parameter.Value == null)
                     continue;
 

@@ -5,10 +5,8 @@ using System.Reflection;
 using System.Text;
 using AlvaNex.Common.Attributes;
 using AlvaNex.Common.Enum.External;
-using AlvaNex.Common.PageModels.Configuration.ControlUnit;
 using AlvaNex.Common.PageModels.InitialStartup;
 using AlvaNex.Entities.External;
-using AlvaNex.Entities.Local;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.Localization.Resources;
 using Humanizer;
@@ -76,7 +74,7 @@ namespace AlvaNex.Managers
 			parameters = parameters ?? new List<ParameterTExternalEntity>();
 
 			foreach (var parameter in parameters.Where(parameter =>
-				parameter.IdCase == ExternalIdOneofCaseValue.ControlUnitParameterId && parameter.Value != null))
+				parameter.IdCase == ExternalIdOneofCaseValue.ControlUnit && parameter.Value != null))
 			{
 				// The characteristic is gathered for every control-unit parameter with a value,
 				// even one that no wizard property uses, so later writes can scale it.
@@ -191,7 +189,7 @@ namespace AlvaNex.Managers
 			{
 				return new ParameterTExternalEntity
 				{
-					IdCase = ExternalIdOneofCaseValue.ControlUnitParameterId,
+					IdCase = ExternalIdOneofCaseValue.ControlUnit,
 					ControlUnit = controlUnit
 				};
 			}
@@ -244,7 +242,7 @@ namespace AlvaNex.Managers
 
 			return new ParameterTExternalEntity
 			{
-				IdCase = ExternalIdOneofCaseValue.ControlUnitParameterId,
+				IdCase = ExternalIdOneofCaseValue.ControlUnit,
 				ControlUnit = controlUnit,
 				Value = valueEntity
 			};

@@ -4,7 +4,6 @@ using AlvaNex.Common.PageModels.Configuration.Pump.ModulA;
 using AlvaNex.Common.PageModels.Configuration.Pump.VariaE;
 using AlvaNex.Common.PageModels.InitialStartup;
 using AlvaNex.Entities.External;
-using AlvaNex.Entities.Local;
 using AlvaNex.Managers.Abstractions;
 
 namespace AlvaNex.Managers

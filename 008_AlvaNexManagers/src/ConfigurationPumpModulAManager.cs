@@ -65,7 +65,7 @@ namespace AlvaNex.Managers
             parameters = parameters ?? new List<ParameterTExternalEntity>();
             // Only modulA parameters that carry a value are applied; other ids and empty reads are
             // skipped.
-            foreach (var parameter in parameters.Where(parameter => parameter.IdCase == ExternalIdOneofCaseValue.modulA && parameter.Value != null))
+            foreach (var parameter in parameters.Where(parameter => parameter.IdCase == ExternalIdOneofCaseValue.ModulA && parameter.Value != null))
             {
                 // The characteristic is collected even when no property matches, so GetParameter
                 // can later scale values for every modulA parameter read.
@@ -127,7 +127,7 @@ namespace AlvaNex.Managers
             {
                 return new ParameterTExternalEntity
                 {
-                    IdCase = ExternalIdOneofCaseValue.modulA,
+                    IdCase = ExternalIdOneofCaseValue.ModulA,
                     ModulA = modulA
                 };
             }
@@ -136,7 +136,7 @@ namespace AlvaNex.Managers
                 valueEntity = new ValueTExternalEntity
                 {
                     Text = value.ToString(),
-                    ValueCase = ExternalValueOneofCaseValue.text
+                    ValueCase = ExternalValueOneofCaseValue.Text
                 };
             }
             else if (characteristicat != null)
@@ -174,12 +174,12 @@ namespace AlvaNex.Managers
                 valueEntity = new ValueTExternalEntity
                 {
                     Number = number,
-                    ValueCase = ExternalValueOneofCaseValue.number
+                    ValueCase = ExternalValueOneofCaseValue.Number
                 };
             }
             return new ParameterTExternalEntity
             {
-                IdCase = ExternalIdOneofCaseValue.modulA,
+                IdCase = ExternalIdOneofCaseValue.ModulA,
                 ModulA = modulA,
                 Value = valueEntity
             };
@@ -199,67 +199,67 @@ namespace AlvaNex.Managers
                     switch (parameter.Unit)
                     {
                         // Ampere 
-                        case ExternalUnitTValue.ampere:
+                        case ExternalUnitTValue.Ampere:
                             unit = AppResources.Label_UnitOfMeasurement_Ampere;
                             break;
 
                         // Cubic meter
-                        case ExternalUnitTValue.cubicMeters:
+                        case ExternalUnitTValue.M3:
                             unit = AppResources.Label_UnitOfMeasurement_CubicMeter;
                             break;
 
                         // Degrees celsius
-                        case ExternalUnitTValue.degreesCelsius:
+                        case ExternalUnitTValue.Celsius:
                             unit = AppResources.Label_UnitOfMeasurement_Celsius;
                             break;
 
                         // Cubic meter per hour
-                        case ExternalUnitTValue.cubicMetersPerHour:
+                        case ExternalUnitTValue.CubicMeterPerHour:
                             unit = AppResources.Label_UnitOfMeasurement_CubicMeterPerHour;
                             break;
 
                         // Days
-                        case ExternalUnitTValue.days:
+                        case ExternalUnitTValue.Days:
                             unit = AppResources.Label_UnitOfMeasurement_Days;
                             break;
 
                         // Hours
-                        case ExternalUnitTValue.hours:
+                        case ExternalUnitTValue.Hours:
                             unit = AppResources.Label_UnitOfMeasurement_Hours;
                             break;
 
                         // Kilowatthours
-                        case ExternalUnitTValue.kilowattHours:
+                        case ExternalUnitTValue.Kwh:
                             unit = AppResources.Label_UnitOfMeasurement_KiloWattHour;
                             break;
 
                         // Meters
-                        case ExternalUnitTValue.meters:
+                        case ExternalUnitTValue.Meter:
                             unit = AppResources.Label_UnitOfMeasurement_Meter;
                             break;
 
                         // Milliampere
-                        case ExternalUnitTValue.milliampere:
+                        case ExternalUnitTValue.Miliampere:
                             unit = AppResources.Label_UnitOfMeasurement_Milliampere;
                             break;
 
                         // Percent
-                        case ExternalUnitTValue.percent:
+                        case ExternalUnitTValue.Percent:
                             unit = AppResources.Label_UnitOfMeasurement_Percent;
                             break;
 
                         // Per minute
-                        case ExternalUnitTValue.perMinute:
+                        case ExternalUnitTValue.Pmin:
                             unit = AppResources.Label_UnitOfMeasurement_PerMinute;
                             break;
 
                         // Seconds
-                        case ExternalUnitTValue.seconds:
+                        case ExternalUnitTValue.Seconds:
                             unit = AppResources.Label_UnitOfMeasurement_Seconds;
                             break;
 
                         // Watt
-                        case ExternalUnitTValue.watt:
+                        case ExternalUnitTValue.Watt:
                             unit = AppResources.Label_UnitOfMeasurement_Watt;
                             break;
                     }

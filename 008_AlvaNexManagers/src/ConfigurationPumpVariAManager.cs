@@ -224,37 +224,37 @@ namespace AlvaNex.Managers
                         case ExternalUnitTValue.Ampere:
                             unit = AppResources.Label_UnitOfMeasurement_Ampere;
                             break;
-                        case ExternalUnitTValue.CubicMeter:
+                        case ExternalUnitTValue.M3:
                             unit = AppResources.Label_UnitOfMeasurement_CubicMeter;
                             break;
-                        case ExternalUnitTValue.Degrees:
+                        case ExternalUnitTValue.Celsius:
                             unit = AppResources.Label_UnitOfMeasurement_Celsius;
                             break;
-                        case ExternalUnitTValue.CubicPerHour:
+                        case ExternalUnitTValue.CubicMeterPerHour:
                             unit = AppResources.Label_UnitOfMeasurement_CubicMeterPerHour;
                             break;
-                        case ExternalUnitTValue.Day:
+                        case ExternalUnitTValue.Days:
                             unit = AppResources.Label_UnitOfMeasurement_Days;
                             break;
-                        case ExternalUnitTValue.Hour:
+                        case ExternalUnitTValue.Hours:
                             unit = AppResources.Label_UnitOfMeasurement_Hours;
                             break;
-                        case ExternalUnitTValue.KiloWattHour:
+                        case ExternalUnitTValue.Kwh:
                             unit = AppResources.Label_UnitOfMeasurement_KiloWattHour;
                             break;
                         case ExternalUnitTValue.Meter:
                             unit = AppResources.Label_UnitOfMeasurement_Meter;
                             break;
-                        case ExternalUnitTValue.Milliampere:
+                        case ExternalUnitTValue.Miliampere:
                             unit = AppResources.Label_UnitOfMeasurement_Milliampere;
                             break;
                         case ExternalUnitTValue.Percent:
                             unit = AppResources.Label_UnitOfMeasurement_Percent;
                             break;
-                        case ExternalUnitTValue.PerMinute:
+                        case ExternalUnitTValue.Pmin:
                             unit = AppResources.Label_UnitOfMeasurement_PerMinute;
                             break;
-                        case ExternalUnitTValue.Second:
+                        case ExternalUnitTValue.Seconds:
                             unit = AppResources.Label_UnitOfMeasurement_Seconds;
                             break;
                         case ExternalUnitTValue.Watt:

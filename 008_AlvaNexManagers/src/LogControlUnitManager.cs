@@ -100,15 +100,14 @@ namespace AlvaNex.Managers
 
         private Enum GetEnumType(Common.Enum.External.ExternalLogTypeValue logType, string val)
         {
-            // The external log type selects which control-unit enum the id is read as. Failure
-            // maps to the alarm enum, and Error maps to the failure enum.
+            // The external log type selects which control-unit enum the id is read as.
             switch (logType)
             {
-                case Common.Enum.External.ExternalLogTypeValue.Failure:
+                case Common.Enum.External.ExternalLogTypeValue.Alarm:
                     return (ControlUnitSystemAlarmValue)Enum.Parse(typeof(ControlUnitSystemAlarmValue), val);
                 case Common.Enum.External.ExternalLogTypeValue.Warning:
                     return (ControlUnitSystemWarningValue)Enum.Parse(typeof(ControlUnitSystemWarningValue), val);
-                case Common.Enum.External.ExternalLogTypeValue.Error:
+                case Common.Enum.External.ExternalLogTypeValue.Failure:
                     return (ControlUnitSystemFailureValue)Enum.Parse(typeof(ControlUnitSystemFailureValue), val);
                 default:
                     return null;

@@ -122,12 +122,12 @@ namespace AlvaNex.Managers
                     var logStatus = GetEnumType(log.Type, log.LogId.ToString());
                     if (logStatus != null)
                     {
-                        if (log.Type == ExternalLogTypeValue.ErrorAlarmPump)
+                        if (log.Type == ExternalLogTypeValue.Alarm)
                         {
                             var alarmLogStatus = GetAlarmLogModelWithCustomAttributes(log, logStatus);
                             rootModel.AlarmPumpLogList.Add(alarmLogStatus);
                         }
-                        else if (log.Type == ExternalLogTypeValue.ErrorWarningPump)
+                        else if (log.Type == ExternalLogTypeValue.Warning)
                         {
                             var warningLogStatus = GetWarningLogModelWithCustomAttributes(log, logStatus);
                             rootModel.WarningPumpLogList.Add(warningLogStatus);
@@ -215,9 +215,9 @@ namespace AlvaNex.Managers
         {
             switch (logType)
             {
-                case ExternalLogTypeValue.ErrorWarningPump:
+                case ExternalLogTypeValue.Warning:
                     return (PumpSystemStatusValue)Enum.Parse(typeof(PumpSystemStatusValue), val);
-                case ExternalLogTypeValue.ErrorAlarmPump:
+                case ExternalLogTypeValue.Alarm:
                     return (PumpSystemStatusValue)Enum.Parse(typeof(PumpSystemStatusValue), val);
 
                 default:

@@ -36,9 +36,9 @@ namespace AlvaNex.ItemModels
                 {
                     RecordId = (uint)RecordId.ProductName, RecordValue = new VariantType { AsString = string.Empty }
                 }},
-                { RecordId.ProductNumberName, new Record
+                { RecordId.ProductNumber, new Record
                 {
-                    RecordId = (uint)RecordId.ProductNumberName, RecordValue = new VariantType { AsString = string.Empty }
+                    RecordId = (uint)RecordId.ProductNumber, RecordValue = new VariantType { AsString = string.Empty }
                 }},
                 { RecordId.FirmwareVersionHmi, new Record
                 {
@@ -231,10 +231,10 @@ namespace AlvaNex.ItemModels
         
         public string ProductNumber
         {
-            get => _dismessaRecords[RecordId.ProductNumberName].RecordValue.AsString;
+            get => _dismessaRecords[RecordId.ProductNumber].RecordValue.AsString;
             set
             {
-                _dismessaRecords[RecordId.ProductNumberName].RecordValue.AsString = value;
+                _dismessaRecords[RecordId.ProductNumber].RecordValue.AsString = value;
                 RaisePropertyChanged();
             }
         }
@@ -655,7 +655,7 @@ namespace AlvaNex.ItemModels
                 // that field holds instead.
                 case RecordId.ProtocolVersion: ProtocolVersion = record.RecordValue.Ui8; break;
                 case RecordId.ProductName: ProductName = record.RecordValue.AsString; break;
-                case RecordId.ProductNumberName: ProductNumber = record.RecordValue.AsString; break;
+                case RecordId.ProductNumber: ProductNumber = record.RecordValue.AsString; break;
                 case RecordId.FirmwareVersionHmi: FirmwareVersionHmi = record.RecordValue.AsString; break;
                 case RecordId.FirmwareVersionIo: FirmwareVersionIo = record.RecordValue.AsString; break;
                 case RecordId.SerialNumber: SerialNumber = record.RecordValue.AsString; break;

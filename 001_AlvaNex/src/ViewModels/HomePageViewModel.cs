@@ -305,7 +305,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.Document,
+                        Menu = HamburgerMenuValue.Documents,
                         Parameters = parameters
                     });
             }
@@ -345,7 +345,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.PumpConfiguration
+                        Menu = HamburgerMenuValue.Configuration
                     });
             }
             catch (Exception e)
@@ -363,7 +363,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.Document
+                        Menu = HamburgerMenuValue.Documents
                     });
             }
             catch (Exception e)
@@ -381,7 +381,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.Help
+                        Menu = HamburgerMenuValue.Cockpit
                     });
             }
             catch (Exception e)
@@ -399,7 +399,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.About
+                        Menu = HamburgerMenuValue.Log
                     });
             }
             catch (Exception e)
@@ -524,7 +524,7 @@ namespace AlvaNex.ViewModels
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>()
                     .Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.PumpConnection
+                        Menu = HamburgerMenuValue.Connect
                     });
             });
 

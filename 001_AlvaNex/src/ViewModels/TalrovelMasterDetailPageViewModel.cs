@@ -572,10 +572,10 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
             {
                 // Demo mode uses this single made-up parameter entry and an empty log list, so
                 // demo pages open without any device.
-                ControlUnit = ExternalControlUnitParameterIdValue.CONTROLUNITVARIAD3,
+                ControlUnit = ExternalControlUnitParameterIdValue.CmnProductId,
                 IdCase = ExternalIdOneofCaseValue.ModulA,
-                Read = ExternalAccessLevelValue.Admin,
-                ModulA = ExternalPumpModulAParameterIdValue.PUMPMODULAPUMPCHR03
+                Read = ExternalAccessLevelValue.Dev,
+                ModulA = ExternalPumpModulAParameterIdValue.Pumptype
             }
         };
 
@@ -733,7 +733,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                         UserDialogs.HideLoading();
                         return;
                     }
-                    else if (initCommunication.ProfileId == ExternalComProfileValue.VariAE)
+                    else if (initCommunication.ProfileId == ExternalComProfileValue.VariA)
                     {
                         var pumpConfigurationVariAWizardModel = new PumpConfigurationVariAWizardModel();
                         var modelResult = _talrovelMasterDetailPageManager.MapParametersToVariAeConfigurationWizardModel(pumpConfigurationVariAWizardModel, initParameters);
@@ -896,7 +896,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                                 UserDialogs.HideLoading();
                                 return;
                             }
-                            case ExternalComProfileValue.VariAE:
+                            case ExternalComProfileValue.VariA:
                             {
                                 var rootModel = new CockpitPumpsVariAERootModel();
                                 var rootModelResult = _talrovelMasterDetailPageManager.MapVariAeParametersToCockpitModel(rootModel, initParameters);
@@ -1025,7 +1025,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                             return;
                         }
                         else if (initCommunication.ProfileId == ExternalComProfileValue.ModulA ||
-                                 initCommunication.ProfileId == ExternalComProfileValue.VariAE)
+                                 initCommunication.ProfileId == ExternalComProfileValue.VariA)
                         {
                             // ModulA and VariAE share one builder; it chooses the cockpit model by
                             // the profile ID it copies onto the log model.
@@ -1106,7 +1106,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
             parameters.Add("CockpitPumpsModulARootModel", cockpitPumpsModulARootModel);
             parameters.Add("ParameterCharacteristics", cockpitPumpsModulAResult.Item2);
         }
-        else if (logRootModel.ProfileId == ExternalComProfileValue.VariAE)
+        else if (logRootModel.ProfileId == ExternalComProfileValue.VariA)
         {
             var cockpitPumpsVariAERootModel = new CockpitPumpsVariAERootModel();
             var cockpitPumpsVariAEResult = _talrovelMasterDetailPageManager.MapVariAeParametersToCockpitModel(cockpitPumpsVariAERootModel, initParameters);

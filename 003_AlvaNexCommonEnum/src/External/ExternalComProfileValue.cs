@@ -7,6 +7,10 @@ namespace AlvaNex.Common.Enum.External
     {
         Unknown = 0,
         Dismessa = 1,
+        /// <summary>
+        /// A control unit announces itself with profile 1, the number comProfile_t names dismessa.
+        /// </summary>
+        ControlUnit = 1,
         ModulA = 2,
         VariA = 3,
     }

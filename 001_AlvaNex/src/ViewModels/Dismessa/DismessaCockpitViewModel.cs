@@ -7,7 +7,6 @@ using Acr.UserDialogs;
 using AlvaNex.Commons;
 using AlvaNex.Common.Utilities.Abstractions;
 using AlvaNex.CustomControls;
-using AlvaNex.Entities.User;
 using AlvaNex.ItemModels;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Managers;
@@ -293,7 +292,7 @@ namespace AlvaNex.ViewModels.Dismessa
             DismessaDeviceItemCopy.UtcTime = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             // Get Changed value record
             var changedRecords = new List<Record>
-                { new(DismessaDeviceItemCopy.DismessaRecords[RecordId.RecordIdCommand]) };
+                { new(DismessaDeviceItemCopy.DismessaRecords[RecordId.UtcTime]) };
 
             // Each setting is added only when the copy differs from the device value, so unchanged
             // settings are never resent.
@@ -310,12 +309,12 @@ namespace AlvaNex.ViewModels.Dismessa
 
             if (!IsPump1ModeSaved)
             {
-                changedRecords.Add(new Record(DismessaDeviceItemCopy.DismessaRecords[RecordId.Pump1Mode]));
+                changedRecords.Add(new Record(DismessaDeviceItemCopy.DismessaRecords[RecordId.Pump1AutoMode]));
             }
 
             if (!IsPump2ModeSaved)
             {
-                changedRecords.Add(new Record(DismessaDeviceItemCopy.DismessaRecords[RecordId.Pump2Mode]));
+                changedRecords.Add(new Record(DismessaDeviceItemCopy.DismessaRecords[RecordId.Pump2AutoMode]));
             }
 
             if (!IsButtonLockSaved)
@@ -406,7 +405,7 @@ namespace AlvaNex.ViewModels.Dismessa
         {
             try
             {
-                var priorityReceivingRecords = new List<RecordId> { RecordId.RecordIdStatus,
+                var priorityReceivingRecords = new List<RecordId> { RecordId.SystemStatus,
                     RecordId.WaterLevelRange, RecordId.Pump1Status, RecordId.Pump2Status };
 
                 var priorityRecords = await _dismessaDeviceModel.ReadDummyDataAsync(priorityReceivingRecords);

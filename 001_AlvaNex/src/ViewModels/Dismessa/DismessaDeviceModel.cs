@@ -54,7 +54,7 @@ namespace AlvaNex.ViewModels.Dismessa
         public virtual async Task<RepeatedField<Record>> ReadDummyDataAsync(IEnumerable<RecordId> recordIds)
         {
             // No exception handling here, so read failures propagate to the caller.
-            GetResponse result = await _dismessaManager.GetRecord(recordIds);
+            var result = await _dismessaManager.GetRecord(recordIds);
 
             return result.MessageWrapper.RecordResponse.Records;
         }

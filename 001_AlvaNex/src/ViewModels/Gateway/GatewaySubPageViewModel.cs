@@ -382,7 +382,7 @@ namespace AlvaNex.ViewModels.Gateway
 
                             UserDialogs.HideLoading();
                         }
-                        else if (initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_ModulA)
+                        else if (initCommunication.ProfileId == ExternalComProfileValue.ModulA)
                         {
                             var wizardModel = new PumpConfigurationModulAWizardModel();
                             var modelResult = _gatewaySubPageManager.MapParametersToPumpConfigurationModulAWizardModel(wizardModel, initParameters);
@@ -409,7 +409,7 @@ namespace AlvaNex.ViewModels.Gateway
 
                             UserDialogs.HideLoading();
                         }
-                        else if (initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_VariA_E)
+                        else if (initCommunication.ProfileId == ExternalComProfileValue.VariA)
                         {
                             var wizardModel = new PumpConfigurationVariAWizardModel();
                             var modelResult = _gatewaySubPageManager.MapParametersToPumpConfigurationVariAWizardModel(wizardModel, initParameters);
@@ -514,7 +514,7 @@ namespace AlvaNex.ViewModels.Gateway
 
                             UserDialogs.HideLoading();
                         }
-                        else if (initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_ModulA)
+                        else if (initCommunication.ProfileId == ExternalComProfileValue.ModulA)
                         {
                             var _rootModel = new CockpitPumpsModulARootModel();
                             var rootModelResult = _gatewaySubPageManager.MapParametersToCockpitPumpsModulARootModel(_rootModel, initParameters);
@@ -545,7 +545,7 @@ namespace AlvaNex.ViewModels.Gateway
 
                             UserDialogs.HideLoading();
                         }
-                        else if (initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_VariA_E)
+                        else if (initCommunication.ProfileId == ExternalComProfileValue.VariA)
                         {
                             var _rootModel = new CockpitPumpsVariAERootModel();
                             var rootModelResult = _gatewaySubPageManager.MapParametersToCockpitPumpsVariAERootModel(_rootModel, initParameters);
@@ -645,8 +645,8 @@ namespace AlvaNex.ViewModels.Gateway
 
                             UserDialogs.HideLoading();
                         }
-                        else if (initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_ModulA
-                            || initCommunication.ProfileId == ExternalComProfileValue.PumpUnit_VariA_E)
+                        else if (initCommunication.ProfileId == ExternalComProfileValue.ModulA
+                            || initCommunication.ProfileId == ExternalComProfileValue.VariA)
                         {
                             var logRootModel = new PumpLogRootModel();
                             logRootModel = _gatewaySubPageManager.MapParametersToPumpLogRootModel(logRootModel, initLogs);
@@ -659,7 +659,7 @@ namespace AlvaNex.ViewModels.Gateway
                             parameters.Add("Logs", initLogs);
                             parameters.Add("InitialParameters", initParameters);
 
-                            if (logRootModel.ProfileId == ExternalComProfileValue.PumpUnit_ModulA)
+                            if (logRootModel.ProfileId == ExternalComProfileValue.ModulA)
                             {
                                 var _rootModel = new CockpitPumpsModulARootModel();
                                 var rootModelResult = _gatewaySubPageManager.MapParametersToCockpitPumpsModulARootModel(_rootModel, initParameters);
@@ -667,7 +667,7 @@ namespace AlvaNex.ViewModels.Gateway
                                 parameters.Add("CockpitPumpsModulARootModel", rootModelResult.Item1);
                                 parameters.Add("ParameterCharacteristics", rootModelResult.Item2);
                             }
-                            else if (logRootModel.ProfileId == ExternalComProfileValue.PumpUnit_VariA_E)
+                            else if (logRootModel.ProfileId == ExternalComProfileValue.VariA)
                             {
                                 var _rootModel = new CockpitPumpsVariAERootModel();
                                 var rootModelResult = _gatewaySubPageManager.MapParametersToCockpitPumpsVariAERootModel(_rootModel, initParameters);

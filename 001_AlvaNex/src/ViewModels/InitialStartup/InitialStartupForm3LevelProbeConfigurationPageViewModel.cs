@@ -436,7 +436,7 @@ namespace AlvaNex.ViewModels.InitialStartup
         {
             // Set LevelProbeConfiguration values
             var levelProbeConfigurationLevelAnalogThreshold2Param = InitialParameters.FirstOrDefault(x =>
-                x.ControlUnit == ExternalControlUnitParameterIdValue.Parameter1215LevelProbeConfigurationLevelAnalogThreshold2);
+                x.ControlUnit == ExternalControlUnitParameterIdValue.LevelAnalogThreshold2Current);
 
             if (levelProbeConfigurationLevelAnalogThreshold2Param?.Scaling != null)
             {
@@ -444,7 +444,7 @@ namespace AlvaNex.ViewModels.InitialStartup
             }
 
             var levelProbeConfigurationLevelAnalogThreshold1Param = InitialParameters.FirstOrDefault(x =>
-                x.ControlUnit == ExternalControlUnitParameterIdValue.Parameter1214LevelProbeConfigurationLevelAnalogThreshold1);
+                x.ControlUnit == ExternalControlUnitParameterIdValue.LevelAnalogThreshold1Current);
 
             if (levelProbeConfigurationLevelAnalogThreshold1Param?.Scaling != null)
             {
@@ -452,7 +452,7 @@ namespace AlvaNex.ViewModels.InitialStartup
             }
 
             var levelProbeConfigurationLevelAnalogThreshold0Param = InitialParameters.FirstOrDefault(x =>
-                x.ControlUnit == ExternalControlUnitParameterIdValue.Parameter1213LevelProbeConfigurationLevelAnalogThreshold0);
+                x.ControlUnit == ExternalControlUnitParameterIdValue.LevelAnalogThreshold0Current);
 
             if (levelProbeConfigurationLevelAnalogThreshold0Param?.Scaling != null)
             {
@@ -487,19 +487,19 @@ namespace AlvaNex.ViewModels.InitialStartup
             // parameter are unusable.
             switch (levelProbeConfigurationLevelAnalogThresholdParam.ControlUnit)
             {
-                case ExternalControlUnitParameterIdValue.Parameter1214LevelProbeConfigurationLevelAnalogThreshold1:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold1Current:
                     min = LevelProbeConfigurationLevelAnalogThreshold1Min;
                     max = LevelProbeConfigurationLevelAnalogThreshold1Max;
                     controlUnitUnit = LevelProbeConfigurationLevelAnalogThreshold1Unit;
                     break;
                 
-                case ExternalControlUnitParameterIdValue.Parameter1215LevelProbeConfigurationLevelAnalogThreshold2:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold2Current:
                     min = LevelProbeConfigurationLevelAnalogThreshold2Min;
                     max = LevelProbeConfigurationLevelAnalogThreshold2Max;
                     controlUnitUnit = LevelProbeConfigurationLevelAnalogThreshold2Unit;
                     break;
                 
-                case ExternalControlUnitParameterIdValue.Parameter1213LevelProbeConfigurationLevelAnalogThreshold0:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold0Current:
                     min = LevelProbeConfigurationLevelAnalogThreshold0Min;
                     max = LevelProbeConfigurationLevelAnalogThreshold0Max;
                     controlUnitUnit = LevelProbeConfigurationLevelAnalogThreshold0Unit;
@@ -540,21 +540,21 @@ namespace AlvaNex.ViewModels.InitialStartup
             // unchanged.
             switch (id)
             {
-                case ExternalControlUnitParameterIdValue.Parameter1214LevelProbeConfigurationLevelAnalogThreshold1:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold1Current:
                     LevelProbeConfigurationLevelAnalogThreshold1Min = min;
                     LevelProbeConfigurationLevelAnalogThreshold1Max = max;
                     LevelProbeConfigurationLevelAnalogThreshold1Step = step;
                     LevelProbeConfigurationLevelAnalogThreshold1Unit = unit;
                     break;
                 
-                case ExternalControlUnitParameterIdValue.Parameter1215LevelProbeConfigurationLevelAnalogThreshold2:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold2Current:
                     LevelProbeConfigurationLevelAnalogThreshold2Min = min;
                     LevelProbeConfigurationLevelAnalogThreshold2Max = max;
                     LevelProbeConfigurationLevelAnalogThreshold2Step = step;
                     LevelProbeConfigurationLevelAnalogThreshold2Unit = unit;
                     break;
                 
-                case ExternalControlUnitParameterIdValue.Parameter1213LevelProbeConfigurationLevelAnalogThreshold0:
+                case ExternalControlUnitParameterIdValue.LevelAnalogThreshold0Current:
                     LevelProbeConfigurationLevelAnalogThreshold0Min = min;
                     LevelProbeConfigurationLevelAnalogThreshold0Max = max;
                     LevelProbeConfigurationLevelAnalogThreshold0Step = step;
@@ -590,7 +590,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 PopulateList();
                 WizardModel = parameters.GetValue<InitialStartupWizardModel>("InitialStartupWizardModel");
                 var levelProbeConfigurationValue = InitialParameters?.FirstOrDefault(x =>
-                    x.ControlUnit == ExternalControlUnitParameterIdValue.Parameter1212FuncLevelSenseExt0Channel);
+                    x.ControlUnit == ExternalControlUnitParameterIdValue.LevelProbeConfiguration);
 
                 // A stored configuration whose enum value is above the control unit's allowed
                 // maximum for the channel parameter is reset to no selection. The user then has to

@@ -487,13 +487,13 @@ namespace AlvaNex.ViewModels.InitialStartup
 
         private void SetMinimumMaximumValue()
         {
-            var pumpAndMotorConfigurationMotorRateCurrentPump1Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter5); // Motor 1
+            var pumpAndMotorConfigurationMotorRateCurrentPump1Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor0); // Motor 1
             if (pumpAndMotorConfigurationMotorRateCurrentPump1Param != null)
             {
                 SetPumpAndMotorConfigurationMinMaxValues(pumpAndMotorConfigurationMotorRateCurrentPump1Param);
             }
 
-            var pumpAndMotorConfigurationMotorRateCurrentPump2Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter11); // Motor 2
+            var pumpAndMotorConfigurationMotorRateCurrentPump2Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor1); // Motor 2
             // Pump 2 limits are applied only when the parameter has Scaling. The pump 1 branch
             // checks only for the parameter, so a pump 1 parameter without Scaling reaches the
             // Scaling access in SetPumpAndMotorConfigurationMinMaxValues.
@@ -521,7 +521,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 return;
             }
             
-            if(pumpAndMotorConfigurationMotorRateCurrentPumpParam.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter5)
+            if(pumpAndMotorConfigurationMotorRateCurrentPumpParam.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor0)
             {
                 // Max is set before Min when the new max is above the current min, so at no point
                 // is Max below Min. Otherwise Min is lowered first and Max follows.
@@ -545,7 +545,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                     ? PumpAndMotorConfigurationMotorRateCurrentPump1Unit
                     : unitText;
             
-            }else if (pumpAndMotorConfigurationMotorRateCurrentPumpParam.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter11)
+            }else if (pumpAndMotorConfigurationMotorRateCurrentPumpParam.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor1)
             {
                 if (max > PumpAndMotorConfigurationMotorRateCurrentPump2Min)
                 {
@@ -597,7 +597,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 
                 // Motor mode selection
                 var pump1 = InitialParameters.FirstOrDefault(x =>
-                    x.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter1
+                    x.ControlUnit == ExternalControlUnitParameterIdValue.SystemMotorMode0
                 ); // Motor Operation Mode 1
                 // A motor mode stored by an earlier step is cleared when its enum value is above
                 // the device's allowed maximum, so the picker never shows a mode the device
@@ -607,7 +607,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                     WizardModel.PumpAndMotorConfigurationSystemMotorModePump1Value = ControlUnitMotorModeValue.None;
                 }
                 var pump2 = InitialParameters.FirstOrDefault(x =>
-                    x.ControlUnit == ExternalControlUnitParameterIdValue.IDEW_SystemParameter2
+                    x.ControlUnit == ExternalControlUnitParameterIdValue.SystemMotorMode1
                 ); // Motor Operation Mode 2
                 if (pump2 != null && (int)WizardModel.PumpAndMotorConfigurationSystemMotorModePump2Value > pump2.Scaling.Max)
                 {

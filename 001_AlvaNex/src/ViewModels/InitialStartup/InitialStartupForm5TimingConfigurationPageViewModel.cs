@@ -399,7 +399,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 { "ChainModalStack", _wizardModalStack }
             };
 
-            await NavigationUtilities.NavigateAsync.Invoke(NavigationService, "InitialStartupForm6MaintenanceAndRelayConfigurationPage", parameters);
+            await NavigationUtilities.NavigateAsync(NavigationService, "InitialStartupForm6MaintenanceAndRelayConfigurationPage", parameters);
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 { "ShouldExitWizard", "" }
             };
 
-            await NavigationUtilities.GoBackAsync.Invoke(NavigationService, parameters);
+            await NavigationUtilities.GoBackAsync(NavigationService, parameters);
         }
 
         /// <summary>
@@ -451,7 +451,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 { "InitialStartupWizardModel", WizardModel },
                 { "ParameterCharacteristics", ParameterCharacteristicList },
             };
-            await NavigationUtilities.GoBackAsync.Invoke(NavigationService, parameters);
+            await NavigationUtilities.GoBackAsync(NavigationService, parameters);
         }
         #endregion
 
@@ -475,43 +475,43 @@ namespace AlvaNex.ViewModels.InitialStartup
                 SetMinMaxValues(param, TimingConfigurationMotorForceRetentionTimeMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorForceRunningTime);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorForceRunningOnTime);
             if(param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationMotorForceRunningTimeMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.DelayedOnTime);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorDelayedOnTime);
             if (param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationDelayedOnTimeMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MaxCycles);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRuntimeObserverMaxCycle);
             if (param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationMaxCyclesMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.ObserverTimeSpan);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRuntimeObserverTimespan);
             if (param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationObserverTimeSpanMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.ObserverRetentionTime);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRuntimeObserverRetention);
             if(param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationObserverRetentionTimeMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.AtexTimoutCounter);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorAtexTimeout);
             if(param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationAtexTimeoutMax);
             }
 
-            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.AtexLockTimeoutThreshold);
+            param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorAtexTimeoutLock);
             if(param?.Scaling != null)
             {
                 SetMinMaxValues(param, TimingConfigurationAtexLockTimeoutMax);
@@ -578,42 +578,42 @@ namespace AlvaNex.ViewModels.InitialStartup
                     TimingConfigurationMotorForceRetentionTimeStep = step;
                     TimingConfigurationMotorForceRetentionTimeUnit = CheckUnitValue(unit, TimingConfigurationMotorForceRetentionTimeUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.MotorForceRunningTime:
+                case ExternalControlUnitParameterIdValue.MotorForceRunningOnTime:
                     TimingConfigurationMotorForceRunningTimeMax = max;
                     TimingConfigurationMotorForceRunningTimeMin = min;
                     TimingConfigurationMotorForceRunningTimeStep = step;
                     TimingConfigurationMotorForceRunningTimeUnit = CheckUnitValue(unit, TimingConfigurationMotorForceRunningTimeUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.DelayedOnTime:
+                case ExternalControlUnitParameterIdValue.MotorDelayedOnTime:
                     TimingConfigurationDelayedOnTimeMax = max;
                     TimingConfigurationDelayedOnTimeMin = min;
                     TimingConfigurationDelayedOnTimeStep = step;
                     TimingConfigurationDelayedOnTimeUnit = CheckUnitValue(unit, TimingConfigurationDelayedOnTimeUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.MaxCycles:
+                case ExternalControlUnitParameterIdValue.MotorRuntimeObserverMaxCycle:
                     TimingConfigurationMaxCyclesMax = max;
                     TimingConfigurationMaxCyclesMin = min;
                     TimingConfigurationMaxCyclesStep = step;
                     break;
-                case ExternalControlUnitParameterIdValue.ObserverTimeSpan:
+                case ExternalControlUnitParameterIdValue.MotorRuntimeObserverTimespan:
                     TimingConfigurationObserverTimeSpanMax = max;
                     TimingConfigurationObserverTimeSpanMin = min;
                     TimingConfigurationObserverTimeSpanStep = step;
                     TimingConfigurationObserverTimeSpanUnit = CheckUnitValue(unit, TimingConfigurationObserverTimeSpanUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.ObserverRetentionTime:
+                case ExternalControlUnitParameterIdValue.MotorRuntimeObserverRetention:
                     TimingConfigurationObserverRetentionTimeMax = max;
                     TimingConfigurationObserverRetentionTimeMin = min;
                     TimingConfigurationObserverRetentionTimeStep = step;
                     TimingConfigurationObserverRetentionTimeUnit = CheckUnitValue(unit, TimingConfigurationObserverRetentionTimeUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.AtexTimoutCounter:
+                case ExternalControlUnitParameterIdValue.MotorAtexTimeout:
                     TimingConfigurationAtexTimeoutMax = max;
                     TimingConfigurationAtexTimeoutMin = min;
                     TimingConfigurationAtexTimeoutStep = step;
                     TimingConfigurationAtexTimeoutUnit = CheckUnitValue(unit, TimingConfigurationAtexTimeoutUnit);
                     break;
-                case ExternalControlUnitParameterIdValue.AtexLockTimeoutThreshold:
+                case ExternalControlUnitParameterIdValue.MotorAtexTimeoutLock:
                     TimingConfigurationAtexLockTimeoutMax = max;
                     TimingConfigurationAtexLockTimeoutMin = min;
                     TimingConfigurationAtexLockTimeoutStep = step;
@@ -635,7 +635,7 @@ namespace AlvaNex.ViewModels.InitialStartup
             // here. The remaining keys are still read after the pop has been awaited.
             if (parameters.ContainsKey("ShouldExitWizard"))
             {
-                await NavigationUtilities.GoBackAsync.Invoke(NavigationService, parameters);
+                await NavigationUtilities.GoBackAsync(NavigationService, parameters);
             }
 
             // The list is stored before SetMinimumMaximumValue runs, because that method reads the

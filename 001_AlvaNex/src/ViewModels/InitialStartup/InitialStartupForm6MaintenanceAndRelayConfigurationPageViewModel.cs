@@ -438,7 +438,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                     };
                     // The first failed chunk stops the loop. Chunks written before it stay on the
                     // unit, and the failure alert is shown.
-                    writeSuccessfully = await _bleManager.WriteCommand(parameterForWritingBle, writeCharacteristic, ExternalIdOneofCaseValue.ReadParameter);
+                    writeSuccessfully = await _bleManager.WriteCommand(parameterForWritingBle, writeCharacteristic, ExternalIdOneofCaseValue.ControlUnit);
 
                     if (!writeSuccessfully)
                         break;
@@ -649,21 +649,21 @@ namespace AlvaNex.ViewModels.InitialStartup
                 // A stored relay value above the unit's scaling maximum is reset to 0. This keeps
                 // the value in the range the unit accepts. If the parameter is missing, the value
                 // is kept as it is.
-                var selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.ControlUnitCustomRelayConfiguration0);
+                var selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.M2mCustomRelay0Configuration);
 
                 if (selectedRelays != null && (int)WizardModel.RelayConfigurationRelay0Value > selectedRelays.Scaling.Max)
                 {
                     WizardModel.RelayConfigurationRelay0Value = 0;
                 }
 
-                selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.ControlUnitCustomRelayConfiguration1);
+                selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.M2mCustomRelay1Configuration);
 
                 if (selectedRelays != null && (int)WizardModel.RelayConfigurationRelay1Value > selectedRelays.Scaling.Max)
                 {
                     WizardModel.RelayConfigurationRelay1Value = 0;
                 }
 
-                selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.ControlUnitCustomRelayConfiguration2);
+                selectedRelays = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.M2mCustomRelay2Configuration);
 
                 if (selectedRelays != null && (int)WizardModel.RelayConfigurationRelay2Value > selectedRelays.Scaling.Max)
                 {
@@ -815,7 +815,7 @@ namespace AlvaNex.ViewModels.InitialStartup
         /// </summary>
         private void SetMinimumMaximumValue()
         {
-            var maintenanceWarningInterval = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.SetTime2NextGasAfter);
+            var maintenanceWarningInterval = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.SystemMaintenanceWarningInterval);
 
             if (maintenanceWarningInterval != null && maintenanceWarningInterval.Scaling != null)
             {

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Azure;
 using Azure.Storage.Blobs;
 using AlvaNex.CloudStorageServices.Abstractions;
+using AlvaNex.Common.Constants;
 
 namespace AlvaNex.CloudStorageServices
 {
@@ -15,9 +16,9 @@ namespace AlvaNex.CloudStorageServices
             // .../firmwareremote/beta/{fileName}. A null branch throws here.
             var branch = selectedCloudBranch.ToLower();
             var url =
-                $"https://firmwarestore.example/firmwareremote/{branch}/{fileName}?sas-token-primary-placeholder";
+                WebServiceSettings.ApplyToBlob($"https://firmwarestore.example/firmwareremote/{branch}/{fileName}?sas-token-primary-placeholder");
             var secondarylUrl =
-                $"https://firmwarestore.example/firmwareremote/{branch}/{fileName}?sas-token-secondary-placeholder";
+                WebServiceSettings.ApplyToBlob($"https://firmwarestore.example/firmwareremote/{branch}/{fileName}?sas-token-secondary-placeholder");
 
             Response<Azure.Storage.Blobs.Models.BlobDownloadInfo> downloadInfoResponse;
 

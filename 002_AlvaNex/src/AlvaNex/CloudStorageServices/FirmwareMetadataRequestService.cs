@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Azure;
 using Azure.Storage.Blobs;
 using AlvaNex.CloudStorageServices.Abstractions;
+using AlvaNex.Common.Constants;
 
 namespace AlvaNex.CloudStorageServices
 {
@@ -15,9 +16,9 @@ namespace AlvaNex.CloudStorageServices
             // .../firmwareremote/beta/info.json. A null branch throws here.
             var branch = selectedCloudBranch.ToLower();
             var url =
-                $"https://firmwarestore.example/firmwareremote/{branch}/info.json?sas-token-primary-placeholder";
+                WebServiceSettings.ApplyToBlob($"https://firmwarestore.example/firmwareremote/{branch}/info.json?sas-token-primary-placeholder");
             var secondaryUrl =
-                $"https://firmwarestore.example/firmwareremote/{branch}/info.json?sas-token-secondary-placeholder";
+                WebServiceSettings.ApplyToBlob($"https://firmwarestore.example/firmwareremote/{branch}/info.json?sas-token-secondary-placeholder");
 
             Response<Azure.Storage.Blobs.Models.BlobDownloadInfo> downloadInfoResponse;
 

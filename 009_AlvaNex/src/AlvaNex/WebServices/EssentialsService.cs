@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 
 namespace AlvaNex.WebServices
@@ -13,7 +14,7 @@ namespace AlvaNex.WebServices
 
         public string ShowAppInfoVersion() => AppInfo.VersionString;
 
-        public async void OpenAsync(string uri, BrowserLaunchMode browserLaunchMode) => await Browser.OpenAsync(uri, browserLaunchMode);
+        public Task OpenAsync(string uri, BrowserLaunchMode browserLaunchMode) => Browser.OpenAsync(uri, browserLaunchMode);
 
 
         public void SetPreference(string key, string value) => Preferences.Set(key, value);

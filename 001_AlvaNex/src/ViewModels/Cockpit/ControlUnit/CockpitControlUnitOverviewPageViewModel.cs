@@ -231,7 +231,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
 
                 var cockpitPumpModulAButtonSendModel = new CockpitControlUnitButtonSendModel
                 {                    
-                    ParameterId = ExternalControlUnitParameterIdValue.COCKPIT_PARAM_ID_COMMAND_CMD_ALARM_ACKNOWLEDGE,
+                    ParameterId = ExternalControlUnitParameterIdValue.CmdSystemConfirmAlarm,
                     Value = (long)ParametersBoolValue.True,
                 };
 
@@ -253,7 +253,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
 
                 var cockpitPumpModulAButtonSendModel = new CockpitControlUnitButtonSendModel
                 {
-                    ParameterId = ExternalControlUnitParameterIdValue.COCKPIT_PARAM_ID_COMMAND_CMD_ALARM_ACKNOWLEDGE,
+                    ParameterId = ExternalControlUnitParameterIdValue.CmdSystemConfirmAlarm,
                     Value = (long)ParametersBoolValue.False,
                 };
 
@@ -289,7 +289,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
 
         public void SetPumpAvailability()
         {
-            IsPump2Available = OverviewModel.SystemDoubleMotor == ControlUnitSystemDoubleMotorValue.Available;
+            IsPump2Available = OverviewModel.SystemDoubleMotor == ControlUnitSystemDoubleMotorValue.TwoPumps;
             // A motor counts as active only if its mode is neither Inactive nor the raw value 0.
             IsPump1Active = OverviewModel.MotorModeMotor0 != ControlUnitMotorModeValue.Inactive && (uint)OverviewModel.MotorModeMotor0 != 0u;
             // Pump 2 is never shown as active unless the double motor is available, whatever its
@@ -316,22 +316,22 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
             IsSegmentLevel3Filled = false;
             IsSegmentLevel4Filled = false;
 
-            if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.Level1)
+            if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.CMN_LEVEL_1)
             {
                 IsSegmentLevel1Filled = true;
             }
-            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.Level2)
+            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.CMN_LEVEL_2)
             {
                 IsSegmentLevel1Filled = true;
                 IsSegmentLevel2Filled = true;
             }
-            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.Level3)
+            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.CMN_LEVEL_3)
             {
                 IsSegmentLevel1Filled = true;
                 IsSegmentLevel2Filled = true;
                 IsSegmentLevel3Filled = true;
             }
-            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.Level4)
+            else if (OverviewModel.LevelActiveLevel == ControlUnitLevelActiveValue.CMN_LEVEL_4)
             {
                 IsSegmentLevel1Filled = true;
                 IsSegmentLevel2Filled = true;

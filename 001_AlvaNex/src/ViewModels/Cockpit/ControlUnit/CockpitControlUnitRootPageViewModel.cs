@@ -313,7 +313,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 // A notification may omit unit or scaling. The stored ones are kept unless new
                 // ones arrive. For example, an incoming Unit of Null leaves a stored unit
                 // unchanged, while a new Scaling replaces the stored one.
-                if (newParameter.Unit != ExternalUnitTValue.Null)
+                if (newParameter.Unit != ExternalUnitTValue.UnknownUnit)
                 {
                     storedParameter.Unit = newParameter.Unit;
                 }
@@ -466,7 +466,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 LostConnectionAlertDialog = null;
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                 {
-                    Menu = HamburgerMenuValue.SearchDevice
+                    Menu = HamburgerMenuValue.Connect
                 });
             });
 

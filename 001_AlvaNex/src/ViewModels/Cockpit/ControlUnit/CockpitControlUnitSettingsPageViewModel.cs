@@ -139,7 +139,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdSystemConfirmAlarm = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.SystemConfirmAlarm,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdSystemConfirmAlarm,
                     Value = 1,
                 });
             }
@@ -164,7 +164,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdSystemConfirmAlarm = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.SystemConfirmAlarm,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdSystemConfirmAlarm,
                     Value = 0,
                 });
             }
@@ -184,7 +184,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdSystemConfirmAlarmMaintenance = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.SystemConfirmAlarmMaintenance,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdSystemConfirmMaintenanceWarning,
                     Value = 1,
                 });
             }
@@ -204,7 +204,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdSystemConfirmAlarmMaintenance = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.SystemConfirmAlarmMaintenance,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdSystemConfirmMaintenanceWarning,
                     Value = 0,
                 });
             }
@@ -225,7 +225,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestAlarmRelay = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestAlarmRelay,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestAlarmRelay,
                     Value = 1,
                 });
             }
@@ -246,7 +246,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestAlarmRelay = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestAlarmRelay,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestAlarmRelay,
                     Value = 0,
                 });
             }
@@ -267,7 +267,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay0 = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay0,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay0,
                     Value = 1,
                 });
             }
@@ -284,7 +284,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay0 = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay0,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay0,
                     Value = 0,
                 });
             }
@@ -301,7 +301,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay1 = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay1,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay1,
                     Value = 1,
                 });
             }
@@ -318,7 +318,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay1 = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay1,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay1,
                     Value = 0,
                 });
             }
@@ -338,7 +338,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay2 = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay2,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay2,
                     Value = 1,
                 });
             }
@@ -355,7 +355,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdM2MTestCustomRelay2 = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.M2MTestCustomRelay2,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdM2mTestCustomRelay2,
                     Value = 0,
                 });
             }
@@ -375,7 +375,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdHmiTestAlarmHorn = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.HmiTestAlarmHorn,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdHmiTestAlarmHorn,
                     Value = 1,
                 });
             }
@@ -392,7 +392,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdHmiTestAlarmHorn = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.HmiTestAlarmHorn,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdHmiTestAlarmHorn,
                     Value = 0,
                 });
             }
@@ -409,7 +409,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdHmiTestAlarmBuzzer = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.HmiTestAlarmBuzzer,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdHmiTestAlarmBuzzer,
                     Value = 1,
                 });
             }
@@ -426,7 +426,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdHmiTestAlarmBuzzer = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.HmiTestAlarmBuzzer,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdHmiTestAlarmBuzzer,
                     Value = 0,
                 });
             }
@@ -446,7 +446,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdStatisticReset = true;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.StatisticReset,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdStatisticReset,
                     Value = 1,
                 });
             }
@@ -463,7 +463,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 SettingsModel.CmdStatisticReset = false;
                 EventAggregator.GetEvent<CockpitControlUnitButtonSendEvent>().Publish(new ItemModels.CockpitControlUnitButtonSendModel()
                 {
-                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.StatisticReset,
+                    ParameterId = ExternalEnum.ExternalControlUnitParameterIdValue.CmdStatisticReset,
                     Value = 0,
                 });
             }

@@ -40,7 +40,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
         /// These defaults stay on screen until the first pump parameters arrive: constant control,
         /// status good, manual operation.
         /// </summary>
-        private string _selectedControlType = PumpControlTypeValue.Constant.Humanize();
+        private string _selectedControlType = PumpControlTypeValue.ConstantPressure.Humanize();
         private string _selectedControlTypeIcon = "ic_constant_pressure";
         private string _selectedSystemStatus = PumpSystemStatusValue.Good.Humanize();
         private string _selectedTypeOfOperation = PumpTypeOfOperationValue.Manual.Humanize();
@@ -215,13 +215,13 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
         {
             switch (type)
             {
-                case PumpControlTypeValue.Constant:
+                case PumpControlTypeValue.ConstantPressure:
                     SelectedControlTypeIcon = "ic_constant_pressure";
                     break;
-                case PumpControlTypeValue.Proportional:
+                case PumpControlTypeValue.ProportionalPressure:
                     SelectedControlTypeIcon = "ic_proportional_pressure";
                     break;
-                case PumpControlTypeValue.Supervisor:
+                case PumpControlTypeValue.ConstantSpeed:
                     SelectedControlTypeIcon = "ic_constant_speed";
                     break;
             }

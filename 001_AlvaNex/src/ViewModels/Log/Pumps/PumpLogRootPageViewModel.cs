@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using AlvaNex.Common;
 using AlvaNex.Common.PageModels.Cockpit;
-using AlvaNex.Common.PageModels.Cockpit.Mapping;
 using AlvaNex.Common.PageModels.Log;
 using AlvaNex.Common.PageModels.Log.Pump;
 using AlvaNex.Common.Utilities;
@@ -46,15 +45,12 @@ using AlvaNex.Common.Constants;
 using AlvaNex.Common.PageModels.Cockpit.Pump.ModulA;
 using AlvaNex.Common.PageModels.Cockpit.Pump.VariAE;
 using AlvaNex.ProtocolLibrary.Modular.Protocols.Pumps;
-using AlvaNex.Common.PageModels.Log.Pump.ModulA;
-using AlvaNex.Common.PageModels.Log.Pump.VariAE;
 using Newtonsoft.Json;
 using AlvaNex.Common.Exceptions.External;
 using AlvaNex.Common.Constants.Analytics;
 using AlvaNex.Common.Enum.Log;
 using Newtonsoft.Json.Converters;
 using AlvaNex.Entities;
-using AlvaNex.Entities.Shared;
 
 namespace AlvaNex.ViewModels.Log.Pumps
 {
@@ -232,7 +228,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
                     fileName = $"{RootModelModulA.SerialNumber}_{exportTime.ToString("yyyyMMddhhmmss")}.txt";
                     stringBuilder = _cockpitPumpsModulAManager.GenerateEmailContent(RootModelModulA, platformNewLine);
                 }
-                else if (LogRootModel.ProfileId == ExternalComProfileValue.VariAE)
+                else if (LogRootModel.ProfileId == ExternalComProfileValue.VariA)
                 {
                     RootModelVariAE.SerialNumber = RootModelVariAE.SerialNumber ?? string.Empty;
                     emailSubject = $"{RootModelVariAE.SerialNumber}_{exportTime.ToString("yyyyMMddhhmmss")}";
@@ -309,7 +305,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
                             IsModalNavigation = true
                         });
                 }
-                else if (LogRootModel.ProfileId == ExternalComProfileValue.VariAE)
+                else if (LogRootModel.ProfileId == ExternalComProfileValue.VariA)
                 {
                     PumpConfigurationVariAWizardModel viewModel = new PumpConfigurationVariAWizardModel();
                     var result = _configurationPumpVariAManager.MapParametersToWizardModel(viewModel, _initialParameters);
@@ -412,7 +408,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
             LostConnectionAlertDialog.ButtonCommand = new DelegateCommand(() =>
             {
                 this.LostConnectionAlertDialog = null;
-                EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel { Menu = HamburgerMenuValue.ConnectDevices });
+                EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel { Menu = HamburgerMenuValue.Connect });
             });
             await _popupNavigation.PushAsync(LostConnectionAlertDialog, false);
         }
@@ -475,7 +471,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
                 RootModelModulA = cockpitPumpsModulARootModel;
             }
 
-            else if (LogRootModel.ProfileId == ExternalComProfileValue.VariAE && parameters.ContainsKey("CockpitPumpsVariAERootModel"))
+            else if (LogRootModel.ProfileId == ExternalComProfileValue.VariA && parameters.ContainsKey("CockpitPumpsVariAERootModel"))
             {
                 var rootModelVariAE = parameters.GetValue<CockpitPumpsVariAERootModel>("CockpitPumpsVariAERootModel");
 

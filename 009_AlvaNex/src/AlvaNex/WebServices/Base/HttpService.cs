@@ -1,3 +1,4 @@
+using AlvaNex.Common.Constants;
 using AlvaNex.WebServices.Abstractions;
 using System;
 using System.Net.Http;
@@ -25,7 +26,7 @@ namespace AlvaNex.WebServices.Base
 
             TalrovelHttpClient = new TalrovelHttpClient(HttpClientHandler, TimeSpan.FromSeconds(120))
             {
-                BaseAddress = new Uri(" https://www.pumpvendor.example/")
+                BaseAddress = new Uri(WebServiceSettings.ApplyTo(" https://www.pumpvendor.example/"))
             };
             TalrovelHttpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         }
@@ -40,7 +41,7 @@ namespace AlvaNex.WebServices.Base
         {
             TalrovelHttpClient = new TalrovelHttpClient(HttpClientHandler, timeout)
             {
-                BaseAddress = new Uri(baseAddress)
+                BaseAddress = new Uri(WebServiceSettings.ApplyTo(baseAddress))
             };
             TalrovelHttpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         }

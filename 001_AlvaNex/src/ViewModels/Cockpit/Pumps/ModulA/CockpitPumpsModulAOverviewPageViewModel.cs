@@ -129,11 +129,11 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
 
         private void SetParameters(System.Collections.Generic.List<ParameterTExternalEntity> parameter)
         {
-            var unit = _configurationPumpModulAManager.GetUnit(ExternalPumpModulAParameterIdValue.ParMaxNom, parameter);
+            var unit = _configurationPumpModulAManager.GetUnit(ExternalPumpModulAParameterIdValue.NominalValue, parameter);
 
             // Reads OverviewModel without a null check, so the overview model must be set before
             // parameters arrive. In profile control the unit is percent.
-            NominalValueUnit = OverviewModel.ControlType == PumpControlTypeValue.Profile
+            NominalValueUnit = OverviewModel.ControlType == PumpControlTypeValue.ConstantSpeed
                 ? AppResources.Label_UnitOfMeasurement_Percent
                 : unit;
         }

@@ -402,7 +402,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
                 LostConnectionAlertDialog = null;
                 EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                 {
-                    Menu = Common.Enum.HamburgerMenuValue.FindDevices,
+                    Menu = Common.Enum.HamburgerMenuValue.Connect,
                     Parameters = null
                 });
             });

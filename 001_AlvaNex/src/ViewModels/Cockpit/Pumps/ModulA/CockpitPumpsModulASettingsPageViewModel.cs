@@ -83,7 +83,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
                 
                 var cockpitPumpModulAButtonSendModel = new CockpitPumpModulAButtonSendModel
                 {
-                    ParameterId = ExternalPumpModulAParameterIdValue.PUMP_PARAM_ID_COMMAND_SYSTEM_CONFIRM_ALARM,
+                    ParameterId = ExternalPumpModulAParameterIdValue.CmdSystemConfirmAlarm,
                     Value = (int)ParametersBoolValue.True,
                 };
 
@@ -111,7 +111,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
                 
                 var cockpitPumpModulAButtonSendModel = new CockpitPumpModulAButtonSendModel
                 {   
-                    ParameterId = ExternalPumpModulAParameterIdValue.PUMP_PARAM_ID_COMMAND_SYSTEM_CONFIRM_ALARM,
+                    ParameterId = ExternalPumpModulAParameterIdValue.CmdSystemConfirmAlarm,
                     Value = (int)ParametersBoolValue.False,
                 };
                 

@@ -145,10 +145,10 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
         /// </summary>
         private void SetParameters(System.Collections.Generic.List<ParameterTExternalEntity> parameters)
         {
-           var unit = _configurationPumpModulAManager.GetUnit(ExternalPumpModulAParameterIdValue.PUMP_PARAM_ID_INFO_POWER_OUT_NOMINAL, parameters);
+           var unit = _configurationPumpModulAManager.GetUnit(ExternalPumpModulAParameterIdValue.NominalValue, parameters);
            // In speed mode the nominal value is shown as a percent, whatever unit the parameters
            // report.
-           NominalValueUnit = StatusModel.ControlType == PumpControlTypeValue.PUMP_SPEED_MODE ? AppResources.Label_UnitOfMeasurement_Percent : unit;
+           NominalValueUnit = StatusModel.ControlType == PumpControlTypeValue.ConstantSpeed ? AppResources.Label_UnitOfMeasurement_Percent : unit;
 
             if (AlarmLog != null)
             {

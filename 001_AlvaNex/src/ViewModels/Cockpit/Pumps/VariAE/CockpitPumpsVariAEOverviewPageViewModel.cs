@@ -76,7 +76,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                 IndicatorColor = Color.Green;
                 EventAggregator.GetEvent<CockpitPumpVariAEButtonSendEvent>().Publish(new CockpitPumpVariAEButtonSendModel
                 {
-                    ParameterId = ExternalPumpVariAParameterIdValue.ConfirmAlarmMessage,
+                    ParameterId = ExternalPumpVariAParameterIdValue.CmdSystemConfirmAlarm,
                     Value = 1
                 });
             }
@@ -95,7 +95,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                 IndicatorColor = Color.Red;
                 EventAggregator.GetEvent<CockpitPumpVariAEButtonSendEvent>().Publish(new CockpitPumpVariAEButtonSendModel
                 {
-                    ParameterId = ExternalPumpVariAParameterIdValue.ConfirmAlarmMessage,
+                    ParameterId = ExternalPumpVariAParameterIdValue.CmdSystemConfirmAlarm,
                     Value = 0
                 });
             }
@@ -153,7 +153,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
             // In differential pressure control the nominal value is always shown in percent,
             // whatever unit the parameters carry; otherwise the unit comes from the NominalValue
             // parameter.
-            NominalValueUnit = OverviewModel.ControlType == PumpControlTypeValue.DifferentialPressureControl ? AppResources.Label_UnitOfMeasurement_Percent : unit;
+            NominalValueUnit = OverviewModel.ControlType == PumpControlTypeValue.ConstantSpeed ? AppResources.Label_UnitOfMeasurement_Percent : unit;
         }
 
         public void SetSystemStatus()

@@ -11,7 +11,6 @@ using Prism.Navigation;
 using AlvaNex.Common.Enum.External;
 using AlvaNex.CustomControls;
 using AlvaNex.Entities.External;
-using AlvaNex.Entities.Internal;
 using AlvaNex.Events;
 using AlvaNex.ItemModels;
 using AlvaNex.Localization.Resources;
@@ -304,7 +303,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                 this.LostConnectionAlertDialog = null;
                 this.EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                 {
-                    Menu = HamburgerMenuValue.HomePage,
+                    Menu = HamburgerMenuValue.Home,
                     Parameters = null
                 });
                 
@@ -313,7 +312,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                     this.LostConnectionAlertDialog = null;
                     this.EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.HomePage,
+                        Menu = HamburgerMenuValue.Home,
                         Parameters = null
                     });
                 }

@@ -82,11 +82,11 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
         /// </summary>
         private void SetParameters(List<ParameterTExternalEntity> parameters)
         {
-            var unit = _configurationPumpVariAManager.GetUnit(ExternalPumpVariAParameterIdValue.ParMaxNom, parameters);
+            var unit = _configurationPumpVariAManager.GetUnit(ExternalPumpVariAParameterIdValue.NominalValue, parameters);
 
             // In profile control the nominal value is shown as a percentage, whatever unit the
             // ParMaxNom parameter has.
-            NominalValueUnit = StatusModel.ControlType == PumpControlTypeValue.Profile
+            NominalValueUnit = StatusModel.ControlType == PumpControlTypeValue.ConstantSpeed
                 ? AppResources.Label_UnitOfMeasurement_Percent
                 : unit;
 

@@ -363,7 +363,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             {
                 ValidateParameterValueChanged();
                 WizardModel.NominalValue = value;
-                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue);
+                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.NominalValue);
             }
         }
 
@@ -417,7 +417,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             {
                 ValidateParameterValueChanged();
                 WizardModel.PowerLimitMax = value;
-                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePowerLimitOfSpeedControl);
+                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.PowerLimitMax);
             }
         }
 
@@ -622,7 +622,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
 
             foreach (var param in mappedParameters.Select((parameters) => new ParametersTExternalEntity { Parameters = parameters }))
             {
-                result = await _bleManager.WriteCommand(param, characteristic, Common.Enum.External.ExternalIdOneofCaseValue.Parameters);
+                result = await _bleManager.WriteCommand(param, characteristic, Common.Enum.External.ExternalIdOneofCaseValue.ModulA);
                 if (!result)
                 {
                     break;
@@ -935,7 +935,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 {
                     param.Value = newParameter.Value;
 
-                    if (newParameter.Unit != ExternalUnitTValue.UnitNone)
+                    if (newParameter.Unit != ExternalUnitTValue.UnknownUnit)
                     {
                         param.Unit = newParameter.Unit;
                     }
@@ -950,13 +950,13 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 }
             }
 
-            if (parameters.Any(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueControlType
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueTypeOfOperation
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueSignalOriginOfDemandValue
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueTime
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueKeyLock
-            || x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePumpNumber))
+            if (parameters.Any(x => x.ModulA == ExternalPumpModulAParameterIdValue.ControlType
+            || x.ModulA == ExternalPumpModulAParameterIdValue.TypeOfOperation
+            || x.ModulA == ExternalPumpModulAParameterIdValue.SignalOrigin
+            || x.ModulA == ExternalPumpModulAParameterIdValue.Time
+            || x.ModulA == ExternalPumpModulAParameterIdValue.NominalValue
+            || x.ModulA == ExternalPumpModulAParameterIdValue.KeyLock
+            || x.ModulA == ExternalPumpModulAParameterIdValue.PumpNumber))
             {
                 var mapParameters = _configurationPumpModulAManager.MapParametersToWizardModel(WizardModel, parameters);
 
@@ -983,24 +983,24 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
         /// </summary>
         private void UpdateWizardModelValues(IReadOnlyCollection<ParameterTExternalEntity> parameters)
         {
-            if (parameters.Any(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue))
+            if (parameters.Any(x => x.ModulA == ExternalPumpModulAParameterIdValue.NominalValue))
             {
                 if (InitialNominalParameterValue?.Scaling != null)
                 {
-                    var nominalValueParameter = parameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue);
-                    if (nominalValueParameter?.Value != null && WizardModel.ControlType != PumpControlTypeValue.Process)
+                    var nominalValueParameter = parameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.NominalValue);
+                    if (nominalValueParameter?.Value != null && WizardModel.ControlType != PumpControlTypeValue.ConstantSpeed)
                     {
                         WizardModel.NominalValue = nominalValueParameter.Value.Number * 0.1;
                     }
                 }
             }
 
-            if (parameters.All(x => x.ModulA != ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePowerLimitOfSpeedControl) || InitialPowerLimitParameterValue?.Scaling == null)
+            if (parameters.All(x => x.ModulA != ExternalPumpModulAParameterIdValue.PowerLimitMax) || InitialPowerLimitParameterValue?.Scaling == null)
             {
                 return;
             }
 
-            var powerLimitMaxParameter = parameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePowerLimitOfSpeedControl);
+            var powerLimitMaxParameter = parameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.PowerLimitMax);
             if (powerLimitMaxParameter?.Value is null)
             {
                 return;
@@ -1043,7 +1043,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
 
             // Give the devices time to process the change before committing to the data.
             await Task.Delay(5000);
-            await OnSaveToPump(ExternalPumpModulAParameterIdValue.ModulaParameterIdValueControlType, false);
+            await OnSaveToPump(ExternalPumpModulAParameterIdValue.ControlType, false);
 
             this.SetSignalOriginCondition();
             this.UserDialogs.HideLoading();
@@ -1061,7 +1061,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
 
             // Give the devices time to process the change before committing to the data.
             await Task.Delay(5000);
-            await OnSaveToPump(ExternalPumpModulAParameterIdValue.ModulaParameterIdValueTypeOfOperation, false);
+            await OnSaveToPump(ExternalPumpModulAParameterIdValue.TypeOfOperation, false);
 
             this.SetSignalOriginCondition();
             this.UserDialogs.HideLoading();
@@ -1097,8 +1097,8 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
         {
             if (WizardModel != null)
             {
-                this.WizardModel.KeyLock = value ? PumpKeyLockValue.On : PumpKeyLockValue.Off;
-                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.ModulaParameterIdValueKeyLock);
+                this.WizardModel.KeyLock = value ? PumpKeyLockValue.KeysLocked : PumpKeyLockValue.KeysNotLocked;
+                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.KeyLock);
             }
         }
 
@@ -1112,7 +1112,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             {
                 var newTime = _configurationPumpModulAManager.ConvertToUnix(this.ModulADatePicker.Date + this.ModulATimePicker);
                 this.WizardModel.Time = newTime;
-                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.ModulaParameterIdValueTime);
+                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.Time);
             }
         }
 
@@ -1121,7 +1121,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             if (WizardModel != null)
             {
                 this.WizardModel.PumpNumber = Convert.ToInt32(value);
-                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePumpNumber);
+                SaveToPumpCommand?.ExecuteAsync(ExternalPumpModulAParameterIdValue.PumpNumber);
             }
         }
 
@@ -1132,7 +1132,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
         {
             if (WizardModel != null)
             {
-                IsPowerLimitEnabled = WizardModel.PowerLimit == PumpPowerLimitValue.On;
+                IsPowerLimitEnabled = WizardModel.PowerLimit == PumpPowerLimitValue.PowerLimitOn;
                 this.WizardErrorMessageVisibility = IsPowerLimitEnabled;
 
                 if (!IsPowerLimitEnabled)
@@ -1157,7 +1157,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
         {
             if (WizardModel != null)
             {
-                var nominalValueParam = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue);
+                var nominalValueParam = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.NominalValue);
                 if (nominalValueParam?.Scaling != null)
                 {
                     SetMinMaxNominalValueParameters(nominalValueParam);
@@ -1167,11 +1167,11 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                     {
                         wizardUnitText = AppResources.WizardForm_UnitsInMeters;
                     }
-                    NominalValueUnit = this.WizardModel.ControlType == PumpControlTypeValue.Process ? AppResources.WizardForm_UnitsInPercent : wizardUnitText;
+                    NominalValueUnit = this.WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed ? AppResources.WizardForm_UnitsInPercent : wizardUnitText;
                 }
                 else
                 {
-                    NominalValueUnit = this.WizardModel.ControlType == PumpControlTypeValue.Process ? AppResources.WizardForm_UnitsInPercent : this.NominalValueUnit;
+                    NominalValueUnit = this.WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed ? AppResources.WizardForm_UnitsInPercent : this.NominalValueUnit;
                 }
             }
 
@@ -1180,7 +1180,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 return;
             }
 
-            var powerLimitParam = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePowerLimitOfSpeedControl);
+            var powerLimitParam = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.PowerLimitMax);
             SetMinMaxPowerLimitValueParameters(powerLimitParam);
         }
 
@@ -1264,7 +1264,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 }
             }
 
-            if (nominalValueParam.Unit == ExternalUnitTValue.Percent || WizardModel.ControlType == PumpControlTypeValue.Process)
+            if (nominalValueParam.Unit == ExternalUnitTValue.Percent || WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed)
             {
                 NominalValueMin = 0;
                 NominalValueMax = 100;
@@ -1342,7 +1342,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
 
                 PowerLimit = WizardModel.PowerLimitMax > PowerLimitMaxValue ? PowerLimitMaxValue : WizardModel.PowerLimitMax;
 
-                KeyboardLock = WizardModel.KeyLock == PumpKeyLockValue.On;
+                KeyboardLock = WizardModel.KeyLock == PumpKeyLockValue.KeysLocked;
 
                 ModulATimePicker = DateTimeOffset.FromUnixTimeSeconds(WizardModel.Time).LocalDateTime.TimeOfDay;
                 ModulADatePicker = DateTimeOffset.FromUnixTimeSeconds(WizardModel.Time).LocalDateTime.Date;
@@ -1405,8 +1405,8 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             if (parameters.ContainsKey("InitialParameters"))
             {
                 this.InitialParameters = parameters.GetValue<List<ParameterTExternalEntity>>("InitialParameters");
-                InitialNominalParameterValue = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValueNominalValue);
-                InitialPowerLimitParameterValue = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.ModulaParameterIdValuePowerLimitOfSpeedControl);
+                InitialNominalParameterValue = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.NominalValue);
+                InitialPowerLimitParameterValue = this.InitialParameters.FirstOrDefault(x => x.ModulA == ExternalPumpModulAParameterIdValue.PowerLimitMax);
                 SetMinimumMaximumValue();
             }
 

@@ -217,7 +217,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             });
             foreach (var parameter in parametersListmapper)
             {
-                var isWriteSuccess = await _bleManager.WriteCommand(parameter, characteristic, ExternalIdOneofCaseValue.DataRequest_PumpParameters);
+                var isWriteSuccess = await _bleManager.WriteCommand(parameter, characteristic, ExternalIdOneofCaseValue.VariA);
                 if (!isWriteSuccess)
                     return false;
             }
@@ -480,7 +480,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                 if (initParam != null)
                 {
                     initParam.Value = newParameter.Value;
-                    if (newParameter.Unit != ExternalUnitTValue.None)
+                    if (newParameter.Unit != ExternalUnitTValue.UnknownUnit)
                         initParam.Unit = newParameter.Unit;
                     if (newParameter.Scaling != null)
                         initParam.Scaling = newParameter.Scaling;
@@ -490,10 +490,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             }
             // The form is refreshed only when a batch contains a parameter that this page shows.
             if (parameters.Any(x => x.VariA == ExternalPumpVariAParameterIdValue.ControlType ||
-            x.VariA == ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue ||
+            x.VariA == ExternalPumpVariAParameterIdValue.NominalValue ||
             x.VariA == ExternalPumpVariAParameterIdValue.TypeOfOperation ||
             x.VariA == ExternalPumpVariAParameterIdValue.Time ||
-            x.VariA == ExternalPumpVariAParameterIdValue.ManualModeAndActualValueDisplay ||
+            x.VariA == ExternalPumpVariAParameterIdValue.SignalOrigin ||
             x.VariA == ExternalPumpVariAParameterIdValue.KeyLock ||
             x.VariA == ExternalPumpVariAParameterIdValue.PumpNumber))
             {
@@ -514,7 +514,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
 
         private void HandleParameterValues(IReadOnlyCollection<ParameterTExternalEntity> parameters)
         {
-            if (parameters.Any(x => x.VariA == ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue || x.VariA == ExternalPumpVariAParameterIdValue.ControlType))
+            if (parameters.Any(x => x.VariA == ExternalPumpVariAParameterIdValue.NominalValue || x.VariA == ExternalPumpVariAParameterIdValue.ControlType))
             {
                 SetMinimumMaximumValue();
             }
@@ -522,10 +522,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             // The raw pump number is in tenths. For example, 850 becomes 85.0. This does not apply
             // to rated capacity stabilization, and nothing is done if the initial nominal
             // parameter has no scaling.
-            if (parameters.All(x => x.VariA != ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue) || InitialNominalParameterValue?.Scaling == null)
+            if (parameters.All(x => x.VariA != ExternalPumpVariAParameterIdValue.NominalValue) || InitialNominalParameterValue?.Scaling == null)
                 return;
-            var speedOrPressureParam = parameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue);
-            if (speedOrPressureParam?.Value != null && WizardModel.ControlType != PumpControlTypeValue.RatedCapacityStabilization)
+            var speedOrPressureParam = parameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.NominalValue);
+            if (speedOrPressureParam?.Value != null && WizardModel.ControlType != PumpControlTypeValue.ConstantSpeed)
                 WizardModel.NominalValue = speedOrPressureParam.Value.Number * 0.1;
         }
 
@@ -572,7 +572,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             if (WizardModel != null)
             {
                 SignalOrigiIsPump = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump;
-                IsSetPointEnabled = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump && WizardModel.TypeOfOperation == PumpTypeOfOperationValue.Pressure;
+                IsSetPointEnabled = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump && WizardModel.TypeOfOperation == PumpTypeOfOperationValue.Normal;
                 WizardModel.IsParameterChanged = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump && WizardModel.IsParameterChanged;
                 WizardErrorMessageVisibility = !SignalOrigiIsPump || !IsSetPointEnabled;
                 if (!SignalOrigiIsPump)
@@ -592,7 +592,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         {
             if (WizardModel != null)
             {
-                WizardModel.KeyLock = value ? PumpKeyLockValue.On : PumpKeyLockValue.Off;
+                WizardModel.KeyLock = value ? PumpKeyLockValue.KeysLocked : PumpKeyLockValue.KeysNotLocked;
                 SaveToPumpCommand?.ExecuteAsync(ExternalPumpVariAParameterIdValue.KeyLock);
             }
         }
@@ -636,7 +636,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         {
             if (WizardModel == null)
                 return;
-            var nominalValueParam = InitialParameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue);
+            var nominalValueParam = InitialParameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.NominalValue);
             var scaling = nominalValueParam?.Scaling;
             if (scaling != null)
             {
@@ -646,11 +646,11 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                 {
                     unit = AppResources.WizardForm_UnitsInMeters;
                 }
-                NominalValueUnit = WizardModel.ControlType == PumpControlTypeValue.RatedCapacityStabilization ? AppResources.WizardForm_UnitsInPercent : unit;
+                NominalValueUnit = WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed ? AppResources.WizardForm_UnitsInPercent : unit;
                 return;
             }
 
-            NominalValueUnit = WizardModel.ControlType == PumpControlTypeValue.RatedCapacityStabilization
+            NominalValueUnit = WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed
                 ? AppResources.WizardForm_UnitsInPercent
                 : NominalValueUnit;
         }
@@ -682,7 +682,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             }
 
             // In percent units or rated capacity stabilization, the range is fixed at 0 to 100.
-            if (nominalValueParam.Unit == ExternalUnitTValue.PercentageUnit || WizardModel.ControlType == PumpControlTypeValue.RatedCapacityStabilization)
+            if (nominalValueParam.Unit == ExternalUnitTValue.Percent || WizardModel.ControlType == PumpControlTypeValue.ConstantSpeed)
             {
                 NominalValueMin = 0;
                 NominalValueMax = 100;
@@ -735,7 +735,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                         WizardModel.NominalValue = AdjustWizardModelValue(WizardModel.NominalValue, NominalValueMax, InitialNominalParameterValue.Scaling.Step);
                 // The displayed value never exceeds NominalValueMax.
                 NominalValue = WizardModel.NominalValue > NominalValueMax ? NominalValueMax : WizardModel.NominalValue;
-                KeyboardLock = WizardModel.KeyLock == PumpKeyLockValue.On;
+                KeyboardLock = WizardModel.KeyLock == PumpKeyLockValue.KeysLocked;
                 // The pickers are filled from pump time in Unix seconds, converted to local time.
                 // SetTime is skipped while IsInitializing is true, so this causes no write.
                 VariATimePicker = DateTimeOffset.FromUnixTimeSeconds(WizardModel.Time).LocalDateTime.TimeOfDay;
@@ -948,7 +948,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                 {
                     ParameterValueChanged(value, NominalValue);
                     WizardModel.NominalValue = value;
-                    SaveToPumpCommand?.ExecuteAsync(ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue);
+                    SaveToPumpCommand?.ExecuteAsync(ExternalPumpVariAParameterIdValue.NominalValue);
                 }
                 SetProperty(ref _nominalValue, value);
             }
@@ -1036,7 +1036,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             if (parameters.ContainsKey("InitialParameters"))
             {
                 InitialParameters = parameters.GetValue<List<ParameterTExternalEntity>>("InitialParameters");
-                InitialNominalParameterValue = InitialParameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.SpeedOrPressureNominalValue);
+                InitialNominalParameterValue = InitialParameters.FirstOrDefault(x => x.VariA == ExternalPumpVariAParameterIdValue.NominalValue);
                 SetMinimumMaximumValue();
             }
 

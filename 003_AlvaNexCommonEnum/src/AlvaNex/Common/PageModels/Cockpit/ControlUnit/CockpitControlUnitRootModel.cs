@@ -171,12 +171,7 @@ namespace AlvaNex.Common.PageModels.Cockpit.ControlUnit
         [ControlUnitParam(ExternalControlUnitParameterIdValue.SystemMotorMode0, typeof(ControlUnitMotorModeValue))]
         public ControlUnitMotorModeValue SystemMotorMode0 { get { return _systemMotorMode0; } set { SetProperty(ref _systemMotorMode0, value); } }
 
-        /// <summary>
-        /// The attribute names the MotorStatusMotor1 id with the ControlUnitMotorModeValue type.
-        /// MotorStatusMotor1 below is bound to the same id with a different enum type, so any
-        /// mapping by id sees two properties for that parameter.
-        /// </summary>
-        [ControlUnitParam(ExternalControlUnitParameterIdValue.MotorStatusMotor1, typeof(ControlUnitMotorModeValue))]        
+        [ControlUnitParam(ExternalControlUnitParameterIdValue.SystemMotorMode1, typeof(ControlUnitMotorModeValue))]
         public ControlUnitMotorModeValue SystemMotorMode1 { get { return _systemMotorMode1; } set { SetProperty(ref _systemMotorMode1, value); } }
 
         /// <summary>
@@ -271,9 +266,6 @@ namespace AlvaNex.Common.PageModels.Cockpit.ControlUnit
         [ControlUnitParam(ExternalControlUnitParameterIdValue.MotorPhase3CurrentMotor1, typeof(double))]
         public double MotorPhase3CurrentMotor1 { get { return _motorPhase3CurrentMotor1; } set { SetProperty(ref _motorPhase3CurrentMotor1, value); } }
 
-        /// <summary>
-        /// This id is also used by SystemMotorMode1 above, with a different enum type.
-        /// </summary>
         [ControlUnitParam(ExternalControlUnitParameterIdValue.MotorStatusMotor1, typeof(ControlUnitMotorStatusValue))]
         public ControlUnitMotorStatusValue MotorStatusMotor1 { get { return _motorStatusMotor1; } set { SetProperty(ref _motorStatusMotor1, value); } }
 
@@ -448,22 +440,17 @@ namespace AlvaNex.Common.PageModels.Cockpit.ControlUnit
         [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkServiceStatus, typeof(ControlUnitDatalinkStatusValue))]
         public ControlUnitDatalinkStatusValue DatalinkServiceStatus { get { return _datalinkServiceStatus; } set { SetProperty(ref _datalinkServiceStatus, value); } }
 
-        /// <summary>
-        /// The attribute declares decimal, but the property and its backing field are double. A
-        /// converter that trusts the attribute type produces a decimal, which has to be converted
-        /// to double before it is assigned here.
-        /// </summary>
-        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkRemotePendingTimeout, typeof(decimal))]
+        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkRemotePendingTimeout, typeof(double))]
         public double DatalinkRemotePendingTimeout { get { return _datalinkRemotePendingTimeout; } set { SetProperty(ref _datalinkRemotePendingTimeout, value); } }
 
         /// <summary>
         /// The connection and response timeouts both default to 5; the pending timeout above
         /// defaults to 30.
         /// </summary>
-        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkConnectionTimeout, typeof(decimal))]
+        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkConnectionTimeout, typeof(double))]
         public double DatalinkConnectionTimeout { get { return _datalinkConnectionTimeout; } set { SetProperty(ref _datalinkConnectionTimeout, value); } }
 
-        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkResponseTimeout, typeof(decimal))]
+        [ControlUnitParam(ExternalControlUnitParameterIdValue.DatalinkResponseTimeout, typeof(double))]
         public double DatalinkResponseTimeout { get { return _datalinkResponseTimeout; } set { SetProperty(ref _datalinkResponseTimeout, value); } }
 
         // HMI Section
@@ -725,9 +712,6 @@ namespace AlvaNex.Common.PageModels.Cockpit.ControlUnit
         private ControlUnitCustomRelayConfigurationValue _m2mCustomRelay0Configuration = ControlUnitCustomRelayConfigurationValue.CMN_M2M_WARNING;
         private ControlUnitCustomRelayConfigurationValue _m2mCustomRelay1Configuration = ControlUnitCustomRelayConfigurationValue.CMN_M2M_LEVEL_HIGH;
         private ControlUnitCustomRelayConfigurationValue _m2mCustomRelay2Configuration = ControlUnitCustomRelayConfigurationValue.CMN_M2M_ALARM_MOTOR_0;
-        /// <summary>
-        /// The datalink timeouts are stored as double even though their attributes declare decimal.
-        /// </summary>
         private ControlUnitDatalinkStatusValue _datalinkRemoteStatus = ControlUnitDatalinkStatusValue.CMN_DATALINK_STATUS_OFF;
         private ControlUnitDatalinkStatusValue _datalinkServiceStatus = ControlUnitDatalinkStatusValue.CMN_DATALINK_STATUS_OFF;
         private double _datalinkRemotePendingTimeout = 30;

@@ -1,0 +1,7 @@
+namespace AlvaNex.Services
+{
+    public interface ICrossMultilingualService
+    {
+        void SetCurrentLanguage(string language);
+    }
+}

@@ -1,0 +1,7 @@
+namespace AlvaNex.Services
+{
+    public interface IDeviceInfoService
+    {
+        bool IsIos { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace AlvaNex.Services
+{
+    public interface IImageService
+    {
+        bool ProduceRotateImage(string directory, string filePath);
+    }
+}

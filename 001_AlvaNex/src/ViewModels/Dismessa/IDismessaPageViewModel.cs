@@ -1,0 +1,10 @@
+using AlvaNex.ItemModels;
+using Xamarin.CommunityToolkit.ObjectModel;
+
+namespace AlvaNex.ViewModels.Dismessa
+{
+    public interface IDismessaPageViewModel
+    {
+        AsyncCommand<NavigationItemModel> NavigateCommand { get; }
+    }
+}

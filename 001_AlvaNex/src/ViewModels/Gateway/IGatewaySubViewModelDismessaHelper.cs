@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using Plugin.BluetoothLE;
+
+namespace AlvaNex.ViewModels.Gateway
+{
+    public interface IGatewaySubViewModelDismessaHelper
+    {
+        Task<bool> IsDismessaDeviceAsync(IDevice device);
+    }
+}

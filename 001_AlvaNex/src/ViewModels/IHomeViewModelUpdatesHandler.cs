@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace AlvaNex.ViewModels
+{
+    public interface IHomeViewModelUpdatesHandler
+    {
+        Task ProcessAllUpdatesAsync(IHomePageViewModel viewModel, bool hasUpdate);
+
+        Task UpdateFirmware();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace AlvaNex.Common.Utilities.Abstractions
+{
+    public interface IAsyncDelayer
+    {
+        Task Delay(int milliseconds);
+    }
+}

@@ -1,0 +1,9 @@
+namespace AlvaNex.Common.Enum.ControlUnit
+{
+    /// <summary>
+    /// Status code of the unit; the app only reports its number.
+    /// </summary>
+    public enum ControlUnitSystemStatusValue
+    {
+    }
+}

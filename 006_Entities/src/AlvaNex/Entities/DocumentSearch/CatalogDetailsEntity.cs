@@ -1,0 +1,7 @@
+namespace AlvaNex.Entities.DocumentSearch
+{
+    public class CatalogDetailsEntity
+    {
+        public string CatalogDownloadUrl { get; set; }
+    }
+}

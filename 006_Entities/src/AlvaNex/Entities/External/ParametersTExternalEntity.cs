@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace AlvaNex.Entities.External
+{
+    public class ParametersTExternalEntity
+    {
+        public List<ParameterTExternalEntity> Parameters { get; set; } = new List<ParameterTExternalEntity>();
+    }
+}

@@ -1,0 +1,6 @@
+namespace AlvaNex.Managers.Abstractions
+{
+    public interface IFirmwareUpdateFacadeManager : IFirmwareRequestManager, IFirmwareFileDownloadManager
+    {
+    }
+}

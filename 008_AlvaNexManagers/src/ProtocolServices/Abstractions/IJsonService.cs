@@ -1,0 +1,7 @@
+namespace AlvaNex.ProtocolServices.Abstractions
+{
+    public interface IJsonService
+    {
+        T DeserializeObject<T>(string json);
+    }
+}

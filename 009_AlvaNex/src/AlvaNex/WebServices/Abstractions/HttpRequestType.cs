@@ -1,0 +1,10 @@
+namespace AlvaNex.WebServices.Abstractions
+{
+    public enum HttpRequestType
+    {
+        Get,
+        Post,
+        Put,
+        Delete
+    }
+}
