@@ -10,8 +10,6 @@ namespace AlvaNex.Managers
     using Abstractions;
     using Common.Attributes;
     using Common.Enum.External;
-    using Common.Enum.PumpVariA;
-    using Common.Helpers;
     using Common.PageModels.Configuration.Pump.VariaE;
     using Common.PageModels.External;
     using Entities.External;

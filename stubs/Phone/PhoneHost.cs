@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Plugin.BluetoothLE;
 using Plugin.BluetoothLE.Simulation;
+using AlvaNex.Phone.Devices;
 using Prism.Ioc;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
@@ -29,6 +30,8 @@ namespace AlvaNex.Phone
         public SimulatedAdapter Adapter { get; } = new SimulatedAdapter(poweredOn: true);
         public Plugin.Messaging.MessagingImplementation Messaging { get; } = new Plugin.Messaging.MessagingImplementation();
         public List<Exception> Errors { get; } = new List<Exception>();
+        public IReadOnlyList<SimulatedPeripheral> Devices { get; } = SimulatedDevices.CreateAll();
+        public int KeyboardHides { get; private set; }
         public Action<string> Output { get; set; } = Console.WriteLine;
 
         /// <summary>Sets up the phone (data folder, language/region, version) and starts the app on it.</summary>
@@ -49,6 +52,10 @@ namespace AlvaNex.Phone
             AlvaNex.Common.Constants.WebServiceSettings.BaseUrlOverride = baseUrl;
 
             var host = new PhoneHost();
+            foreach (var device in host.Devices)
+            {
+                host.Adapter.Add(device);
+            }
             _mainThread.OnError = ex => { lock (host.Errors) host.Errors.Add(ex); host.Output($"[error] {ex}"); };
             beforeStart?.Invoke(host);
             _mainThread.InvokeAsync(() =>
@@ -74,6 +81,15 @@ namespace AlvaNex.Phone
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IConnectivity>(new Xamarin.Essentials.Implementation.ConnectivityImplementation());
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IMainThread>(new Xamarin.Essentials.Implementation.MainThreadImplementation());
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IFileSystem>(new Xamarin.Essentials.Implementation.FileSystemImplementation());
+            registry.RegisterInstance<AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper>(new Keyboard(this));
+        }
+
+        /// <summary>The phone's soft keyboard: it only counts the app's requests to hide it.</summary>
+        private sealed class Keyboard : AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper
+        {
+            private readonly PhoneHost _host;
+            public Keyboard(PhoneHost host) => _host = host;
+            public void HideKeyboard() => _host.KeyboardHides++;
         }
 
         public Task<T> OnMain<T>(Func<T> func) => _mainThread.InvokeAsync(func);
@@ -132,7 +148,8 @@ namespace AlvaNex.Phone
             }
             foreach (var popup in PopupNavigation.Instance.PopupStack)
             {
-                sb.Append(" | popup: ").Append(popup.GetType().Name);
+                var text = popup.GetType().GetProperty("ContentText")?.GetValue(popup) as string;
+                sb.Append(" | popup: ").Append(popup.GetType().Name).Append($" \"{popup.Title}\"").Append(string.IsNullOrEmpty(text) ? "" : $" ({text})");
             }
             if (Dialogs.LoadingText != null)
             {

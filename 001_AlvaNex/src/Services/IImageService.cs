@@ -3,5 +3,7 @@ namespace AlvaNex.Services
     public interface IImageService
     {
         bool ProduceRotateImage(string directory, string filePath);
+
+        byte[] ReadAllBytes(string filePath);
     }
 }

@@ -12,7 +12,6 @@ using AlvaNex.DataObjects;
 using AlvaNex.Common;
 using AlvaNex.Common.Constants;
 using AlvaNex.Common.Enum;
-using AlvaNex.Common.Models;
 using AlvaNex.Common.Utilities;
 using AlvaNex.Common.Utilities.Abstractions;
 using AlvaNex.Entities;

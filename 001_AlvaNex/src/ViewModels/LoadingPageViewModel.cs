@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using AlvaNex.Common.Utilities;
 using AlvaNex.Common.Utilities.Abstractions;
 using AlvaNex.Entities.PumpReplacement;
-using AlvaNex.Constants;
 using Prism.Navigation;
 using AlvaNex.Services;
 using AlvaNex.Managers;
@@ -15,7 +14,6 @@ using AlvaNex.Localization;
 using Plugin.Multilingual;
 using AlvaNex.Providers;
 using AlvaNex.Resources;
-using AlvaNex.ExtraStep;
 
 namespace AlvaNex.ViewModels
 {

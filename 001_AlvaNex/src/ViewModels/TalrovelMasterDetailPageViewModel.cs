@@ -1000,7 +1000,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
 
                     if (initCommunication != null)
                     {
-                        var navigationParameters = new NavigationParameters();
+                        INavigationParameters navigationParameters = new NavigationParameters();
 
                         if (initCommunication.ProfileId == ExternalComProfileValue.ControlUnit)
                         {

@@ -15,7 +15,7 @@ namespace AlvaNex.Views
         public MobileContentPageBase()
         {
             // Hides the bar for every derived page.
-            NavigationPage.SetHasNavigationBar(this, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
 
             if (Device.RuntimePlatform == Device.iOS)

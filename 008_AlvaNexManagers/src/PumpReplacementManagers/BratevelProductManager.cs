@@ -1,5 +1,4 @@
 using AutoMapper;
-using AlvaNex.Common.Extensions;
 using AlvaNex.Entities.PumpReplacement;
 using AlvaNex.Localization.Resources;
 using AlvaNex.LocalData.Models;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
-using AlvaNex.Commons;
 using AlvaNex.Common.Utilities.Abstractions;
 using AlvaNex.CustomControls;
 using AlvaNex.ItemModels;

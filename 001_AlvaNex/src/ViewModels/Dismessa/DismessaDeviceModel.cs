@@ -6,7 +6,7 @@ namespace AlvaNex.ViewModels.Dismessa
     using System.Threading.Tasks;
     using Acr.UserDialogs;
     using Common.Enum.Dismessa;
-    using Extensions;
+    using Managers.Extensions;
     using Google.Protobuf.Collections;
     using Managers.Abstractions;
     using Plugin.BluetoothLE;

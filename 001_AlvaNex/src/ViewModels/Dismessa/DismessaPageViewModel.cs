@@ -163,7 +163,7 @@ namespace AlvaNex.ViewModels.Dismessa
                 {
                     // Absolute path resets the navigation stack to the home page, leaving the
                     // disconnected device pages behind.
-                    const string navigationPath = "/EmmeMasterDetailPage/NavigationPage/HomePage";
+                    const string navigationPath = "/TalrovelMasterDetailPage/NavigationPage/HomePage";
                     await NavigationUtilities.NavigateAsync(_navigationService, navigationPath, null, true, false);
                 })
             };

@@ -1,4 +1,5 @@
 using AlvaNex.ItemModels;
+using Xamarin.CommunityToolkit.ObjectModel;
 
 namespace AlvaNex.ViewModels.Dismessa
 {
@@ -8,5 +9,11 @@ namespace AlvaNex.ViewModels.Dismessa
     public interface IDismessaCockpitViewModel
     {
         DismessaDeviceItemModel DismessaDeviceItem { get; }
+
+        DismessaDeviceItemModel DismessaDeviceItemCopy { get; }
+
+        AsyncCommand<string> NavigateToConfigurationDetailCommand { get; }
+
+        AsyncCommand SaveCommand { get; }
     }
 }

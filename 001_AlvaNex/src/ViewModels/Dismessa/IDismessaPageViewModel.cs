@@ -6,5 +6,11 @@ namespace AlvaNex.ViewModels.Dismessa
     public interface IDismessaPageViewModel
     {
         AsyncCommand<NavigationItemModel> NavigateCommand { get; }
+
+        AsyncCommand NavigateToDismessaLogCommand { get; }
+
+        AsyncCommand ShareCommand { get; }
+
+        bool IsBusy { get; }
     }
 }

@@ -220,7 +220,7 @@ namespace AlvaNex.ViewModels.Documents
             navigationParams.Add("DocumentFilePath", pdfLink);
             navigationParams.Add("DocumentPageNumber", pageNumber);
             navigationParams.Add("DocumentHighlightedText", highlightedText);
-            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Pages.Documents.DocumentViewPage), navigationParams);
+            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Views.Documents.DocumentViewPage), navigationParams);
         }
 
         public override void OnNavigatedTo(INavigationParameters parameters)

@@ -189,7 +189,7 @@ namespace AlvaNex.ViewModels.Documents
                 { "DocumentFilter", OriginalFilterItems },
                 { "DocumentSelectedFilter", SelectedFilterItems }
             };
-            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Pages.Documents.DocumentSearchFilterPage), navigationParams);
+            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Views.Documents.DocumentSearchFilterPage), navigationParams);
         }
 
         private async Task OnItemTapped(SearchResultItemEntity item)
@@ -238,7 +238,7 @@ namespace AlvaNex.ViewModels.Documents
             navigationParams.Add("DocumentFilePath", pdfLink);
             navigationParams.Add("DocumentPageNumber", pageNumber);
             navigationParams.Add("DocumentHighlightedText", highlightedText);
-            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Pages.Documents.DocumentViewPage), navigationParams);
+            await NavigationUtilities.NavigateAsync(NavigationService, nameof(Views.Documents.DocumentViewPage), navigationParams);
         }
 
         /// <summary>

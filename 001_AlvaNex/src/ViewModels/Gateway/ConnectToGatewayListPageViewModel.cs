@@ -11,7 +11,7 @@ using AlvaNex.ItemModels;
 using AlvaNex.Events;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Common.Utilities;
-using AlvaNex.Pages.Gateway;
+using AlvaNex.Views.Gateway;
 using Prism.Events;
 
 namespace AlvaNex.ViewModels.Gateway
@@ -186,7 +186,7 @@ namespace AlvaNex.ViewModels.Gateway
                 { NavigationConstants.PageNameParameter, _pageNameParam }
             };
             INavigationResult result = await NavigationUtilities.NavigateAsync(NavigationService,
-                                                                             nameof(Pages.Gateway.GatewaySubPage),
+                                                                             nameof(GatewaySubPage),
                                                                              parameters,
                                                                              animated: true);
 

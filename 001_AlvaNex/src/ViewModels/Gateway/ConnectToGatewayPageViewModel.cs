@@ -13,7 +13,7 @@ using AlvaNex.Common.Utilities.Abstractions;
 using AlvaNex.ItemModels;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.Services;
-using AlvaNex.Pages.Gateway;
+using AlvaNex.Views.Gateway;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Common.Utilities;
 using Plugin.Permissions.Abstractions;

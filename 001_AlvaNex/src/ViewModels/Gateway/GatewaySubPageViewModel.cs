@@ -224,7 +224,7 @@ namespace AlvaNex.ViewModels.Gateway
                         {
                             UserDialogs.ShowLoading(AppResources.Alert_Message_Loading);
 
-                            await _parameterDataCacheManager.GetAndCacheParameters(shouldWaitForAWhileForDevice: false,
+                            await _parameterDataCacheManager.GetAndCacheParameters(restartDevice: false,
                                 (ex) => UserDialogs.Alert(ex.ToString()));
 
                             UserDialogs.HideLoading();
@@ -338,7 +338,7 @@ namespace AlvaNex.ViewModels.Gateway
             {
                 UserDialogs.ShowLoading(AppResources.Alert_Message_Loading);
 
-                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(shouldWaitForAWhileForDevice: false,
+                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(restartDevice: false,
                     (ex) => UserDialogs.Alert(ex.ToString()));
 
                 // When the parameters or the communication data are missing, nothing is published.
@@ -473,7 +473,7 @@ namespace AlvaNex.ViewModels.Gateway
             {
                 UserDialogs.ShowLoading(AppResources.Alert_Message_Loading);
 
-                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(shouldWaitForAWhileForDevice: false,
+                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(restartDevice: false,
                     (ex) => UserDialogs.Alert(ex.ToString()));
 
                 if (parameterDataCache != null && parameterDataCache.Item1 != null && parameterDataCache.Item2 != null)
@@ -604,7 +604,7 @@ namespace AlvaNex.ViewModels.Gateway
             {
                 UserDialogs.ShowLoading(AppResources.Alert_Message_Loading);
 
-                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(shouldWaitForAWhileForDevice: false,
+                var parameterDataCache = await _parameterDataCacheManager.GetAndCacheParameters(restartDevice: false,
                     (ex) => UserDialogs.Alert(ex.ToString()));
 
                 if (parameterDataCache != null && parameterDataCache.Item1 != null && parameterDataCache.Item2 != null)

@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using AlvaNex.Extensions;
+using AlvaNex.Managers.Extensions;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.ViewModels.Abstractions;
 using Plugin.BluetoothLE;

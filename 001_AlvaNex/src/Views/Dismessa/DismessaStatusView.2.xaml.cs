@@ -7,11 +7,10 @@ using Xamarin.Forms.Xaml;
 
 namespace AlvaNex.Views.Dismessa
 {
-    [ExcludeFromCodeCoverage]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DismessaStatusView : ContentView
     {
-        public DismessaStatusView()
+        private void InitializeComponent()
         {
             // The auto column sizes to the widest caption, and the star column gives the values
             // the remaining width.

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 namespace AlvaNex.Views.InitialStartup
 {
     [ExcludeFromCodeCoverage]
-    [XamlFilePath("Views/InitialStartup/InitialStartupForm4PumpAndMotorConfigurationPage.xaml")]
     public partial class InitialStartupForm4PumpAndMotorConfigurationPage : MobileContentPageBase
     {
         public InitialStartupForm4PumpAndMotorConfigurationPage()

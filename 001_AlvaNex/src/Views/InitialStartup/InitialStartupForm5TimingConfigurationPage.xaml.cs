@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using AlvaNex.ViewModels.Base;
 using AlvaNex.ViewModels.InitialStartup;
 using Xamarin.Forms.Xaml;
 

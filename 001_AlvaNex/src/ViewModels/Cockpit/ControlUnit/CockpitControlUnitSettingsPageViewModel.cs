@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using AlvaNex.Common.PageModels.Cockpit.ControlUnit;
 using AlvaNex.Common.Utilities.Abstractions;
-using AlvaNex.Common.Utilities.Extensions;
 using AlvaNex.Events;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Managers.Abstractions;

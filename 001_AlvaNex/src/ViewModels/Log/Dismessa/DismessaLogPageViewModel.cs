@@ -13,7 +13,6 @@ using ReactiveUI;
 using Xamarin.CommunityToolkit.ObjectModel;
 using DynamicData;
 using Xamarin.Forms;
-using AlvaNex.Common.Tsp;
 
 namespace AlvaNex.ViewModels.Log.Dismessa
 {

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using AlvaNex.Common.Utilities;
 using AlvaNex.Common.Utilities.Abstractions;
-using AlvaNex.Common.Utilities.Constants;
 using AlvaNex.ViewModels.Dismessa;
 using Prism.Navigation;
 using Xamarin.CommunityToolkit.ObjectModel;

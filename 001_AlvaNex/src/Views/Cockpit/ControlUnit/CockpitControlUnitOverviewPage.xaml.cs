@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 namespace AlvaNex.Views.Cockpit.ControlUnit
 {
     [ExcludeFromCodeCoverage]
-    [XamlFilePath("Views/Cockpit/ControlUnit/CockpitControlUnitOverviewPage.xaml")]
     public partial class CockpitControlUnitOverviewPage : ContentView
     {
         public CockpitControlUnitOverviewPage() {

@@ -10,6 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using AlvaNex.Common.Utilities;
 using AlvaNex.CustomControls;
+using PositionChangedEventArgs = AlvaNex.CustomControls.PositionChangedEventArgs;
 using AlvaNex.ViewModels.Log.ControlUnit;
 
 using AlvaNex.Localization.Resources;

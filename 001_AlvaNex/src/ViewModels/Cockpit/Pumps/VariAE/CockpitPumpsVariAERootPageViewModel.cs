@@ -303,7 +303,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                 this.LostConnectionAlertDialog = null;
                 this.EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                 {
-                    Menu = HamburgerMenuValue.Home,
+                    Menu = Common.Enum.HamburgerMenuValue.Home,
                     Parameters = null
                 });
                 
@@ -312,7 +312,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
                     this.LostConnectionAlertDialog = null;
                     this.EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Publish(new HamburgerMenuModel
                     {
-                        Menu = HamburgerMenuValue.Home,
+                        Menu = Common.Enum.HamburgerMenuValue.Home,
                         Parameters = null
                     });
                 }

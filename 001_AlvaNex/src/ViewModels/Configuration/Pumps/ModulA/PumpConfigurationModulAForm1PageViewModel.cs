@@ -11,7 +11,7 @@ using AlvaNex.Localization.Resources;
 using AlvaNex.Managers;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.Providers;
-using AlvaNex.Views.Configuration.Pump.ModulA;
+using AlvaNex.Views.Configuration.Pumps.ModulA;
 using Humanizer;
 using Plugin.BluetoothLE;
 using Prism.Commands;

@@ -11,7 +11,6 @@ using AlvaNex.Localization.Resources;
 using AlvaNex.Managers;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.Services;
-using AlvaNex.ViewModels.Configuration.Base;
 using Humanizer;
 using Prism.Commands;
 using Prism.Events;

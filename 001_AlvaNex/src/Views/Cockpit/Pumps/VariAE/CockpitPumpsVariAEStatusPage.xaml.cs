@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace AlvaNex.Views.Cockpit.Pumps.VariAE
 {
     [ExcludeFromCodeCoverage]
-    [XamlFilePath("Views/Cockpit/Pumps/VariAE/CockpitPumpsVariAEStatusPage.xaml")]
     public partial class CockpitPumpsVariAEStatusPage : ContentView
     {
         public CockpitPumpsVariAEStatusPage()

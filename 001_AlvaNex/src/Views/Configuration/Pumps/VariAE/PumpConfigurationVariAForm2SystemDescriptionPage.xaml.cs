@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AlvaNex.Views.Configuration.Pumps.VariAE
 {
-    [XamlFilePath("Views/Configuration/Pumps/VariAE/PumpConfigurationVariAForm2SystemDescriptionPage.xaml")]
     [ExcludeFromCodeCoverage]
     public partial class PumpConfigurationVariAForm2SystemDescriptionPage : MobileContentPageBase
     {

@@ -1,7 +1,0 @@
-namespace AlvaNex.Services
-{
-    public interface ICrossMultilingualService
-    {
-        void SetCurrentLanguage(string language);
-    }
-}

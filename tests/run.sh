@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Builds everything, starts the stand-in services the tests talk to, runs every test, stops the services.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build AlvaNex.sln -v q -nologo
+dotnet stubs/WebServer/bin/Debug/net10.0/AlvaNex.WebServer.dll --urls http://127.0.0.1:5080 > /tmp/alvanex-webserver.log 2>&1 &
+web=$!
+trap 'kill $web 2>/dev/null || true' EXIT
+for _ in $(seq 1 50); do
+  curl -sf http://127.0.0.1:5080/uploads/tx_pumpexchange/1.0/sortiment.json > /dev/null && break
+  sleep 0.2
+done
+dotnet test tests/AlvaNex.Tests.csproj --no-build -v q -nologo --logger "console;verbosity=normal"
