@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using AlvaNex.Phone;
 using Xamarin.Forms;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace AlvaNex.Tests
 {
     /// <summary>Drives the app the way a user does: finds what is on the screen and taps it.</summary>
@@ -21,6 +23,27 @@ namespace AlvaNex.Tests
 
         public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
             root.Descendants().OfType<T>().FirstOrDefault(e => match == null || match(e));
+
+        /// <summary>Opens the hamburger menu's entry with the given title, as the user taps it.</summary>
+        public static Task TapMenu(this PhoneHost host, string title) =>
+            host.Tap(((MasterDetailPage)Application.Current.MainPage).Master, title);
+
+        /// <summary>Waits for Home after the start and closes the start popups (terms, news) as the user does.</summary>
+        public static async Task<PhoneHost> StartAtHome(string dataFolder = null, string region = "de-CH")
+        {
+            var host = Start(dataFolder, region);
+            if (!await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.HomePage && host.CurrentPopup is AlvaNex.CustomControls.DialogAlertSingleContent))
+            {
+                throw new InvalidOperationException("Home with the terms did not appear: " + await host.OnMain(host.DescribeScreen));
+            }
+            while (await host.OnMain(() => host.CurrentPopup) is Rg.Plugins.Popup.Pages.PopupPage popup)
+            {
+                var button = await host.OnMain(() => Find<Button>(popup));
+                await host.OnMain(() => ((IButtonController)button).SendClicked());
+                await host.WaitFor(() => host.CurrentPopup != popup);
+            }
+            return host;
+        }
 
         /// <summary>Taps the button, or the view with a tap gesture, whose text is the given one.</summary>
         public static Task Tap(this PhoneHost host, Element root, string text) => host.OnMain(() =>
