@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using AlvaNex.Localization.Resources;
 using AlvaNex.Phone;
 using Xamarin.Forms;
 
@@ -28,8 +29,11 @@ namespace AlvaNex.Tests
         public static Task TapMenu(this PhoneHost host, string title) =>
             host.Tap(((MasterDetailPage)Application.Current.MainPage).Master, title);
 
-        /// <summary>Waits for Home after the start and closes the start popups (terms, news) as the user does.</summary>
-        public static async Task<PhoneHost> StartAtHome(string dataFolder = null, string region = "de-CH")
+        /// <summary>
+        /// Waits for Home after the start and closes the start popups (terms, news) as the user does; the
+        /// catalogue-update offer is declined, or accepted (and its result closed) with acceptUpdate.
+        /// </summary>
+        public static async Task<PhoneHost> StartAtHome(string dataFolder = null, string region = "de-CH", bool acceptUpdate = false)
         {
             var host = Start(dataFolder, region);
             if (!await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.HomePage && host.CurrentPopup is AlvaNex.CustomControls.DialogAlertSingleContent))
@@ -38,8 +42,14 @@ namespace AlvaNex.Tests
             }
             while (await host.OnMain(() => host.CurrentPopup) is Rg.Plugins.Popup.Pages.PopupPage popup)
             {
-                var button = await host.OnMain(() => Find<Button>(popup));
+                var text = popup is AlvaNex.CustomControls.DialogAlert
+                    ? (acceptUpdate ? AppResources.PumpReplacement_Update_Popup_Update : AppResources.PumpReplacement_Update_Popup_Cancel) : null;
+                var button = await host.OnMain(() => Find<Button>(popup, b => text == null || b.Text == text));
                 await host.OnMain(() => ((IButtonController)button).SendClicked());
+                if (acceptUpdate && text != null)
+                {
+                    await host.WaitFor(() => host.CurrentPopup is AlvaNex.CustomControls.DialogAlertSingle d && d.Title == AppResources.PumpReplacement_Update_Popup_Title, 60000);
+                }
                 await host.WaitFor(() => host.CurrentPopup != popup);
             }
             return host;

@@ -5,9 +5,17 @@ cd "$(dirname "$0")/.."
 dotnet build AlvaNex.sln -v q -nologo
 dotnet stubs/WebServer/bin/Debug/net10.0/AlvaNex.WebServer.dll --urls http://127.0.0.1:5080 > /tmp/alvanex-webserver.log 2>&1 &
 web=$!
-trap 'kill $web 2>/dev/null || true' EXIT
+blobs=$(mktemp -d)
+stubs/FirmwareBlobSetup/node_modules/.bin/azurite-blob --blobHost 127.0.0.1 --blobPort 10000 --location "$blobs" --skipApiVersionCheck --disableTelemetry --silent > /tmp/alvanex-azurite.log 2>&1 &
+blob=$!
+trap 'kill $web $blob 2>/dev/null || true; rm -rf "$blobs"' EXIT
 for _ in $(seq 1 50); do
   curl -sf http://127.0.0.1:5080/uploads/tx_pumpexchange/1.0/sortiment.json > /dev/null && break
   sleep 0.2
 done
+for _ in $(seq 1 150); do
+  curl -s -o /dev/null http://127.0.0.1:10000/ && break
+  sleep 0.2
+done
+dotnet stubs/FirmwareBlobSetup/bin/Debug/net10.0/AlvaNex.FirmwareBlobSetup.dll > /dev/null
 dotnet test tests/AlvaNex.Tests.csproj --no-build -v q -nologo --logger "console;verbosity=normal"

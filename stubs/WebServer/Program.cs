@@ -28,6 +28,8 @@ var jsonOptions = new JsonSerializerOptions(JsonSerializerDefaults.Web);
 string DataFile(string name) => Path.Combine(dataFolder, name);
 string BaseUrl(HttpRequest request) => $"{request.Scheme}://{request.Host}";
 List<Document> Documents() => JsonSerializer.Deserialize<List<Document>>(File.ReadAllText(DataFile("documents.json")), jsonOptions);
+// The one document portal served; requests for another portal are not found.
+const string Portal = "2025044";
 
 // Pump catalogue: Last-Modified is the sortiment file's last-write time, so touching the file offers a newer catalogue.
 app.MapGet("/uploads/tx_pumpexchange/1.0/sortiment.json", () =>
@@ -50,6 +52,10 @@ app.MapGet("/uploads/tx_pumpexchange/1.0/exchange_{market}.json", (string market
 app.MapPost("/service/json/portal/search", async (HttpRequest request) =>
 {
     var form = await request.ReadFormAsync();
+    if (form["portal"] != Portal)
+    {
+        return Results.NotFound();
+    }
     var documents = Documents();
     var known = documents.SelectMany(x => x.Filters()).GroupBy(x => x.Id, StringComparer.OrdinalIgnoreCase)
         .ToDictionary(x => x.Key, x => x.First(), StringComparer.OrdinalIgnoreCase);
@@ -82,19 +88,24 @@ app.MapPost("/service/json/portal/search", async (HttpRequest request) =>
 
 app.MapGet("/service/json/catalog/details", (string catalog, HttpRequest request) =>
 {
-    var document = Documents().FirstOrDefault(x => x.CatalogId?.ToString() == catalog);
+    var document = request.Query["portal"] == Portal ? Documents().FirstOrDefault(x => x.CatalogId?.ToString() == catalog) : null;
     return document == null
         ? Results.NotFound()
         : Results.Json(new { catalogId = document.CatalogId, name = document.Name, catalogDownloadUrl = $"{BaseUrl(request)}/pdf/{document.File}?catalog={catalog}" });
 });
 
-// A one-page PDF naming the document, and the same small preview picture for every listed image.
-app.MapGet("/pdf/{file}", (string file) =>
+// A one-page PDF naming the document (a download link, with a query, redirects to the file's own address),
+// and the same small preview picture for every listed image.
+app.MapGet("/pdf/{file}", (string file, HttpRequest request) =>
 {
     var document = Documents().FirstOrDefault(x => x.File == file);
     if (document == null)
     {
         return Results.NotFound();
+    }
+    if (request.QueryString.HasValue)
+    {
+        return Results.Redirect($"/pdf/{file}");
     }
 
     var pdf = $"%PDF-1.4\n% {document.Name}\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n"

@@ -60,6 +60,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
     private MasterNavigationItemModel _selectedMasterDetailItem;
     private ObservableCollection<MasterNavigationItemModel> _masterDetailItems;
     private bool _isBleConnected;
+    private bool _isConnectionPublished;
 
     protected internal MasterNavigationItemModel BleMenuItem;
 
@@ -422,6 +423,8 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
             return;
         }
 
+        await SubscribeConnectionStatus();
+
         if (IsBleConnected || IsDismessaDeviceConnected)
         {
             // The manual-disconnect flag is saved before the devices are cancelled, so code that
@@ -508,20 +511,14 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                         return;
                     }
 
-                    // Either a BLE device from the manager or a true value from the Dismessa
-                    // subject counts as connected. Awaiting the subject takes its next or
-                    // completing value, so this tick waits until that value arrives.
+                    // Either a BLE device from the manager or the Dismessa state last sent by
+                    // DismessaManager (OnNextDismessaConnection) counts as connected.
                     IsBleConnected = (await _bleManager.GetConnectedDevice()) != null ||
-                                     await _dismessaDeviceModel.DismessaIsConnectedSubject;
+                                     IsDismessaDeviceConnected;
 
-                    // Only the connected case publishes here; a drop to false on a tick updates
-                    // IsBleConnected but publishes no ConnectionLostEvent and leaves the menu
-                    // title as it was.
-                    if (IsBleConnected)
-                    {
-                        PublishConnectionEventWhenBleConnectionChanged();
-                        SetBleMenuItemTitle();
-                    }
+                    // A change either way publishes its event once and updates the menu title.
+                    PublishConnectionEventWhenBleConnectionChanged();
+                    SetBleMenuItemTitle();
 
                     // Release must run for every tick that got the semaphore; an exception thrown
                     // above this line would leave the count at zero and every later tick would
@@ -533,7 +530,14 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
 
     private void PublishConnectionEventWhenBleConnectionChanged()
     {
-        if (IsBleConnected || IsDismessaDeviceConnected)
+        // Only a change of state is published, so a start without a device shows no lost popup.
+        if (_isConnectionPublished == (IsBleConnected || IsDismessaDeviceConnected))
+        {
+            return;
+        }
+
+        _isConnectionPublished = IsBleConnected || IsDismessaDeviceConnected;
+        if (_isConnectionPublished)
         {
             EventAggregator.GetEvent<ConnectionEstablishedEvent>().Publish();
             return;
@@ -597,9 +601,6 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 temporalNavigationParams.Add("ParameterCharacteristics", mapResult.Item2);
                 temporalNavigationParams.Add("PumpLogRootModel", pumpLogModel);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
-                // The same key is added twice; Prism navigation parameters keep a list of pairs,
-                // so both entries are present and a lookup returns the first.
-                temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
                 break;
             }
             case PumpConfigurationModulAWizardModel pumpConfigurationModulAWizardModel:
@@ -616,7 +617,6 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 temporalNavigationParams.Add("InitialParameters", demoModeExternalParameters);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
                 temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
-                temporalNavigationParams.Add(nameof(PumpConfigurationModulAWizardModel), pumpConfigurationModulAWizardModel);
                 break;
             }
 
@@ -626,7 +626,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 var initCommunication = new InitCommunicationTExternalEntity();
                 var pumpLogModelResult = _talrovelMasterDetailPageManager.MapPumpParametersToLogRootModel(pumpLogRootModel, demoModeLogEntries);
                 // A new InitCommunicationTExternalEntity is not filled in, so this profile ID is
-                // the default value until line 560 sets ModulA.
+                // the default value until it is set to ModulA below.
                 pumpLogModelResult.ProfileId = initCommunication.ProfileId;
                 temporalNavigationParams.Add(nameof(PumpLogRootModel), pumpLogModelResult);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
@@ -638,9 +638,6 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 cockpitPumpsModulARootModel = mapResult.Item1;
                 temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
                 temporalNavigationParams.Add("ParameterCharacteristics", mapResult.Item2);
-                // This adds the model passed in under the same key as line 556; with a list of
-                // pairs, the mapped result from line 556 is the one found first.
-                temporalNavigationParams.Add(nameof(PumpLogRootModel), pumpLogRootModel);
                 break;
             }
         }
@@ -841,8 +838,8 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                     var initParameters = result.Item2;
                     var initLogs = result.Item3;
 
-                    // This check is always true because line 748 already required Item1 to be
-                    // non-null.
+                    // This check is always true because the check above already required Item1 to
+                    // be non-null.
                     if (initCommunication != null)
                     {
                         var navigationParameters = new NavigationParameters();

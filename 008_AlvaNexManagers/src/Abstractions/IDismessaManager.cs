@@ -10,6 +10,8 @@ namespace AlvaNex.Managers.Abstractions
     {
         ISubject<bool> DismessaIsConnectedSubject { get; set; }
 
+        IDevice DismessaDevice { get; }
+
         Task SetDismessaDeviceAsync(IDevice device);
 
         Task<DismessaEntity> SetRecord(IEnumerable<Record> records);

@@ -34,7 +34,9 @@ namespace AlvaNex.ViewModels.Dismessa
 
         public virtual void CancelConnection()
         {
-            _dismessaManager.CancelConnection();
+            // Disconnect also runs for the other devices; with no Dismessa set there is nothing to cancel.
+            if (_dismessaManager.DismessaDevice != null)
+                _dismessaManager.CancelConnection();
         }
 
         public virtual async Task SendDummyDataAsync(IEnumerable<Record> records)

@@ -83,6 +83,9 @@ namespace AlvaNex.ViewModels.Documents
             get => _selectedFilterItems;
         }
 
+        // The search box takes the focus when the page opens.
+        public bool IsSearchFocus => true;
+
         public AsyncCommand BackCommand { get; }
 
         public AsyncCommand<SearchFilterEntity> SelectedFilterItemCommand { get; }

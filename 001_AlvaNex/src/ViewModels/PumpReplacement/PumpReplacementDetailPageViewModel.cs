@@ -319,8 +319,9 @@ namespace AlvaNex.ViewModels.PumpReplacement
             if (markets != null)
             {
                 var productLink = string.Empty;
-                // Only these five language codes produce a link; any other code leaves productLink
-                // empty and the product keeps whatever links it already had.
+                // Only these language codes produce a link (ES, which the EU market keeps, takes the
+                // EN one); any other code leaves productLink empty and the product keeps whatever
+                // links it already had.
                 switch (market.Item2)
                 {
                     case "DE":

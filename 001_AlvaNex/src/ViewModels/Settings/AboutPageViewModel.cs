@@ -95,6 +95,7 @@ namespace AlvaNex.ViewModels.Settings
             PopulateValues();
             // Reloaded on every visit, so the value saved by OnBack is shown on return.
             IsEshopIntroduced = _settingsManager.GetValue<bool>(nameof(IsEshopIntroduced));
+            IsDeveloperOptionsEnabled = _settingsManager.GetValue<bool>(nameof(IsDeveloperOptionsEnabled));
             MasterDetailItems = new ObservableCollection<MasterNavigationItemModel>();
         }
 

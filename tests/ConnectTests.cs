@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using AlvaNex.CustomControls;
+using AlvaNex.Localization.Resources;
+using AlvaNex.Phone;
+using AlvaNex.Phone.Devices;
+using AlvaNex.ViewModels.Gateway;
+using AlvaNex.Views;
+using AlvaNex.Views.Gateway;
+using Microsoft.AppCenter.Analytics;
+using Plugin.BluetoothLE;
+using Plugin.BluetoothLE.Simulation;
+using Xamarin.Forms;
+using Xunit;
+
+namespace AlvaNex.Tests
+{
+    /// <summary>J14 connect / disconnect and J33 lost connection, driven from the hamburger menu.</summary>
+    public class ConnectTests
+    {
+        private static SimulatedPeripheral Device(PhoneHost host, string name) => host.Devices.Single(d => d.Name == name);
+
+        /// <summary>The Connect / Disconnect menu item's text (read on the main thread, e.g. inside WaitFor).</summary>
+        private static string ConnectTitle() => Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master,
+            l => l.Text == AppResources.Hamburger_Menu_Connect || l.Text == AppResources.Hamburger_Menu_Disconnect).Text;
+
+        /// <summary>Taps the menu item, waits for the scan's list (7 s scan) and picks the device by its name.</summary>
+        private static async Task<ConnectToGatewayListPageViewModel> PickFromMenu(PhoneHost host, string menuTitle, string device)
+        {
+            await host.TapMenu(menuTitle);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage), await host.OnMain(host.DescribeScreen));
+            var list = await host.OnMain(() => (ConnectToGatewayListPageViewModel)host.CurrentPage.BindingContext);
+            await host.Tap(host.CurrentPage, device);
+            return list;
+        }
+
+        [Theory]
+        [InlineData("BRATEVEL CU-01", typeof(AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitRootPage))]
+        [InlineData("MODULA-D 02", typeof(AlvaNex.Views.Cockpit.Pumps.ModulA.CockpitPumpsModulARootPage))]
+        [InlineData("VARIA-E 03", typeof(AlvaNex.Views.Cockpit.Pumps.VariAE.CockpitPumpsVariAERootPage))]
+        [InlineData("DISMESSA 04", null)]
+        public async Task Connecting_from_the_menu_lists_the_devices_and_identifies_the_picked_one(string device, Type cockpit)
+        {
+            var host = await Ui.StartAtHome();
+            var telemetry = Analytics.TrackedEvents.Count;
+
+            // Cockpit with no device opens the connect flow, which then opens the cockpit of the device's kind;
+            // a Dismessa is identified by its name and custom service (Connect, no page named).
+            var list = await PickFromMenu(host, cockpit == null ? AppResources.Hamburger_Menu_Connect : AppResources.Hamburger_Menu_Cockpit, device);
+            Assert.Equal($"(4) {AppResources.ConnectToGateway_Devices_Found_Label}", list.DevicesFound);
+            Assert.Equal(new[] { "BRATEVEL CU-01", "DISMESSA 04", "MODULA-D 02", "VARIA-E 03" }, list.GatewayList.Select(g => g.Name).OrderBy(n => n));
+
+            if (cockpit != null)
+            {
+                Assert.True(await host.WaitFor(() => host.CurrentPage?.GetType() == cockpit, 30000), await host.OnMain(host.DescribeScreen));
+                Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "GatewaySubPage - CheckDeviceIfAllowed" && e.Value["IsConnected"] == "false");
+            }
+            else
+            {
+                Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Kind == DialogKind.Toast && d.Title == "Dismessa Device connected")));
+                Assert.Equal(256, Device(host, device).Mtu);
+            }
+            Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);
+            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+        }
+
+        [Fact]
+        public async Task Disconnect_from_the_menu_drops_the_device_and_the_item_reads_Connect_again()
+        {
+            var host = await Ui.StartAtHome();
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL CU-01");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+
+            await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
+
+            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect));
+            Assert.Equal(ConnectionStatus.Disconnected, Device(host, "BRATEVEL CU-01").Status);
+            Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_Message_BLE_ManualDisconnect));
+            Assert.Empty(host.Errors);
+        }
+
+        [Fact]
+        public async Task A_device_going_away_shows_the_lost_connection_popup_whose_OK_opens_Connect()
+        {
+            var host = await Ui.StartAtHome();
+            // No device yet: the start shows no lost-connection popup, so closing the start popups opens nothing.
+            Assert.False(await host.WaitFor(() => !(host.CurrentPage is HomePage), 1500));
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "MODULA-D 02");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+
+            Device(host, "MODULA-D 02").SwitchOff();
+
+            Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_MessageBody_BLE_LostConnection));
+            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect));
+            await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage));
+        }
+
+        [Fact]
+        public async Task Only_the_apps_devices_are_listed_a_foreign_link_does_not_block_and_a_device_without_the_service_is_refused()
+        {
+            var host = await Ui.StartAtHome();
+            host.Adapter.Add(new SimulatedPeripheral(null, Guid.NewGuid(), new byte[] { 0xC0, 0x07 }));
+            host.Adapter.Add(new SimulatedPeripheral(null, Guid.NewGuid(), new byte[] { 0xC0, 0x00 }));
+            host.Adapter.Add(new SimulatedPeripheral("BRATEVEL X-99", Guid.NewGuid()));
+            // Another app holds a device of another make on the standard service.
+            var foreign = new ControlUnitDevice("ACME SENSOR", Guid.NewGuid().ToString());
+            host.Adapter.Add(foreign);
+            foreign.Connect();
+
+            var list = await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL X-99");
+            Assert.Equal(6, list.GatewayList.Count);
+            Assert.Single(list.GatewayList, g => g.Name == null);
+
+            Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Message == AppResources.Alert_Message_BLE_NotCompatible)));
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage));
+            Assert.DoesNotContain(host.Dialogs.Log, d => d.Message == AppResources.Alert_Message_DeviceAlreadyConnected);
+        }
+    }
+}
