@@ -55,11 +55,11 @@ namespace AlvaNex.Tests
             if (cockpit != null)
             {
                 Assert.True(await host.WaitFor(() => host.CurrentPage?.GetType() == cockpit, 30000), await host.OnMain(host.DescribeScreen));
-                Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "GatewaySubPage - CheckDeviceIfAllowed" && e.Value["IsConnected"] == "false");
+                Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "GatewaySubPage - CheckDeviceIfAllowed" && e.Value?["IsConnected"] == "false");
             }
             else
             {
-                Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Kind == DialogKind.Toast && d.Title == "Dismessa Device connected")));
+                Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Kind == DialogKind.Toast && d.Message == "Dismessa Device connected")));
                 Assert.Equal(256, Device(host, device).Mtu);
             }
             Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);

@@ -5,7 +5,6 @@ using AlvaNex.CustomControls;
 using AlvaNex.Entities.DocumentSearch;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Phone;
-using AlvaNex.Views;
 using AlvaNex.Views.Documents;
 using DLToolkit.Forms.Controls;
 using Xamarin.Forms;
@@ -15,12 +14,12 @@ namespace AlvaNex.Tests
 {
     public class DocumentSearchTests
     {
-        private const string Server = "http://127.0.0.1:5085";
+        private const string Server = "http://127.0.0.1:5080";
 
         [Fact]
         public async Task Home_search_box_lists_documents_by_type_a_filter_narrows_them_and_a_tap_opens_the_resolved_pdf()
         {
-            var host = await StartOnHome();
+            var host = await Ui.StartAtHome();
             var box = await host.OnMain(() => Ui.Find<SearchControl>(host.CurrentPage));
             await host.OnMain(() => box.Text = " pump ");
             await host.OnMain(() => box.OnCompleteCommand.Execute(null));
@@ -47,7 +46,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task Typed_text_without_match_shows_no_results_and_without_network_no_internet_until_try_again()
         {
-            var host = await StartOnHome();
+            var host = await Ui.StartAtHome();
             await host.Tap(await host.OnMain(() => host.CurrentPage), AppResources.HomePage_Dashboard_Label_Documents);
             Assert.True(await host.WaitFor(() => host.CurrentPage is DocumentSearchPage && Results(host).Count == 12));
 
@@ -59,8 +58,12 @@ namespace AlvaNex.Tests
             Assert.True(await host.WaitFor(() => host.CurrentPage is DocumentSearchPage && Shown(host, AppResources.Document_Search_NoResultFound)));
 
             Xamarin.Essentials.PhoneStandIn.NetworkAvailable = false;
-            var chip = await host.OnMain(() => Ui.Find<Label>(host.CurrentPage, l => l.Text == "impeller").Parent as Grid);
-            await host.OnMain(() => ((TapGestureRecognizer)((View)chip.Children[1]).GestureRecognizers[0]).SendTapped((View)chip.Children[1]));
+            // The chip's clear icon removes the typed text and searches again.
+            await host.OnMain(() =>
+            {
+                var clear = (View)((Grid)Ui.Find<Label>(host.CurrentPage, l => l.Text == "impeller").Parent).Children[1];
+                ((TapGestureRecognizer)clear.GestureRecognizers[0]).SendTapped(clear);
+            });
             Assert.True(await host.WaitFor(() => Shown(host, AppResources.Document_Search_NoInternetConnection)));
             Assert.False(await host.OnMain(() => Shown(host, AppResources.Document_Search_NoResultFound)));
 
@@ -72,7 +75,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task Catalogue_picked_among_the_filters_opens_its_details_link_and_without_network_an_alert()
         {
-            var host = await StartOnHome();
+            var host = await Ui.StartAtHome();
             await host.TapMenu(AppResources.Hamburger_Menu_Documents);
             Assert.True(await host.WaitFor(() => host.CurrentPage is DocumentSearchPage && Results(host).Count == 12));
             await host.Tap(await host.OnMain(() => host.CurrentPage), AppResources.HomePage_Documents_Placeholder_Label_Search);
@@ -93,16 +96,6 @@ namespace AlvaNex.Tests
             Assert.True(await host.WaitFor(() => host.CurrentPage is DocumentViewPage));
             Assert.Equal($"{Server}/pdf/nexcirc-catalogue-en.pdf", await host.OnMain(() => Ui.Find<CustomWebView>(host.CurrentPage).Uri));
             Assert.True(await host.OnMain(() => Shown(host, "NexCirc circulation pumps catalogue")));
-        }
-
-        private static async Task<PhoneHost> StartOnHome()
-        {
-            var host = await Ui.StartAtHome();
-            AlvaNex.Common.Constants.WebServiceSettings.BaseUrlOverride = Server + "/"; // DEV
-            // The start's lost-connection popup (issue 7) leads to the Connect page; the user leaves it.
-            await host.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count > 0 ? Application.Current.MainPage.Navigation.PopModalAsync() : Task.CompletedTask);
-            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage));
-            return host;
         }
 
         private static FlowListView.FlowGroup[] Groups(PhoneHost host) =>

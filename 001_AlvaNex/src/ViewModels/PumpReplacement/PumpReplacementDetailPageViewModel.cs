@@ -330,6 +330,7 @@ namespace AlvaNex.ViewModels.PumpReplacement
                     case "IT":
                         productLink = markets.MarketLink.It.OriginalString;
                         break;
+                    case "ES":
                     case "EN":
                         productLink = markets.MarketLink.En.OriginalString;
                         break;

@@ -24,7 +24,7 @@ namespace AlvaNex.WebServices
             try
             {
                 var content = new List<KeyValuePair<string, string>>();
-                content.Add(new KeyValuePair<string, string>("portal", "YOUR_PORTAL_ID"));
+                content.Add(new KeyValuePair<string, string>("portal", "2025044"));
                 content.Add(new KeyValuePair<string, string>("filterBox", "#oxomi-search-filters"));
                 content.Add(new KeyValuePair<string, string>("filterBoxGroups", "brands,types,categories,tags,langs"));
                 content.Add(new KeyValuePair<string, string>("contentType", "catalogs,videos,galleries,items"));
