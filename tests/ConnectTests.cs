@@ -109,6 +109,7 @@ namespace AlvaNex.Tests
             var foreign = new ControlUnitDevice("ACME SENSOR", Guid.NewGuid().ToString());
             host.Adapter.Add(foreign);
             foreign.Connect();
+            Assert.True(await host.WaitFor(() => foreign.IsConnected));
 
             var list = await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL X-99");
             Assert.Equal(6, list.GatewayList.Count);

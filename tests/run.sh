@@ -2,6 +2,7 @@
 # Builds everything, starts the stand-in services the tests talk to, runs every test, stops the services.
 set -euo pipefail
 cd "$(dirname "$0")/.."
+[ -x stubs/FirmwareBlobSetup/node_modules/.bin/azurite-blob ] || npm install --no-save --prefix stubs/FirmwareBlobSetup azurite@3.37.0
 dotnet build AlvaNex.sln -v q -nologo
 dotnet stubs/WebServer/bin/Debug/net10.0/AlvaNex.WebServer.dll --urls http://127.0.0.1:5080 > /tmp/alvanex-webserver.log 2>&1 &
 web=$!
@@ -18,4 +19,11 @@ for _ in $(seq 1 150); do
   sleep 0.2
 done
 dotnet stubs/FirmwareBlobSetup/bin/Debug/net10.0/AlvaNex.FirmwareBlobSetup.dll > /dev/null
-dotnet test tests/AlvaNex.Tests.csproj --no-build -v q -nologo --logger "console;verbosity=normal"
+log=$(mktemp)
+status=0
+dotnet test tests/AlvaNex.Tests.csproj --no-build -v q -nologo --logger "console;verbosity=normal" | tee "$log" || status=$?
+passed=$(grep -oE '^ +Passed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1)
+failed=$(grep -oE '^ +Failed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1)
+echo "${passed:-0} passed, ${failed:-0} failed"
+rm -f "$log"
+exit $status

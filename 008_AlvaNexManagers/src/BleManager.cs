@@ -104,7 +104,7 @@ namespace AlvaNex.Managers
         public async Task<IDevice> GetConnectedDevice()
         {
             var services = GetAvailableServices();
-            var deviceNames = new List<string>() { "BRATEVEL", "MODULA", "MODULA-D", "VARIA", "VARIA-E", "VIVARA", "DISMESSA", "RASPBERRYPI", "" };
+            var deviceNames = new List<string>() { "BRATEVEL", "MODULA", "MODULA-D", "VARIA", "VARIA-E", "VIVARA", "DISMESSA", "RASPBERRYPI" };
 
             foreach (var service in services)
             {

@@ -196,7 +196,7 @@ namespace Prism.Navigation
                     throw new InvalidOperationException("There is no page to go back from.");
                 }
                 Invoke<INavigatedAware>(Leaf(popped), a => a.OnNavigatedFrom(navParams));
-                var revealed = VisibleLeaf(true);
+                var revealed = VisibleLeaf(popped is PopupPage);
                 if (revealed != null)
                 {
                     Invoke<INavigatedAware>(revealed, a => a.OnNavigatedTo(navParams));

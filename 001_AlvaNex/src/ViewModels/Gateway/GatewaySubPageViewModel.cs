@@ -303,7 +303,7 @@ namespace AlvaNex.ViewModels.Gateway
                 // The 2 second delay lets the shortened 300 ms progress animation finish visibly
                 // before the page moves on.
                 await Task.Delay(2000);
-                AppCenterService.TrackEvent($"GatewaySubPage - CheckDeviceIfAllowed", new Dictionary<string, string> { { "IsConnected", "false" } });
+                AppCenterService.TrackEvent($"GatewaySubPage - CheckDeviceIfAllowed", new Dictionary<string, string> { { "IsConnected", "true" } });
                 // The exit flow is started but not awaited. Exceptions from its back navigation do
                 // not surface here.
                 ExitCommand?.ExecuteAsync();
