@@ -60,7 +60,7 @@ namespace AlvaNex.Tests
             else
             {
                 Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Kind == DialogKind.Toast && d.Message == "Dismessa Device connected")));
-                Assert.Equal(256, Device(host, device).Mtu);
+                Assert.True(await host.WaitFor(() => Device(host, device).Mtu == 256));
             }
             Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);
             Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));

@@ -186,6 +186,7 @@ namespace AlvaNex
             containerRegistry.RegisterForNavigation<AppSettingsPage>();
             containerRegistry.RegisterForNavigation<DeveloperOptionPage>();
             containerRegistry.RegisterForNavigation<InitialStartupForm1CustomerInfoPage>();
+            containerRegistry.RegisterForNavigation<InitialStartupForm2SystemDataConfigurationPage>();
             containerRegistry.RegisterForNavigation<InitialStartupForm3LevelProbeConfigurationPage>();
             containerRegistry.RegisterForNavigation<InitialStartupForm4PumpAndMotorConfigurationPage>();
             containerRegistry.RegisterForNavigation<InitialStartupForm5TimingConfigurationPage>();
@@ -201,6 +202,7 @@ namespace AlvaNex
             containerRegistry.RegisterForNavigation<Views.Configuration.Pumps.VariAE.PumpConfigurationVariAForm2SystemDescriptionPage>();
             containerRegistry.RegisterForNavigation<Views.Log.ControlUnit.ControlUnitLogRootPage>();
             containerRegistry.RegisterForNavigation<Views.Log.Pumps.PumpLogRootPage>();
+            containerRegistry.RegisterForNavigation<Views.Dismessa.DismessaPage>();
             containerRegistry.RegisterForNavigation<Views.Log.Dismessa.DismessaRootPage>();
             containerRegistry.RegisterForNavigation<Views.Dismessa.DismessaConfigurationDetailPage, DismessaConfigurationDetailViewModel>();
             containerRegistry.RegisterForNavigation<StartFirmwareUpdatePopupPage>();

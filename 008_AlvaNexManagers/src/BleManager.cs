@@ -400,7 +400,7 @@ namespace AlvaNex.Managers
                 }
 
                 outdatedParameter.Value = currentParameter.Value;
-                // A later entry with UnitNone keeps the unit already known instead of blanking it.
+                // A later entry with UnknownUnit keeps the unit already known instead of blanking it.
                 if (currentParameter.Unit != ExternalUnitTValue.UnknownUnit)
                 {
                     outdatedParameter.Unit = currentParameter.Unit;

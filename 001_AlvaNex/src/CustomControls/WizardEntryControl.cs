@@ -3,13 +3,16 @@ using Xamarin.Forms;
 namespace AlvaNex.CustomControls
 {
     /// <summary>
-    /// A wizard text field: two-way Text, a length limit, and a red border while IsError is set.
+    /// A wizard text field: two-way Text, and IsError (told back to the view model, red border) while the text is
+    /// longer than MaximumTextLength (32, the control unit's text length, unless set).
     /// </summary>
     public class WizardEntryControl : ContentView
     {
-        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(WizardEntryControl), string.Empty, BindingMode.TwoWay);
-        public static readonly BindableProperty MaximumTextLengthProperty = BindableProperty.Create(nameof(MaximumTextLength), typeof(int), typeof(WizardEntryControl), int.MaxValue);
-        public static readonly BindableProperty IsErrorProperty = BindableProperty.Create(nameof(IsError), typeof(bool), typeof(WizardEntryControl), false,
+        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(WizardEntryControl), string.Empty, BindingMode.TwoWay,
+            propertyChanged: (bindable, oldValue, newValue) => ((WizardEntryControl)bindable).CheckLength());
+        public static readonly BindableProperty MaximumTextLengthProperty = BindableProperty.Create(nameof(MaximumTextLength), typeof(int), typeof(WizardEntryControl), 32,
+            propertyChanged: (bindable, oldValue, newValue) => ((WizardEntryControl)bindable).CheckLength());
+        public static readonly BindableProperty IsErrorProperty = BindableProperty.Create(nameof(IsError), typeof(bool), typeof(WizardEntryControl), false, BindingMode.TwoWay,
             propertyChanged: (bindable, oldValue, newValue) => ((WizardEntryControl)bindable)._frame.BorderColor = WizardInput.BorderColor((bool)newValue));
 
         private readonly Frame _frame;
@@ -18,9 +21,10 @@ namespace AlvaNex.CustomControls
         {
             var entry = new WizardEntry();
             entry.SetBinding(Entry.TextProperty, new Binding(nameof(Text), BindingMode.TwoWay, source: this));
-            entry.SetBinding(InputView.MaxLengthProperty, new Binding(nameof(MaximumTextLength), source: this));
             Content = _frame = WizardInput.Frame(entry);
         }
+
+        private void CheckLength() => IsError = (Text?.Length ?? 0) > MaximumTextLength;
 
         public string Text
         {

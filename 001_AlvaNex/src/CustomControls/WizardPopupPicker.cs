@@ -75,6 +75,12 @@ namespace AlvaNex.CustomControls
 
         private void ShowText()
         {
+            // A list filled after it was handed over (it sends no change notice) is read again.
+            if (_picker.Items.Count != (ItemsSource?.Count ?? 0))
+            {
+                _picker.ItemsSource = null;
+                _picker.ItemsSource = ItemsSource;
+            }
             _picker.SelectedIndex = ItemsSource?.IndexOf(Text) ?? -1;
         }
     }

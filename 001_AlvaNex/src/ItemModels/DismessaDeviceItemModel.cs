@@ -663,8 +663,8 @@ namespace AlvaNex.ItemModels
                 case RecordId.PumpSupport: PumpSupport = record.RecordValue.Ui8; break;
                 case RecordId.Pump1AutoMode: Pump1AutoMode = record.RecordValue.Ui8; break;
                 case RecordId.Pump2AutoMode: Pump2AutoMode = record.RecordValue.Ui8; break;
-                case RecordId.Pump1DelayTime: Pump1DelayTime = record.RecordValue.Ui32; break;
-                case RecordId.Pump2DelayTime: Pump2DelayTime = record.RecordValue.Ui32; break;
+                case RecordId.Pump1DelayTime: Pump1DelayTime = record.RecordValue.Ui8; break;
+                case RecordId.Pump2DelayTime: Pump2DelayTime = record.RecordValue.Ui8; break;
                 case RecordId.ButtonLock: ButtonLock = record.RecordValue.Ui8; break;
                 // Only this path and a direct UtcTime assignment refresh UtcTimeDisplay.
                 case RecordId.UtcTime: UtcTime = record.RecordValue.Ui32; break;

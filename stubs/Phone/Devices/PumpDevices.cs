@@ -1,5 +1,6 @@
 // Simulated devices of the phone stand-in: a ModulA pump and a VariA-E pump (standard service, modulA / variA ids).
 using System;
+using System.Linq;
 using AlvaNex.Common.Enum.External;
 using M = AlvaNex.Common.Enum.External.ExternalPumpModulAParameterIdValue;
 using V = AlvaNex.Common.Enum.External.ExternalPumpVariAParameterIdValue;
@@ -59,11 +60,12 @@ namespace AlvaNex.Phone.Devices
         };
     }
 
-    /// <summary>Streams the ids the VariA-E models bind (0-20, 23-30, 62).</summary>
+    /// <summary>Streams the ids the VariA-E models bind (0-20, 23-30, 62); the wizard's settings only when they change.</summary>
     public sealed class VariADevice : StandardDevice
     {
         public VariADevice(string name = "VARIA-E 03", string uuid = "5A1B0C00-0000-4000-8000-000000000003")
-            : base(name, Guid.Parse(uuid), 3, ExternalComProfileValue.VariA, Parameters, Logs, (int)V.CmdSystemConfirmAlarm, (int)V.CurrentAlarm)
+            : base(name, Guid.Parse(uuid), 3, ExternalComProfileValue.VariA, Parameters, Logs, (int)V.CmdSystemConfirmAlarm, (int)V.CurrentAlarm,
+                new[] { V.Time, V.ControlType, V.NominalValue, V.SignalOrigin, V.TypeOfOperation, V.KeyLock, V.PumpNumber }.Select(v => (int)v))
         {
         }
 

@@ -13,7 +13,8 @@ namespace AlvaNex.Phone.Devices
 {
     /// <summary>
     /// Once the app switches notifications on, the device sends the init frame, one frame per parameter and one per log
-    /// entry, then keeps cycling through its parameters (FramesPerTick every Period), values it changed first.
+    /// entry, then keeps cycling through its parameters (FramesPerTick every Period), values it changed first; settings
+    /// named in sentOnChange are left out of the cycle and sent only when they change.
     /// Writes (parameters_t) are applied by id and show in later frames; the write itself gets no notification.
     /// </summary>
     public abstract class StandardDevice : SimulatedPeripheral
@@ -30,6 +31,7 @@ namespace AlvaNex.Phone.Devices
         private readonly int _idField;
         private readonly ExternalComProfileValue _profile;
         private readonly List<ParameterSpec> _specs;
+        private readonly List<ParameterSpec> _cycled;
         private readonly List<LogSpec> _logs;
         private readonly int _confirmAlarmId;
         private readonly int _alarmId;
@@ -43,11 +45,12 @@ namespace AlvaNex.Phone.Devices
         /// <param name="idField">parameter_t id field: 1 controlUnit, 2 modulA, 3 variA.</param>
         /// <param name="confirmAlarmId">command id that, written non-zero, clears the current alarm (alarmId).</param>
         protected StandardDevice(string name, Guid uuid, int idField, ExternalComProfileValue profile, IEnumerable<ParameterSpec> parameters,
-            IEnumerable<LogSpec> logs, int confirmAlarmId, int alarmId) : base(name, uuid)
+            IEnumerable<LogSpec> logs, int confirmAlarmId, int alarmId, IEnumerable<int> sentOnChange = null) : base(name, uuid)
         {
             _idField = idField;
             _profile = profile;
             _specs = parameters.ToList();
+            _cycled = _specs.Where(s => sentOnChange?.Contains(s.Id) != true).ToList();
             _logs = logs.ToList();
             _confirmAlarmId = confirmAlarmId;
             _alarmId = alarmId;
@@ -150,9 +153,9 @@ namespace AlvaNex.Phone.Devices
                 }
                 var ids = _pending.ToList();
                 _pending.Clear();
-                for (var i = 0; i < FramesPerTick; i++, _cursor = (_cursor + 1) % _specs.Count)
+                for (var i = 0; i < FramesPerTick; i++, _cursor = (_cursor + 1) % _cycled.Count)
                 {
-                    ids.Add(_specs[_cursor].Id);
+                    ids.Add(_cycled[_cursor].Id);
                 }
                 foreach (var id in ids)
                 {

@@ -227,6 +227,19 @@ namespace AlvaNex.ViewModels.Dismessa
             set => SetProperty(ref _isSensorThresholdPositionHighSaved, value);
         }
 
+        /// <summary>
+        /// A section of the configuration tab has nothing left to send once all its settings are
+        /// saved; it then shows the disabled add icon.
+        /// </summary>
+        public bool IsReadyToAddPressureSensor => IsPressureSensorResolutionSaved;
+
+        public bool IsReadyToAddFloatSensor => IsSensorThresholdPositionLowSaved && IsSensorThresholdPosition1Saved &&
+                                               IsSensorThresholdPosition2Saved && IsSensorThresholdPositionHighSaved;
+
+        public bool IsReadyToAddPumpsDelay => IsPump1DelayTimeSaved && IsPump2DelayTimeSaved;
+
+        public bool IsReadyToAddRelaysConfig => IsRelay1Saved && IsRelay2Saved && IsRelay3Saved && IsRelay4Saved;
+
         public bool IsPump1Busy
         {
             get => _isPump1Busy;
@@ -397,15 +410,16 @@ namespace AlvaNex.ViewModels.Dismessa
             }
         }
         /// <summary>
-        /// Periodic refresh reads only the status, water level range and the two pump statuses,
-        /// keeping each timer tick short.
+        /// Periodic refresh reads only the status, water level range and the two pump statuses and
+        /// modes, keeping each timer tick short.
         /// </summary>
         private async Task FetchChangingRecords()
         {
             try
             {
                 var priorityReceivingRecords = new List<RecordId> { RecordId.SystemStatus,
-                    RecordId.WaterLevelRange, RecordId.Pump1Status, RecordId.Pump2Status };
+                    RecordId.WaterLevelRange, RecordId.Pump1Status, RecordId.Pump2Status,
+                    RecordId.Pump1AutoMode, RecordId.Pump2AutoMode };
 
                 var priorityRecords = await _dismessaDeviceModel.ReadDummyDataAsync(priorityReceivingRecords);
                 UpdateRecords(priorityRecords);
@@ -626,6 +640,10 @@ namespace AlvaNex.ViewModels.Dismessa
                                               DismessaDeviceItemCopy.SensorThresholdPosition2;
             IsSensorThresholdPositionHighSaved = DismessaDeviceItem.SensorThresholdPositionHigh ==
                                                  DismessaDeviceItemCopy.SensorThresholdPositionHigh;
+            RaisePropertyChanged(nameof(IsReadyToAddPressureSensor));
+            RaisePropertyChanged(nameof(IsReadyToAddFloatSensor));
+            RaisePropertyChanged(nameof(IsReadyToAddPumpsDelay));
+            RaisePropertyChanged(nameof(IsReadyToAddRelaysConfig));
         }
         /// <summary>
         /// Trigger levels must rise: Low &lt;= Position1, then Position1 &lt;= Position2 when
@@ -635,7 +653,7 @@ namespace AlvaNex.ViewModels.Dismessa
         /// </summary>
         private bool IsSensorThresholdPositionValid()
         {
-            if (DismessaDeviceItem.SensorThresholdPositionLow > DismessaDeviceItem.SensorThresholdPosition1)
+            if (DismessaDeviceItemCopy.SensorThresholdPositionLow > DismessaDeviceItemCopy.SensorThresholdPosition1)
             {
                 return false;
             }
@@ -643,25 +661,25 @@ namespace AlvaNex.ViewModels.Dismessa
             // With PumpSupport other than 2, Position1 is compared straight with High.
             if (DismessaDeviceItem.PumpSupport == 2)
             {
-                if (DismessaDeviceItem.SensorThresholdPosition1 > DismessaDeviceItem.SensorThresholdPosition2)
+                if (DismessaDeviceItemCopy.SensorThresholdPosition1 > DismessaDeviceItemCopy.SensorThresholdPosition2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (DismessaDeviceItem.SensorThresholdPosition1 > DismessaDeviceItem.SensorThresholdPositionHigh)
+                if (DismessaDeviceItemCopy.SensorThresholdPosition1 > DismessaDeviceItemCopy.SensorThresholdPositionHigh)
                 {
                     return false;
                 }
             }
 
-            if (DismessaDeviceItem.SensorThresholdPosition2 > DismessaDeviceItem.SensorThresholdPositionHigh)
+            if (DismessaDeviceItemCopy.SensorThresholdPosition2 > DismessaDeviceItemCopy.SensorThresholdPositionHigh)
             {
                 return false;
             }
 
-            return DismessaDeviceItem.SensorThresholdPositionHigh <= DismessaDeviceItem.PressureSensorResolution;
+            return DismessaDeviceItemCopy.SensorThresholdPositionHigh <= DismessaDeviceItemCopy.PressureSensorResolution;
         }
         /// <summary>
         /// The timer is stopped so a periodic read cannot run alongside the command; it is

@@ -36,7 +36,9 @@ namespace AlvaNex.ViewModels.Dismessa
         {
             // Disconnect also runs for the other devices; with no Dismessa set there is nothing to cancel.
             if (_dismessaManager.DismessaDevice != null)
+            {
                 _dismessaManager.CancelConnection();
+            }
         }
 
         public virtual async Task SendDummyDataAsync(IEnumerable<Record> records)

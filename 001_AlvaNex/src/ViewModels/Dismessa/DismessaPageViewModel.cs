@@ -109,6 +109,8 @@ namespace AlvaNex.ViewModels.Dismessa
 
         public AsyncCommand ShareCommand { get; }
 
+        public AsyncCommand ToggleMenuCommand => _toggleMenuCommand ??= new AsyncCommand(OnToggleCommandAsync, CanToggle, OnToggleCommandException);
+
         public DismessaDeviceItemModel DismessaDeviceItem
         {
             get => _dismessaDeviceItem;

@@ -11,6 +11,8 @@ namespace AlvaNex.ViewModels.Dismessa
 
         AsyncCommand ShareCommand { get; }
 
+        AsyncCommand ToggleMenuCommand { get; }
+
         bool IsBusy { get; }
     }
 }

@@ -500,7 +500,7 @@ namespace AlvaNex.ViewModels.InitialStartup
 
         /// <summary>
         /// Builds a text summary of the wizard inputs, the cockpit values and the log. It puts the
-        /// summary in the mail body and attaches the cockpit part as a text file. If the device
+        /// summary in the mail body and attaches it as a text file. If the device
         /// cannot send mail, only an alert is shown.
         /// </summary>
         public async Task SendEmail()
@@ -538,7 +538,7 @@ namespace AlvaNex.ViewModels.InitialStartup
                 content.Append(logContent);
 
                 // Save file
-                FileService.WriteToAFile(filePath, cockpitContent.ToString(), false);
+                FileService.WriteToAFile(filePath, content.ToString(), false);
 
                 var eMail = new Plugin.Messaging.EmailMessageBuilder()
                     .Subject(emailSubject)

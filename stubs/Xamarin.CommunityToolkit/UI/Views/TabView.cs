@@ -53,7 +53,15 @@ namespace Xamarin.CommunityToolkit.UI.Views
             root.Children.Add(_contents);
             Content = root;
             Place();
-            TabItems.CollectionChanged += (s, e) => Rebuild();
+            TabItems.CollectionChanged += (s, e) =>
+            {
+                Rebuild();
+                // The first tab's selection is announced once the page that holds the view is set up.
+                if (TabItems.Count == 1 && e.NewItems != null)
+                {
+                    Device.BeginInvokeOnMainThread(() => SelectionChanged?.Invoke(this, new TabSelectionChangedEventArgs(SelectedIndex)));
+                }
+            };
         }
 
         public event EventHandler<TabSelectionChangedEventArgs> SelectionChanged;

@@ -166,8 +166,8 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 var dateTimeNow = DateTime.Now;
                 // Subject and file name share one timestamp taken once, so the attachment name
                 // always matches the subject.
-                var subject = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddhhmmss}";
-                var fileName = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddhhmmss}.txt";
+                var subject = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}";
+                var fileName = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}.txt";
                 var path = _fileService.GetFilePath(fileName);
                 var lineBreak = "\r\n";
                 // iOS uses LF line breaks; every other platform gets CRLF.
@@ -299,6 +299,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
             {
                 return;
             }
+            _storedParameters.AddRange(parameters);
             foreach (var newParameter in parameters)
             {
                 // Parameters that are not in InitialParameters are skipped. The matching stored
@@ -311,7 +312,7 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 }
                 storedParameter.Value = newParameter.Value;
                 // A notification may omit unit or scaling. The stored ones are kept unless new
-                // ones arrive. For example, an incoming Unit of Null leaves a stored unit
+                // ones arrive. For example, an incoming Unit of UnknownUnit leaves a stored unit
                 // unchanged, while a new Scaling replaces the stored one.
                 if (newParameter.Unit != ExternalUnitTValue.UnknownUnit)
                 {

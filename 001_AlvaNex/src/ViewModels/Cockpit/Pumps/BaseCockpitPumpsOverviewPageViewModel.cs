@@ -209,7 +209,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
 
         /// <summary>
         /// Control types not listed here keep the previous icon, because there is no default
-        /// branch. Supervisor shows the constant speed icon.
+        /// branch. ConstantSpeed shows the constant speed icon.
         /// </summary>
         public virtual void SetControlTypeIcon(PumpControlTypeValue type)
         {

@@ -147,12 +147,10 @@ namespace AlvaNex.ViewModels.Log.ControlUnit
                 // Swaps null for an empty string so the subject and file name never hold the text
                 // "null"; with no serial they start with "_".
                 RootModel.FactorySerialNumber = RootModel.FactorySerialNumber ?? string.Empty;
-                // The same timestamp is used for subject and file name so they match. "hh" is the
-                // 12-hour clock, so 09:05:07 and 21:05:07 on one day give the same name, e.g.
-                // "_20240101090507".
+                // The same timestamp is used for subject and file name so they match.
                 var wrote = DateTime.Now;
-                var subject = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddhhmmss}";
-                var fileToSend = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddhhmmss}.txt";
+                var subject = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}";
+                var fileToSend = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}.txt";
                 var path = _fileService.GetFilePath(fileToSend);
                 // Line breaks are chosen per platform: "\n" on iOS, "\r\n" everywhere else.
                 var newLine = "\r\n";

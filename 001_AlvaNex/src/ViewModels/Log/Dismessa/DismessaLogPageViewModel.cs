@@ -53,8 +53,8 @@ namespace AlvaNex.ViewModels.Log.Dismessa
             GetOldLogsCommand = new AsyncCommand(GetOldLogs, allowsMultipleExecutions: false);
 
             _command = LogRequest.Types.Command.All;
-            // Starts on the "all" tab, which is position 0 in SelectionChanged.
-            _selectedLogJournal = LogJournal;
+            // Starts on the "all" tab, which is position 0 in SelectionChanged; its journal is
+            // picked in Initialize, once it is set.
             _selectedLogs = Logs;
         }
 
@@ -114,6 +114,7 @@ namespace AlvaNex.ViewModels.Log.Dismessa
             LogJournal = parameters.GetValue<LogJournal>("LogJournal");
             AlarmJournal = parameters.GetValue<LogJournal>("AlarmJournal");
             WarningJournal = parameters.GetValue<LogJournal>("WarningJournal");
+            _selectedLogJournal = LogJournal;
 
             // Initialize requires all three journals in the parameters; a missing one makes the
             // AddRange line throw.
@@ -281,8 +282,8 @@ namespace AlvaNex.ViewModels.Log.Dismessa
             {
                 IsLoading = false;
                 UpdateIsEmpty();
-                // Always scrolls using the "all" tab's list, whichever tab is selected.
-                ScrollToBottom?.Invoke(Logs.LastOrDefault());
+                // Scrolls to the last entry of the selected tab's list.
+                ScrollToBottom?.Invoke(_selectedLogs.LastOrDefault());
             }
         }
 

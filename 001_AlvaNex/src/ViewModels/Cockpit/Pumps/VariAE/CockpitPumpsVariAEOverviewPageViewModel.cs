@@ -63,7 +63,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
         }
 
         /// <summary>
-        /// Pressing sends 1 for ConfirmAlarmMessage and releasing sends 0, so the pump sees the
+        /// Pressing sends 1 for CmdSystemConfirmAlarm and releasing sends 0, so the pump sees the
         /// acknowledgement as a press and release pair; both must fire for the value to return to
         /// 0.
         /// </summary>

@@ -85,7 +85,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
             var unit = _configurationPumpVariAManager.GetUnit(ExternalPumpVariAParameterIdValue.NominalValue, parameters);
 
             // In profile control the nominal value is shown as a percentage, whatever unit the
-            // ParMaxNom parameter has.
+            // NominalValue parameter has.
             NominalValueUnit = StatusModel.ControlType == PumpControlTypeValue.ConstantSpeed
                 ? AppResources.Label_UnitOfMeasurement_Percent
                 : unit;

@@ -694,7 +694,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             {
                 // Waits for the restart before going on, then gives the link 2 s to settle before
                 // the status is checked.
-                newDevice = Task.WhenAll(_bleManager.RestartTheDevice(oldDevice)).Result[0];
+                newDevice = await _bleManager.RestartTheDevice(oldDevice);
                 await Task.Delay(2000);
             }
 
@@ -961,7 +961,6 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 var mapParameters = _configurationPumpModulAManager.MapParametersToWizardModel(WizardModel, parameters);
 
                 this.WizardModel = mapParameters.Item1;
-                this.InitialParameters = parameters;
 
                 UpdateWizardModelValues(parameters);
 

@@ -58,6 +58,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         private readonly SemaphoreSlim _connectionManagementThrottle = new SemaphoreSlim(1, 1);
         private IDisposable _notifyDisposable;
         private IDisposable _deviceStatusDisposable;
+        private readonly object _bufferGate = new object();
 
         private List<LogEntryTExternalEntity> _logs;
         public bool IsInitializing { get; set; } = true;
@@ -87,6 +88,9 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         private double _nominalValueStep = 0.1;
         private double _nominalValue = 85;
         private string _selectedPumpNumber;
+        private bool _selectedControlTypeHasError;
+        private bool _selectedTypeofOperationHasError;
+        private bool _selectedPumpNumberHasError;
         private DialogAlertSingle _lostConnectionAlertDialog;
         private DialogAlert _dialogAlert;
 
@@ -429,19 +433,31 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         /// <summary>
         /// Notifications are buffered, not decoded one by one. The first notification after
         /// ShouldAcquireNewData is set only stores its bytes. A later notification that finds the
-        /// buffer non-empty takes a snapshot of it and resets it before the await, so bytes that
-        /// arrive during decoding go into a fresh list. IsUpdating stops a second decode from
-        /// running at the same time.
+        /// buffer non-empty takes it and resets it before the await, so bytes that arrive during
+        /// decoding go into a fresh list. IsUpdating stops a second decode from running at the
+        /// same time; notifications and the decode's continuation run on different threads, so
+        /// the check and the buffer swap are done under one lock.
         /// </summary>
         public async Task ReadParameters(CharacteristicGattResult result)
         {
             if (ShouldAcquireNewData)
             {
-                if (!IsUpdating && BleParameterBufferData.Any())
+                List<byte[]> initializeParameterBufferData = null;
+                lock (_bufferGate)
                 {
-                    IsUpdating = true;
-                    var initializeParameterBufferData = new List<byte[]>(BleParameterBufferData);
-                    BleParameterBufferData = new List<byte[]>();
+                    if (!IsUpdating && BleParameterBufferData.Any())
+                    {
+                        IsUpdating = true;
+                        initializeParameterBufferData = BleParameterBufferData;
+                        BleParameterBufferData = new List<byte[]>();
+                    }
+                    else if (result?.Data != null)
+                    {
+                        BleParameterBufferData.Add(result.Data);
+                    }
+                }
+                if (initializeParameterBufferData != null)
+                {
                     var parameters = new List<ParameterTExternalEntity>();
                     foreach (var bufferData in initializeParameterBufferData)
                     {
@@ -449,14 +465,6 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                     }
                     await MapInitialParametersToNewParameters(parameters);
                     IsUpdating = false;
-                }
-                else
-                {
-                    if (result?.Data != null)
-                    {
-                        var bufferData = result.Data;
-                        BleParameterBufferData.Add(bufferData);
-                    }
                 }
                 // Bytes buffered while the previous batch was being mapped are decoded here by
                 // calling again with null. Nothing new is added, so the recursion ends once the
@@ -575,6 +583,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                 IsSetPointEnabled = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump && WizardModel.TypeOfOperation == PumpTypeOfOperationValue.Normal;
                 WizardModel.IsParameterChanged = WizardModel.SignalOrigin == PumpSignalOriginValue.Pump && WizardModel.IsParameterChanged;
                 WizardErrorMessageVisibility = !SignalOrigiIsPump || !IsSetPointEnabled;
+                // The fields behind the message are marked: both pickers when the pump is not the
+                // signal origin, the operating mode when it keeps the set point locked.
+                SelectedControlTypeHasError = !SignalOrigiIsPump;
+                SelectedTypeofOperationHasError = !IsSetPointEnabled;
                 if (!SignalOrigiIsPump)
                 {
                     WizardErrorMessage = SignalOrigiIsPump ? string.Empty : AppResources.PumpConfiguration_Error_Message_SignalOrigin;
@@ -876,7 +888,27 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                 ParameterValueChanged(value, SelectedPumpNumber);
                 SetPumpNumber(value);
                 SetProperty(ref _selectedPumpNumber, value);
+                // A number outside the list (1 to 64) cannot be picked, so the field is marked.
+                SelectedPumpNumberHasError = PumpNumberList?.Contains(value) == false;
             }
+        }
+
+        public bool SelectedControlTypeHasError
+        {
+            get => _selectedControlTypeHasError;
+            set => SetProperty(ref _selectedControlTypeHasError, value);
+        }
+
+        public bool SelectedTypeofOperationHasError
+        {
+            get => _selectedTypeofOperationHasError;
+            set => SetProperty(ref _selectedTypeofOperationHasError, value);
+        }
+
+        public bool SelectedPumpNumberHasError
+        {
+            get => _selectedPumpNumberHasError;
+            set => SetProperty(ref _selectedPumpNumberHasError, value);
         }
 
         public List<string> PumpNumberList
