@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
 using AlvaNex.CustomControls;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Phone;
@@ -40,30 +39,24 @@ namespace AlvaNex.Tests
         [InlineData("BRATEVEL CU-01", typeof(AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitRootPage))]
         [InlineData("MODULA-D 02", typeof(AlvaNex.Views.Cockpit.Pumps.ModulA.CockpitPumpsModulARootPage))]
         [InlineData("VARIA-E 03", typeof(AlvaNex.Views.Cockpit.Pumps.VariAE.CockpitPumpsVariAERootPage))]
-        [InlineData("DISMESSA 04", null)]
-        public async Task Connecting_from_the_menu_lists_the_devices_and_identifies_the_picked_one(string device, Type cockpit)
+        [InlineData("DISMESSA 04", typeof(AlvaNex.Views.Dismessa.DismessaPage))]
+        public async Task Connecting_from_the_menu_lists_the_devices_and_opens_the_page_of_the_picked_ones_kind(string device, Type page)
         {
             var host = await Ui.StartAtHome();
             var telemetry = Analytics.TrackedEvents.Count;
+            var dismessa = device == "DISMESSA 04";
 
-            // Cockpit with no device opens the connect flow, which then opens the cockpit of the device's kind;
-            // a Dismessa is identified by its name and custom service (Connect, no page named).
-            var list = await PickFromMenu(host, cockpit == null ? AppResources.Hamburger_Menu_Connect : AppResources.Hamburger_Menu_Cockpit, device);
+            // Cockpit with no device opens the connect flow, which then opens the cockpit of the kind the init frame's
+            // profile names; a Dismessa (name and custom service) opens its own page, here from Connect (no page named).
+            var list = await PickFromMenu(host, dismessa ? AppResources.Hamburger_Menu_Connect : AppResources.Hamburger_Menu_Cockpit, device);
             Assert.Equal($"(4) {AppResources.ConnectToGateway_Devices_Found_Label}", list.DevicesFound);
             Assert.Equal(new[] { "BRATEVEL CU-01", "DISMESSA 04", "MODULA-D 02", "VARIA-E 03" }, list.GatewayList.Select(g => g.Name).OrderBy(n => n));
 
-            if (cockpit != null)
-            {
-                Assert.True(await host.WaitFor(() => host.CurrentPage?.GetType() == cockpit, 30000), await host.OnMain(host.DescribeScreen));
-                Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "GatewaySubPage - CheckDeviceIfAllowed" && e.Value?["IsConnected"] == "false");
-            }
-            else
-            {
-                Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Kind == DialogKind.Toast && d.Message == "Dismessa Device connected")));
-                Assert.True(await host.WaitFor(() => Device(host, device).Mtu == 256));
-            }
+            Assert.True(await host.WaitFor(() => host.CurrentPage?.GetType() == page, 30000), await host.OnMain(host.DescribeScreen));
             Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);
             Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+            Assert.Equal(dismessa, Device(host, device).Mtu == 256);
+            Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "GatewaySubPage - CheckDeviceIfAllowed" && e.Value?["IsConnected"] == "false");
         }
 
         [Fact]

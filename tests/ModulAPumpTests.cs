@@ -31,7 +31,9 @@ namespace AlvaNex.Tests
             pump.SetValue((int)M.FlowRate, 77);
             pump.SetValue((int)M.SystemStatus, 4);
             pump.SetValue((int)M.CurrentAlarm, 4);
-            Assert.True(await host.WaitFor(() => Texts(host.CurrentPage).Contains("7.7 m³/h") && Texts(host.CurrentPage).Count(t => t == "Dry running") == 2));
+            pump.SetValue((int)M.CurrentWarning, 9);
+            Assert.True(await host.WaitFor(() => Texts(host.CurrentPage).Contains("7.7 m³/h") && Texts(host.CurrentPage).Contains("Sensor fault")
+                && Texts(host.CurrentPage).Count(t => t == "Dry running") == 2));
             Assert.Contains("DRY RUNNING", await Texts(host));
 
             // The failure code opens its help: title, cause and measure.
@@ -53,6 +55,19 @@ namespace AlvaNex.Tests
             pump.SetValue((int)M.CurrentAlarm, 17);
             await host.OnMain(() => buttons[1].OnPressed());
             Assert.True(await host.WaitFor(() => Value(pump, M.CmdSystemConfirmAlarm) == 1 && Value(pump, M.CurrentAlarm) == 0));
+
+            // A code the app has no text for shows as its number and opens no help.
+            pump.SetValue((int)M.SystemStatus, 99);
+            Assert.True(await host.WaitFor(() => Texts(host.CurrentPage).Contains("99")));
+            await TapText(host, host.CurrentPage, "99");
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 1000));
+
+            // The pump going away shows the lost-connection popup, whose OK opens Connect.
+            pump.SwitchOff();
+            Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_MessageBody_BLE_LostConnection));
+            Assert.True(await host.WaitFor(() => Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master, l => l.Text == AppResources.Hamburger_Menu_Connect) != null));
+            await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage), await host.OnMain(host.DescribeScreen));
             Assert.Empty(host.Errors);
         }
 
@@ -63,7 +78,8 @@ namespace AlvaNex.Tests
             await host.TapMenu(AppResources.Hamburger_Menu_Configuration);
             Assert.True(await host.WaitFor(() => host.CurrentPage is PumpConfigurationModulAForm1Page, 30000), await host.OnMain(host.DescribeScreen));
             var form1 = await host.OnMain(() => (PumpConfigurationModulAForm1PageViewModel)host.CurrentPage.BindingContext);
-            Assert.True(await host.WaitFor(() => form1.ShouldAcquireNewData && host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
+            // Ready once the pump's values are read and shown (no batch of them still being applied).
+            Assert.True(await host.WaitFor(() => form1.ShouldAcquireNewData && host.Dialogs.LoadingText == null && !form1.IsUpdating && !form1.IsInitializing, 30000));
             Assert.Equal(new[] { "Proportional pressure", "Normal", "1" }, await host.OnMain(() => Pickers(host).Select(p => p.Text).ToArray()));
 
             var time = new DateTime(2030, 1, 2, 10, 30, 0, DateTimeKind.Local);
@@ -83,12 +99,13 @@ namespace AlvaNex.Tests
 
             await host.Tap(host.CurrentPage, AppResources.InitialStartup_Wizard_Next);
             Assert.True(await host.WaitFor(() => host.CurrentPage is PumpConfigurationModulAForm2SystemDescriptionPage));
-            await host.OnMain(() =>
-            {
-                var entries = host.CurrentPage.Descendants().OfType<WizardEntryControl>().ToList();
-                entries[0].Text = "Pumping station North";
-                entries[3].Text = "Anna Muster";
-            });
+            // A text over 200 characters is refused with the entry-limit message.
+            var entries = await host.OnMain(() => host.CurrentPage.Descendants().OfType<WizardEntryControl>().ToList());
+            await host.OnMain(() => entries[0].Text = new string('x', 201));
+            await host.Tap(host.CurrentPage, AppResources.InitialStartup_Wizard_Finish);
+            Assert.Contains(AppResources.PumpConfiguration_Error_Message_Entry_Limit_200, await Texts(host));
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 1000));
+            await host.OnMain(() => { entries[0].Text = "Pumping station North"; entries[3].Text = "Anna Muster"; });
             await host.Tap(host.CurrentPage, AppResources.InitialStartup_Wizard_Finish);
             Assert.True(await host.WaitFor(() => host.CurrentPopup is DialogAlert d && d.Title == AppResources.PumpConfiguration_Wizard_Popup_Finish_Title));
             await host.Tap(host.CurrentPopup, AppResources.PumpConfiguration_Wizard_Popup_Finish_SendEmail);
@@ -121,6 +138,11 @@ namespace AlvaNex.Tests
             Assert.Contains(AppResources.PumpStatus_SensorFault_Measure, await host.OnMain(() => Texts(help)));
             await host.OnMain(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync());
 
+            // Without a mail account the share icon only tells so.
+            host.Messaging.Email.CanSendEmail = false;
+            await TapIcon(host, "ic_share.png");
+            Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Message == AppResources.Alert_Message_FailedToCreateMail_Message)));
+            host.Messaging.Email.CanSendEmail = true;
             await TapIcon(host, "ic_share.png");
             Assert.True(await host.WaitFor(() => host.Messaging.Email.Sent.Any()));
             var mail = host.Messaging.Email.Sent.Single();
@@ -155,20 +177,22 @@ namespace AlvaNex.Tests
 
         private static WizardPopupPicker[] Pickers(PhoneHost host) => host.CurrentPage.Descendants().OfType<WizardPopupPicker>().ToArray();
 
-        /// <summary>Taps the nearest tappable view around the label with this text (or spans).</summary>
+        /// <summary>Taps the nearest tappable view around the (first tappable) label with this text or spans.</summary>
         private static Task TapText(PhoneHost host, Element root, string text) => host.OnMain(() =>
-            Tapped(root.Descendants().OfType<Label>().First(l => Text(l) == text)));
+            Tap(root.Descendants().OfType<Label>().Where(l => Text(l) == text).Select(TapTarget).First(v => v != null)));
 
         private static Task TapIcon(PhoneHost host, string icon) => host.OnMain(() =>
-            Tapped(Ui.Find<Image>(host.CurrentPage, i => (i.Source as FileImageSource)?.File == icon)));
+            Tap(TapTarget(Ui.Find<Image>(host.CurrentPage, i => (i.Source as FileImageSource)?.File == icon))));
 
-        private static void Tapped(Element element)
+        private static View TapTarget(Element element)
         {
-            while (!((View)element).GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+            while (element is View view && !view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
             {
                 element = element.Parent;
             }
-            ((View)element).GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped((View)element);
+            return element as View;
         }
+
+        private static void Tap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view);
     }
 }

@@ -9,11 +9,12 @@ using L = AlvaNex.Common.Enum.External.ExternalLogTypeValue;
 
 namespace AlvaNex.Phone.Devices
 {
-    /// <summary>Streams the ids the ModulA models bind (0-21, 24-29, 62, 63).</summary>
+    /// <summary>Streams the ids the ModulA models bind (0-21, 24-29, 62, 63); the wizard's settings only when they change.</summary>
     public sealed class ModulADevice : StandardDevice
     {
         public ModulADevice(string name = "MODULA-D 02", string uuid = "5A1B0C00-0000-4000-8000-000000000002")
-            : base(name, Guid.Parse(uuid), 2, ExternalComProfileValue.ModulA, Parameters, Logs, (int)M.CmdSystemConfirmAlarm, (int)M.CurrentAlarm)
+            : base(name, Guid.Parse(uuid), 2, ExternalComProfileValue.ModulA, Parameters, Logs, (int)M.CmdSystemConfirmAlarm, (int)M.CurrentAlarm,
+                new[] { M.Time, M.ControlType, M.NominalValue, M.SignalOrigin, M.TypeOfOperation, M.KeyLock, M.PumpNumber }.Select(m => (int)m))
         {
         }
 

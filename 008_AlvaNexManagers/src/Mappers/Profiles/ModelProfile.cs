@@ -1,5 +1,6 @@
 using AutoMapper;
 using AlvaNex.Common.PageModels.Cockpit.ControlUnit;
+using AlvaNex.Common.PageModels.Cockpit.Pump;
 using AlvaNex.Common.PageModels.Cockpit.Pump.ModulA;
 using AlvaNex.Common.PageModels.Cockpit.Pump.VariAE;
 using AlvaNex.Common.PageModels.Configuration.Pump.ModulA;
@@ -33,6 +34,7 @@ namespace AlvaNex.Managers.Mappers.Profiles
             CreateMap<CockpitPumpsModulARootModel, CockpitPumpsModulAStatusModel>();
             CreateMap<CockpitPumpsModulARootModel, PumpConfigurationModulAWizardModel>();
 
+            CreateMap<CockpitPumpsVariAERootModel, CockpitPumpRootModel>();
             CreateMap<CockpitPumpsVariAERootModel, CockpitPumpsVariAESettingsModel>();
             CreateMap<CockpitPumpsVariAERootModel, CockpitPumpsVariAEStatusModel>();
             CreateMap<CockpitPumpsVariAERootModel, PumpConfigurationVariAWizardModel>();

@@ -292,9 +292,6 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.VariAE
             });
 
             LostConnectionAlertDialog.ButtonText = AppResources.Alert_Message_OK;
-            // These assignments replace the content and command passed to Create, so the shown
-            // text is always the lost-connection body, even on a manual disconnect.
-            LostConnectionAlertDialog.ContentText = AppResources.Alert_MessageBody_BLE_LostConnection;
             LostConnectionAlertDialog.Title = AppResources.Alert_MessageHeader_BLE_LostConnection;
             // This command replaces the DelegateCommand above. Pressing OK clears the dialog field
             // and publishes navigation to the home page; the try block publishes it a second time.

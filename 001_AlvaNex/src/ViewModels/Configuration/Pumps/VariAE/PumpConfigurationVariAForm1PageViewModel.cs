@@ -507,9 +507,6 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             {
                 var updatedWizardModel = _configurationPumpVariAManager.MapParametersToWizardModel(WizardModel, parameters).Item1;
                 WizardModel = updatedWizardModel;
-                // From here on, InitialParameters holds only the latest batch, not the list passed
-                // in on navigation.
-                InitialParameters = parameters;
                 HandleParameterValues(parameters);
                 // IsInitializing stays true for 1 s so that picker and entry bindings can settle
                 // without marking the model changed or sending writes.
