@@ -60,10 +60,12 @@ namespace AlvaNex.Tests
         }
 
         [Fact]
-        public async Task Disconnect_from_the_menu_drops_the_device_and_the_item_reads_Connect_again()
+        public async Task Connect_switches_the_radio_on_when_asked_and_Disconnect_drops_the_device_and_the_item_reads_Connect_again()
         {
             var host = await Ui.StartAtHome();
+            host.Adapter.SetAdapterState(false);
             await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL CU-01");
+            Assert.Contains(host.Dialogs.Log, d => d.Message == AppResources.Alert_Message_BLE_Permission && d.Answer == true);
             Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
 
             await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
