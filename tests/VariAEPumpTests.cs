@@ -27,7 +27,10 @@ namespace AlvaNex.Tests
             await host.TapMenu(menuTitle);
             Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage), await host.OnMain(host.DescribeScreen));
             await host.Tap(host.CurrentPage, "VARIA-E 03");
-            Assert.True(await host.WaitFor(() => host.CurrentPage is T && host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
+            // The page restarts the link under a loading dialog; it is ready once that is gone.
+            Assert.True(await host.WaitFor(() => host.CurrentPage is T, 30000), await host.OnMain(host.DescribeScreen));
+            await host.WaitFor(() => host.Dialogs.LoadingText != null, 2000);
+            Assert.True(await host.WaitFor(() => host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
             return (StandardDevice)host.Devices.Single(d => d.Name == "VARIA-E 03");
         }
 
@@ -118,7 +121,9 @@ namespace AlvaNex.Tests
             Assert.Contains("Serial number: VE2402-001876", mail.Body);
             Assert.Equal(mail.Body, mail.Attachments.Single().Text);
 
-            // Done leaves the wizard; the cockpit shows the new pump number and still knows the nominal value's unit.
+            // Finish again and Done leave the wizard; the cockpit shows the new pump number and still knows the nominal value's unit.
+            await host.Tap(host.CurrentPage, AppResources.InitialStartup_Wizard_Finish);
+            Assert.True(await host.WaitFor(() => host.CurrentPopup is DialogAlert));
             await host.Tap(host.CurrentPopup, AppResources.PumpConfiguration_Wizard_Popup_Finish_Done);
             Assert.True(await host.WaitFor(() => host.CurrentPage is CockpitPumpsVariAERootPage && host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
             Assert.True(await host.WaitFor(() => Texts(host.CurrentPage).Contains("Pump number: | 5") && Texts(host.CurrentPage).Contains("Nominal value | 3 m")),
@@ -157,6 +162,7 @@ namespace AlvaNex.Tests
 
             if (manual)
             {
+                Assert.True(await host.WaitFor(() => Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master, l => l.Text == AppResources.Hamburger_Menu_Disconnect) != null));
                 await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
             }
             else

@@ -276,9 +276,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             var newDevice = result;
             if (newDevice.Status == ConnectionStatus.Disconnected)
             {
-                // The restart is waited on by blocking on its result. After that, 2 s are given
-                // for the link to settle before its status is checked.
-                newDevice = Task.WhenAll(_bleManager.RestartTheDevice(result)).Result[0];
+                // The restart is awaited (blocking on it would hold the main thread the restart's
+                // continuation needs). After that, 2 s are given for the link to settle before its
+                // status is checked.
+                newDevice = await _bleManager.RestartTheDevice(result);
                 await Task.Delay(2000);
             }
 
