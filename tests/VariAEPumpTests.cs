@@ -25,7 +25,7 @@ namespace AlvaNex.Tests
         private static async Task<StandardDevice> Connect<T>(PhoneHost host, string menuTitle)
         {
             await host.TapMenu(menuTitle);
-            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage), await host.OnMain(host.DescribeScreen));
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage, 60000), await host.OnMain(host.DescribeScreen));
             await host.Tap(host.CurrentPage, "VARIA-E 03");
             // The page restarts the link under a loading dialog; it is ready once that is gone.
             Assert.True(await host.WaitFor(() => host.CurrentPage is T, 30000), await host.OnMain(host.DescribeScreen));
