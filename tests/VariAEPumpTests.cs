@@ -40,6 +40,9 @@ namespace AlvaNex.Tests
 
         private static WizardPopupPicker Picker(PhoneHost host, string title) => Ui.Find<WizardPopupPicker>(host.CurrentPage, p => p.Title == title);
 
+        private static bool MenuShows(string title) =>
+            Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master, l => l.Text == title) != null;
+
         private static long? Value(StandardDevice pump, V id) => pump.Values.TryGetValue((int)id, out var value) ? (long)value : null;
 
         [Fact]
@@ -162,7 +165,7 @@ namespace AlvaNex.Tests
 
             if (manual)
             {
-                Assert.True(await host.WaitFor(() => Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master, l => l.Text == AppResources.Hamburger_Menu_Disconnect) != null));
+                Assert.True(await host.WaitFor(() => MenuShows(AppResources.Hamburger_Menu_Disconnect)));
                 await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
             }
             else
@@ -172,8 +175,11 @@ namespace AlvaNex.Tests
 
             var text = manual ? AppResources.Alert_Message_BLE_ManualDisconnect : AppResources.Alert_MessageBody_BLE_LostConnection;
             Assert.True(await host.WaitFor(() => host.CurrentPopup is DialogAlertSingle d && d.ContentText == text), await host.OnMain(host.DescribeScreen));
+            // The menu's poll (1 s) notices the loss too; only the cockpit's popup is shown for it.
+            Assert.True(await host.WaitFor(() => MenuShows(AppResources.Hamburger_Menu_Connect)));
             await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
             Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && host.CurrentPopup == null), await host.OnMain(host.DescribeScreen));
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 2000), await host.OnMain(host.DescribeScreen));
         }
     }
 }
