@@ -22,8 +22,8 @@ dotnet stubs/FirmwareBlobSetup/bin/Debug/net10.0/AlvaNex.FirmwareBlobSetup.dll >
 log=$(mktemp)
 status=0
 dotnet test tests/AlvaNex.Tests.csproj --no-build -v q -nologo --blame-hang-timeout 5m --blame-hang-dump-type none --logger "console;verbosity=normal" | tee "$log" || status=$?
-passed=$(grep -oE '^ +Passed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1)
-failed=$(grep -oE '^ +Failed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1)
+passed=$(grep -oE '^ +Passed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1 || true)
+failed=$(grep -oE '^ +Failed: +[0-9]+' "$log" | grep -oE '[0-9]+' | tail -1 || true)
 echo "${passed:-0} passed, ${failed:-0} failed"
 rm -f "$log"
 exit $status
