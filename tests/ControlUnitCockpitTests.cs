@@ -111,7 +111,8 @@ namespace AlvaNex.Tests
             await Press<CockpitControlUnitSettingsPage>(host, AppResources.Cockpit_Tabbed_Settings_Test_Alarm_Horn, release: true);
             await Press<CockpitControlUnitSettingsPage>(host, AppResources.Cockpit_Tabbed_Settings_Reset_Statistics, release: false);
             await Press<CockpitControlUnitSettingsPage>(host, AppResources.Cockpit_Tabbed_Settings_Test_Custom_Relay_2, release: false);
-            Assert.True(await host.WaitFor(() => unit.Values.GetValueOrDefault((int)P.CmdM2mTestCustomRelay2) is 1L));
+            Assert.True(await host.WaitFor(() => unit.Values.GetValueOrDefault((int)P.CmdStatisticReset) is 1L
+                && unit.Values.GetValueOrDefault((int)P.CmdM2mTestCustomRelay2) is 1L));
 
             // Only the pressed commands reached the unit, each under its own id.
             var written = unit.Values.Where(v => v.Key >= (int)P.CmdSystemConfirmAlarm).ToDictionary(v => (P)v.Key, v => v.Value);
