@@ -5,6 +5,7 @@ using AlvaNex.CustomControls;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Phone;
 using AlvaNex.Phone.Devices;
+using AlvaNex.ViewModels;
 using AlvaNex.ViewModels.Gateway;
 using AlvaNex.Views;
 using AlvaNex.Views.Gateway;
@@ -60,37 +61,45 @@ namespace AlvaNex.Tests
         }
 
         [Fact]
-        public async Task Connect_switches_the_radio_on_when_asked_and_Disconnect_drops_the_device_and_the_item_reads_Connect_again()
+        public async Task Connect_switches_the_radio_on_when_asked_and_Disconnect_drops_the_Dismessa_says_so_and_the_item_reads_Connect_again()
         {
             var host = await Ui.StartAtHome();
             host.Adapter.SetAdapterState(false);
-            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL CU-01");
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "DISMESSA 04");
             Assert.Contains(host.Dialogs.Log, d => d.Message == AppResources.Alert_Message_BLE_Permission && d.Answer == true);
-            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+            Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.Dismessa.DismessaPage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect, 30000));
 
             await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
 
             Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect));
-            Assert.Equal(ConnectionStatus.Disconnected, Device(host, "BRATEVEL CU-01").Status);
+            Assert.Equal(ConnectionStatus.Disconnected, Device(host, "DISMESSA 04").Status);
             Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_Message_BLE_ManualDisconnect));
+            await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage), await host.OnMain(host.DescribeScreen));
             Assert.Empty(host.Errors);
         }
 
-        [Fact]
-        public async Task A_device_going_away_shows_the_lost_connection_popup_whose_OK_opens_Connect()
+        [Theory]
+        [InlineData("MODULA-D 02", typeof(AlvaNex.Views.Cockpit.Pumps.ModulA.CockpitPumpsModulARootPage))]
+        [InlineData("VARIA-E 03", typeof(AlvaNex.Views.Cockpit.Pumps.VariAE.CockpitPumpsVariAERootPage))]
+        public async Task A_pump_connected_first_opens_its_cockpit_without_a_lost_connection_popup_and_Home_again_sees_it_connected(string device, Type page)
         {
             var host = await Ui.StartAtHome();
-            // No device yet: the start shows no lost-connection popup, so closing the start popups opens nothing.
-            Assert.False(await host.WaitFor(() => !(host.CurrentPage is HomePage), 1500));
-            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "MODULA-D 02");
-            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect));
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, device);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect, 30000));
 
-            Device(host, "MODULA-D 02").SwitchOff();
+            // The cockpit restarts the pump on purpose: its link drops for at least 2 s, which is no lost connection.
+            await host.TapMenu(AppResources.Hamburger_Menu_Cockpit);
+            Assert.True(await host.WaitFor(() => host.CurrentPage?.GetType() == page && host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 5000), await host.OnMain(host.DescribeScreen));
+            Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);
+            Assert.Equal(AppResources.Hamburger_Menu_Disconnect, await host.OnMain(ConnectTitle));
 
-            Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_MessageBody_BLE_LostConnection));
-            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect));
-            await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
-            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage));
+            // The cockpit opens in a menu page of its own; its Home is a new Home, which learns from the poll that the
+            // pump is connected (Home's firmware check depends on it).
+            await host.Tap(await host.OnMain(() => ((MasterDetailPage)Application.Current.MainPage.Navigation.ModalStack.Last()).Master), AppResources.Hamburger_Menu_Home);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ((HomePageViewModel)host.CurrentPage.BindingContext).IsConnected), await host.OnMain(host.DescribeScreen));
+            Assert.Null(await host.OnMain(() => host.CurrentPopup));
         }
 
         [Fact]

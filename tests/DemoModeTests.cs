@@ -58,18 +58,13 @@ namespace AlvaNex.Tests
             Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage), await host.OnMain(host.DescribeScreen));
         }
 
-        /// <summary>Starts at Home with every device switched off; a Connect flow opened by a start popup is left with Back.</summary>
+        /// <summary>Starts at Home with every device switched off.</summary>
         private static async Task<PhoneHost> StartWithoutDevice()
         {
             var host = await Ui.StartAtHome();
             foreach (var device in host.Devices)
             {
                 device.SwitchOff();
-            }
-            if (await host.OnMain(() => host.CurrentPage is ConnectToGatewayPage))
-            {
-                Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage));
-                await TapIcon(host, "ic_back");
             }
             Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.HomePage), await host.OnMain(host.DescribeScreen));
             return host;

@@ -61,6 +61,20 @@ namespace AlvaNex.Tests
             Assert.Null(host.CurrentPopup);
         }
 
+        [Fact]
+        public async Task Home_removes_its_lost_connection_popup_once_the_poll_sees_the_unit_so_none_stays_over_the_cockpit()
+        {
+            var host = await StartWithDeveloperOptions("Dev");
+            await ConnectControlUnit(host);
+            await Until(host, () => host.Dialogs.Log.Any(d => d.Message == AppResources.Firmware_DownloadedFirmwareIntegrity_Error));
+
+            // Home's firmware check cleared the stored device flag, so the cockpit's menu page starts by announcing a
+            // lost connection; Home's popup for it goes at the poll's next tick, which sees the unit connected.
+            await host.TapMenu(AppResources.Hamburger_Menu_Cockpit);
+            await Until(host, () => host.CurrentPage is AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitRootPage && !host.Dialogs.IsLoading && host.CurrentPopup == null);
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 3000), await host.OnMain(host.DescribeScreen));
+        }
+
         /// <summary>Home, with the firmware switch and branch stored as the Developer options page stores them.</summary>
         private static async Task<PhoneHost> StartWithDeveloperOptions(string branch)
         {

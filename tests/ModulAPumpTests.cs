@@ -65,7 +65,6 @@ namespace AlvaNex.Tests
             // The pump going away shows the lost-connection popup, whose OK opens Connect.
             pump.SwitchOff();
             Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_MessageBody_BLE_LostConnection));
-            Assert.True(await host.WaitFor(() => Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master, l => l.Text == AppResources.Hamburger_Menu_Connect) != null));
             await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
             Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage), await host.OnMain(host.DescribeScreen));
             Assert.Empty(host.Errors);

@@ -19,7 +19,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task Home_tile_finds_the_old_pump_its_fitting_products_and_a_detail_whose_links_call_mail_and_shop_reach_the_phone()
         {
-            var host = await StartAtHome();
+            var host = await Ui.StartAtHome();
             var search = await Open<SearchPumpPage>(host, () => host.Tap(host.CurrentPage, AppResources.HomePage_Dashboard_Label_PumpReplacement));
             await TypeAndSee(host, search, "sq", "SQ 2-55", "SQ 3-65");
             var fitting = await Pick<PumpFittingProductsPage>(host, search, "SQ 3-65");
@@ -62,7 +62,7 @@ namespace AlvaNex.Tests
         public async Task The_phones_region_and_language_pick_the_markets_pumps_products_texts_contact_links_and_shop(
             string region, string upsPumps, string products, string remarks, string contact, string dataSheet, bool shop)
         {
-            var host = await StartAtHome(region);
+            var host = await Ui.StartAtHome(region: region);
             var search = await Open<SearchPumpPage>(host, () => host.TapMenu(AppResources.Hamburger_Menu_Pump_Replacement));
             await TypeAndSee(host, search, "ups", upsPumps.Split('|'));
             await TypeAndSee(host, search, "3-65", "SQ 3-65");
@@ -81,7 +81,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task An_empty_or_unknown_name_lists_no_pump_and_an_old_pump_without_replacement_shows_the_no_replacement_help()
         {
-            var host = await StartAtHome();
+            var host = await Ui.StartAtHome();
             var search = await Open<SearchPumpPage>(host, () => host.TapMenu(AppResources.Hamburger_Menu_Pump_Replacement));
             var list = await host.OnMain(() => Ui.Find<ListView>(search));
             Assert.False(await host.OnMain(() => list.IsVisible));
@@ -103,21 +103,13 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task Home_tiles_open_what_their_names_say_and_the_device_tiles_ask_to_connect_when_none_is()
         {
-            var host = await StartAtHome();
+            var host = await Ui.StartAtHome();
             await Open<DocumentSearchPage>(host, () => host.Tap(host.CurrentPage, AppResources.HomePage_Dashboard_Label_Documents));
             foreach (var tile in new[] { AppResources.HomePage_Dashboard_Label_Cockpit, AppResources.HomePage_Dashboard_Label_Configuration, AppResources.HomePage_Dashboard_Label_Log })
             {
                 await AtHome(host);
                 await Open<ConnectToGatewayPage>(host, () => host.Tap(host.CurrentPage, tile));
             }
-        }
-
-        /// <summary>Starts at Home; the start's "connection lost" popup, once closed, may open the connect page: back from it.</summary>
-        private static async Task<PhoneHost> StartAtHome(string region = "de-CH")
-        {
-            var host = await Ui.StartAtHome(region: region);
-            await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage, 1500);
-            return await AtHome(host);
         }
 
         private static async Task<PhoneHost> AtHome(PhoneHost host)

@@ -5,7 +5,6 @@ using AlvaNex.CustomControls;
 using AlvaNex.Localization.Resources;
 using AlvaNex.Phone;
 using AlvaNex.Views;
-using AlvaNex.Views.Gateway;
 using AlvaNex.Views.Settings;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -18,7 +17,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task About_shows_version_terms_and_contact_and_five_taps_on_the_version_unlock_developer_options_for_good()
         {
-            var host = await StartAtHome();
+            var host = await Ui.StartAtHome();
             var about = await Open<AboutPage>(host, AppResources.Hamburger_Menu_About);
 
             Assert.True(await host.OnMain(() => Shows(about, "V1.0.0") && Shows(about, "Bratevel Pumpen AG") && Shows(about, "+41 44 555 01 00")));
@@ -46,7 +45,7 @@ namespace AlvaNex.Tests
         [Fact]
         public async Task App_settings_opens_the_phone_settings_and_saves_demo_mode_on_back_without_a_developer_button()
         {
-            var host = await StartAtHome();
+            var host = await Ui.StartAtHome();
             var settings = await Open<AppSettingsPage>(host, AppResources.Hamburger_Menu_AppSettings);
             Assert.False(await host.OnMain(() => Ui.Find<Button>(settings, b => b.Text == "Developer Screen").IsVisible));
 
@@ -69,7 +68,7 @@ namespace AlvaNex.Tests
             var data = Ui.NewDataFolder();
             Directory.CreateDirectory(data);
             File.WriteAllText(Path.Combine(data, "preferences.json"), "{\"IsDeveloperOptionsEnabled\":\"True\"}");
-            var host = await StartAtHome(data);
+            var host = await Ui.StartAtHome(data);
             var page = await OpenDeveloperOptions(host);
 
             Assert.Equal(new object[] { true, false, false, "Production" }, await host.OnMain(() => Values(page)));
@@ -94,7 +93,7 @@ namespace AlvaNex.Tests
         [InlineData("fr-FR", "Bratevel Pumps Europe", "tel:+41445550200", "info@pumpvendor.example", "https://www.pumpvendor.example/eu-en")]
         public async Task Contact_shows_the_markets_contact_and_calls_mails_and_opens_its_site(string region, string name, string tel, string mail, string site)
         {
-            var host = await StartAtHome(region: region);
+            var host = await Ui.StartAtHome(region: region);
             var contact = await Open<ContactPage>(host, AppResources.Hamburger_Menu_Contact);
             Assert.True(await host.OnMain(() => Shows(contact, name)));
             var phone = await host.OnMain(() => Ui.Find<Label>(contact, l => l.Text != null && l.Text.StartsWith("+")).Text);
@@ -105,19 +104,6 @@ namespace AlvaNex.Tests
 
             Assert.True(await host.WaitFor(() => PhoneStandIn.ComposedEmails.Any(m => m.To.SequenceEqual(new[] { mail }))));
             Assert.Equal(new[] { tel, site }, PhoneStandIn.LauncherRequests.TakeLast(2));
-        }
-
-        /// <summary>The start's lost-connection popup sends the user to Connect; they leave its device list.</summary>
-        private static async Task<PhoneHost> StartAtHome(string dataFolder = null, string region = "de-CH")
-        {
-            var host = await Ui.StartAtHome(dataFolder, region);
-            await Task.Delay(500);
-            if (await host.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Any()))
-            {
-                Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage));
-                await Back<HomePage>(host);
-            }
-            return host;
         }
 
         private static async Task<T> Open<T>(PhoneHost host, string menuTitle) where T : Page

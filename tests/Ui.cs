@@ -30,8 +30,9 @@ namespace AlvaNex.Tests
             host.Tap(((MasterDetailPage)Application.Current.MainPage).Master, title);
 
         /// <summary>
-        /// Waits for Home after the start and closes the start popups (terms, news) as the user does; the
-        /// catalogue-update offer is declined, or accepted (and its result closed) with acceptUpdate.
+        /// Waits for Home after the start and closes the start popups (terms, news, connection lost) as the user does;
+        /// the catalogue-update offer is declined, or accepted (and its result closed) with acceptUpdate. The
+        /// lost-connection popup's OK opens Connect: the user leaves its device list with the back key.
         /// </summary>
         public static async Task<PhoneHost> StartAtHome(string dataFolder = null, string region = "de-CH", bool acceptUpdate = false)
         {
@@ -40,8 +41,10 @@ namespace AlvaNex.Tests
             {
                 throw new InvalidOperationException("Home with the terms did not appear: " + await host.OnMain(host.DescribeScreen));
             }
+            var lost = false;
             while (await host.OnMain(() => host.CurrentPopup) is Rg.Plugins.Popup.Pages.PopupPage popup)
             {
+                lost |= popup is AlvaNex.CustomControls.DialogAlertSingle alert && alert.Title == AppResources.Alert_MessageHeader_BLE_LostConnection;
                 var text = popup is AlvaNex.CustomControls.DialogAlert
                     ? (acceptUpdate ? AppResources.PumpReplacement_Update_Popup_Update : AppResources.PumpReplacement_Update_Popup_Cancel) : null;
                 var button = await host.OnMain(() => Find<Button>(popup, b => text == null || b.Text == text));
@@ -51,6 +54,18 @@ namespace AlvaNex.Tests
                     await host.WaitFor(() => host.CurrentPopup is AlvaNex.CustomControls.DialogAlertSingle d && d.Title == AppResources.PumpReplacement_Update_Popup_Title, 60000);
                 }
                 await host.WaitFor(() => host.CurrentPopup != popup);
+            }
+            if (lost)
+            {
+                if (!await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.Gateway.ConnectToGatewayListPage, 30000))
+                {
+                    throw new InvalidOperationException("Connect did not list the devices: " + await host.OnMain(host.DescribeScreen));
+                }
+                await host.OnMain(() => host.CurrentPage.SendBackButtonPressed());
+            }
+            if (!await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.HomePage && host.CurrentPopup == null))
+            {
+                throw new InvalidOperationException("Back did not return Home: " + await host.OnMain(host.DescribeScreen));
             }
             return host;
         }

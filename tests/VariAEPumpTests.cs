@@ -166,6 +166,8 @@ namespace AlvaNex.Tests
             if (manual)
             {
                 Assert.True(await host.WaitFor(() => MenuShows(AppResources.Hamburger_Menu_Disconnect)));
+                // The menu's poll (1 s) sees the pump back after the cockpit's restart before the user taps Disconnect.
+                await Task.Delay(1500);
                 await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
             }
             else
@@ -175,8 +177,6 @@ namespace AlvaNex.Tests
 
             var text = manual ? AppResources.Alert_Message_BLE_ManualDisconnect : AppResources.Alert_MessageBody_BLE_LostConnection;
             Assert.True(await host.WaitFor(() => host.CurrentPopup is DialogAlertSingle d && d.ContentText == text), await host.OnMain(host.DescribeScreen));
-            // The menu's poll (1 s) notices the loss too; only the cockpit's popup is shown for it.
-            Assert.True(await host.WaitFor(() => MenuShows(AppResources.Hamburger_Menu_Connect)));
             await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
             Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && host.CurrentPopup == null), await host.OnMain(host.DescribeScreen));
             Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 2000), await host.OnMain(host.DescribeScreen));

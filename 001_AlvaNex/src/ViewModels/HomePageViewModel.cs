@@ -528,6 +528,7 @@ namespace AlvaNex.ViewModels
             });
 
             await PopupNavigation.PushAsync(LostConnectionAlertDialog, false);
+            IsDialogAlertDisplayed = true;
         }
 
         async System.Threading.Tasks.Task UnsubscribeFromCharacteristicNotifications()
@@ -576,9 +577,8 @@ namespace AlvaNex.ViewModels
 
         public async System.Threading.Tasks.Task RemoveAlertForLostConnection()
         {
-            // The popup is only removed when IsDialogAlertDisplayed is true. Nothing shown here
-            // sets that flag to true, so with it false the lost-connection dialog stays on screen
-            // and the field keeps its reference.
+            // The popup is only removed when IsDialogAlertDisplayed is true, which
+            // AlertUserOfLostConnection sets once it has pushed the lost-connection dialog.
             if (LostConnectionAlertDialog != null && IsDialogAlertDisplayed)
             {
                 await PopupNavigation.RemovePageAsync(LostConnectionAlertDialog);

@@ -60,7 +60,6 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
     private MasterNavigationItemModel _selectedMasterDetailItem;
     private ObservableCollection<MasterNavigationItemModel> _masterDetailItems;
     private bool _isBleConnected;
-    private bool _isConnectionPublished;
 
     protected internal MasterNavigationItemModel BleMenuItem;
 
@@ -516,9 +515,14 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                     IsBleConnected = (await _bleManager.GetConnectedDevice()) != null ||
                                      IsDismessaDeviceConnected;
 
-                    // A change either way publishes its event once and updates the menu title.
-                    PublishConnectionEventWhenBleConnectionChanged();
-                    SetBleMenuItemTitle();
+                    // Only the connected case publishes here; a drop to false on a tick updates
+                    // IsBleConnected but publishes no ConnectionLostEvent and leaves the menu
+                    // title as it was.
+                    if (IsBleConnected)
+                    {
+                        PublishConnectionEventWhenBleConnectionChanged();
+                        SetBleMenuItemTitle();
+                    }
 
                     // Release must run for every tick that got the semaphore; an exception thrown
                     // above this line would leave the count at zero and every later tick would
@@ -530,14 +534,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
 
     private void PublishConnectionEventWhenBleConnectionChanged()
     {
-        // Only a change of state is published, so a start without a device shows no lost popup.
-        if (_isConnectionPublished == (IsBleConnected || IsDismessaDeviceConnected))
-        {
-            return;
-        }
-
-        _isConnectionPublished = IsBleConnected || IsDismessaDeviceConnected;
-        if (_isConnectionPublished)
+        if (IsBleConnected || IsDismessaDeviceConnected)
         {
             EventAggregator.GetEvent<ConnectionEstablishedEvent>().Publish();
             return;

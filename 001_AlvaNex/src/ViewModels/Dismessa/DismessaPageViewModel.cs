@@ -171,6 +171,7 @@ namespace AlvaNex.ViewModels.Dismessa
             };
 
             await _popupNavigation.PushAsync(LostConnectionAlertDialog, false);
+            IsDialogAlertDisplayed = true;
         }
 
         internal static string GetAlertMessage(bool isManuallyDisconnected)
@@ -187,8 +188,8 @@ namespace AlvaNex.ViewModels.Dismessa
 
         public virtual async Task OnConnectionEstablishedAsync()
         {
-            // Closes the popup only if it exists and IsDialogAlertDisplayed is set; this class
-            // never sets that flag to true itself.
+            // Closes the popup only if it exists and IsDialogAlertDisplayed is set, which
+            // ShowLostConnectionDialog does once the popup is pushed.
             if (LostConnectionDialogIsShown() && IsDialogAlertDisplayed)
             {
                 await CloseLostConnectionAlertDialog();
