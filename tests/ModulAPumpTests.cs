@@ -65,6 +65,8 @@ namespace AlvaNex.Tests
             // The pump going away shows the lost-connection popup, whose OK opens Connect.
             pump.SwitchOff();
             Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_MessageBody_BLE_LostConnection));
+            // The popup comes from the cockpit at once; the menu's poll (1 s) notices the drop before the user taps OK.
+            await Task.Delay(1500);
             await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
             Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayPage), await host.OnMain(host.DescribeScreen));
             Assert.Empty(host.Errors);
