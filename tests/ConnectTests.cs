@@ -61,6 +61,27 @@ namespace AlvaNex.Tests
         }
 
         [Fact]
+        public async Task Connect_without_the_Bluetooth_permission_says_it_is_required_and_closes_without_scanning()
+        {
+            var host = await Ui.StartAtHome();
+            var telemetry = Analytics.TrackedEvents.Count;
+            var permissions = (Plugin.Permissions.PermissionsImplementation)Plugin.Permissions.CrossPermissions.Current;
+            lock (permissions.Statuses) permissions.Statuses[Plugin.Permissions.Abstractions.Permission.Location] = Plugin.Permissions.Abstractions.PermissionStatus.Denied;
+            try
+            {
+                await host.TapMenu(AppResources.Hamburger_Menu_Connect);
+                Assert.True(await host.WaitFor(() => host.Dialogs.Log.Any(d => d.Title == AppResources.Permissions_Required && d.Message == AppResources.ConnectToGateway_GPS_Needed)));
+                Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage), await host.OnMain(host.DescribeScreen));
+                Assert.Contains(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "ConnectToGatewayPage - CloseConnectionPage");
+                Assert.DoesNotContain(Analytics.TrackedEvents.Skip(telemetry), e => e.Key == "ConnectToGatewayPage - ExecuteScanCommand");
+            }
+            finally
+            {
+                lock (permissions.Statuses) permissions.Statuses.Remove(Plugin.Permissions.Abstractions.Permission.Location);
+            }
+        }
+
+        [Fact]
         public async Task Connect_switches_the_radio_on_when_asked_and_Disconnect_drops_the_Dismessa_says_so_and_the_item_reads_Connect_again()
         {
             var host = await Ui.StartAtHome();

@@ -8,6 +8,7 @@ using AlvaNex.Phone;
 using AlvaNex.Views.Documents;
 using DLToolkit.Forms.Controls;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace AlvaNex.Tests
@@ -35,8 +36,13 @@ namespace AlvaNex.Tests
             Assert.All(await host.OnMain(() => Results(host)), r => Assert.Equal("Manual", r.Key));
             Assert.True(await host.OnMain(() => Shown(host, "pump") && Shown(host, "Manual")));
 
-            var manual = await host.OnMain(() => Results(host).Single(r => r.Name == "ModulA pump operating manual"));
-            await host.OnMain(() => Ui.Find<FlowListView>(host.CurrentPage).TapItem(manual));
+            // Each result is a tile with its preview picture; the user taps the tile.
+            await host.OnMain(() =>
+            {
+                var tile = Tiles(host).Single(t => ((SearchResultItemEntity)t.BindingContext).Name == "ModulA pump operating manual");
+                Assert.Equal(new System.Uri($"{Server}/img/modula.png"), ((UriImageSource)Ui.Find<Image>(tile).Source).Uri);
+                ((TapGestureRecognizer)tile.GestureRecognizers[0]).SendTapped(tile);
+            });
             Assert.True(await host.WaitFor(() => host.CurrentPage is DocumentViewPage));
             var viewer = await host.OnMain(() => Ui.Find<CustomWebView>(host.CurrentPage));
             Assert.Equal($"{Server}/pdf/modula-manual-en.pdf", viewer.Uri);
@@ -103,6 +109,13 @@ namespace AlvaNex.Tests
 
         private static System.Collections.Generic.List<SearchResultItemEntity> Results(PhoneHost host) =>
             Groups(host).SelectMany(g => g.SelectMany(r => r)).Cast<SearchResultItemEntity>().ToList();
+
+        /// <summary>The result tiles, made as the list makes its rows (one column per result).</summary>
+        private static System.Collections.Generic.List<View> Tiles(PhoneHost host)
+        {
+            var rows = ((ITemplatedItemsView<Cell>)Ui.Find<FlowListView>(host.CurrentPage)).TemplatedItems;
+            return Enumerable.Range(0, rows.Count).SelectMany(g => rows.GetGroup(g)).SelectMany(row => ((Grid)((ViewCell)row).View).Children).ToList();
+        }
 
         /// <summary>Whether a label with the text is on the screen (it and every parent visible).</summary>
         private static bool Shown(PhoneHost host, string text) =>

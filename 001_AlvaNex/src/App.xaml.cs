@@ -157,7 +157,6 @@ namespace AlvaNex
             containerRegistry.Register<ICrossService, CrossService>();
             containerRegistry.Register<IDeviceInfoService, DeviceInfoService>();
             containerRegistry.Register<IImageService, ImageService>();
-            containerRegistry.Register<IOperatingSystemInformationService, OperatingSystemInformationService>();
             containerRegistry.Register<IBluetoothPermissionService, BluetoothPermissionService>();
 
             containerRegistry.Register<IHomeViewModelUpdatesHandler, HomeViewModelUpdatesHandler>();

@@ -85,7 +85,7 @@ namespace DLToolkit.Forms.Controls
         }
 
         /// <summary>What a tap on an item's cell does: runs FlowItemTappedCommand with the item.</summary>
-        public void TapItem(object item)
+        private void TapItem(object item)
         {
             var command = FlowItemTappedCommand;
             if (command != null && command.CanExecute(item))

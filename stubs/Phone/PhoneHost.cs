@@ -82,6 +82,13 @@ namespace AlvaNex.Phone
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IMainThread>(new Xamarin.Essentials.Implementation.MainThreadImplementation());
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IFileSystem>(new Xamarin.Essentials.Implementation.FileSystemImplementation());
             registry.RegisterInstance<AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper>(new Keyboard(this));
+            registry.RegisterInstance<AlvaNex.Services.IOperatingSystemInformationService>(new OperatingSystem());
+        }
+
+        /// <summary>The phone's OS version: the API level of a current Android phone.</summary>
+        private sealed class OperatingSystem : AlvaNex.Services.IOperatingSystemInformationService
+        {
+            public string GetOsVersion() => "33";
         }
 
         /// <summary>The phone's soft keyboard: it only counts the app's requests to hide it.</summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -68,6 +69,7 @@ namespace AlvaNex.Phone
 
     internal sealed class PhonePlatformServices : IPlatformServices
     {
+        private static readonly HttpClient Web = new HttpClient();
         private readonly MainThreadQueue _main;
 
         public PhonePlatformServices(MainThreadQueue main) => _main = main;
@@ -88,8 +90,8 @@ namespace AlvaNex.Phone
             NamedSize.Header => 20, NamedSize.Subtitle => 16, NamedSize.Caption => 12, _ => 14,
         };
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult<Stream>(new MemoryStream());
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Web.GetStreamAsync(uri, cancellationToken);
+        public IIsolatedStorageFile GetUserStoreForApplication() => new PhoneAppStore();
         public void OpenUriAction(Uri uri) { }
         public void QuitApplication() { }
 
@@ -109,6 +111,20 @@ namespace AlvaNex.Phone
             protected override void DisableTimer() => _timer?.Dispose();
             protected override void EnableTimer() => _timer = new Timer(_ => Device.BeginInvokeOnMainThread(() => SendSignals()), null, 16, 16);
         }
+    }
+
+    /// <summary>The app's own store (Xamarin.Forms keeps its picture cache there): a folder under the app's data folder.</summary>
+    internal sealed class PhoneAppStore : IIsolatedStorageFile
+    {
+        private static string Full(string path) => Path.Combine(Xamarin.Essentials.PhoneStandIn.DataFolder, "store", path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Full(path)));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     internal sealed class PhoneDeviceInfo : DeviceInfo
