@@ -80,20 +80,18 @@ namespace AlvaNex.Tests
         }
 
         [Fact]
-        public async Task Switching_a_pump_writes_its_mode_to_the_device_and_the_cockpit_shows_the_devices_mode()
+        public async Task Switching_a_pump_writes_its_mode_to_the_device_and_leaves_the_other_pumps_mode_as_the_device_has_it()
         {
             var (host, device) = await Connect();
 
-            await host.Tap(host.CurrentPage, E.p1_mode_off_auto);
-            Assert.True(await host.WaitFor(() => (uint)device.Records[RecordId.Pump1AutoMode] == (uint)PumpMode.Off));
-            Assert.True(await host.WaitFor(() => Value(host, E.p1_mode) == E.off));
-            Assert.Equal(1u, device.Records[RecordId.Pump2AutoMode]);
-
-            // Switched back at the device's own panel, then once more from the phone: it flips what the device has.
-            device.SetRecord(RecordId.Pump1AutoMode, (uint)PumpMode.Auto);
-            Assert.True(await host.WaitFor(() => Value(host, E.p1_mode) == E.auto, 8000));
-            await host.Tap(host.CurrentPage, E.p1_mode_off_auto);
-            Assert.True(await host.WaitFor(() => (uint)device.Records[RecordId.Pump1AutoMode] == (uint)PumpMode.Off && Value(host, E.p1_mode) == E.off));
+            // Pump 1 is switched off at the device's own panel; once a refresh has run, pump 2 is switched from the phone.
+            device.SetRecord(RecordId.Pump1AutoMode, (uint)PumpMode.Off);
+            device.SetRecord(RecordId.WaterLevelRange, 4u);
+            Assert.True(await host.WaitFor(() => Value(host, "Water level range") == "4", 8000));
+            await host.Tap(host.CurrentPage, E.p2_mode_off_auto);
+            Assert.True(await host.WaitFor(() => (uint)device.Records[RecordId.Pump2AutoMode] == (uint)PumpMode.Off));
+            Assert.True(await host.WaitFor(() => Ui.Find<ActivityIndicator>(host.CurrentPage, a => a.IsRunning) == null));
+            Assert.Equal((uint)PumpMode.Off, device.Records[RecordId.Pump1AutoMode]);
             Assert.Empty(host.Errors);
         }
 

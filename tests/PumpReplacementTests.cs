@@ -98,6 +98,7 @@ namespace AlvaNex.Tests
             var fitting = await Pick<PumpFittingProductsPage>(host, search, "SQ 2-55");
             Assert.True(await host.OnMain(() => Visible(Ui.Find<Label>(fitting, l => l.Text == AppResources.PumpFittingProductsPage_Label_NoReplacementFound))));
             Assert.False(await host.OnMain(() => Visible(Ui.Find<ListView>(fitting))));
+            Assert.True(await host.OnMain(() => Shows(fitting, "Bratevel Pumpen AG")));
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 // Stand-in for Acr.UserDialogs: the dialog contract the app calls, and the phone's headless implementation.
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -68,7 +67,7 @@ namespace Acr.UserDialogs
 
     /// <summary>
     /// There is no screen: every dialog is recorded (Log, Shown) so the phone host can print it and tests can
-    /// read it. Alerts are answered with OK at once; confirms take the next queued answer (true if none).
+    /// read it. Alerts and confirms are answered with OK at once.
     /// Safe to call from any thread.
     /// </summary>
     public class UserDialogsStandIn : IUserDialogs
@@ -79,12 +78,6 @@ namespace Acr.UserDialogs
 
         /// <summary>Raised after a dialog is recorded, on the caller's thread.</summary>
         public event EventHandler<ShownDialog> Shown;
-
-        /// <summary>Raised when the loading indicator appears (text) or goes away (null).</summary>
-        public event EventHandler<string> LoadingChanged;
-
-        /// <summary>Answers for the coming confirms, in order; the user taps OK when it is empty.</summary>
-        public ConcurrentQueue<bool> ConfirmAnswers { get; } = new ConcurrentQueue<bool>();
 
         public IReadOnlyList<ShownDialog> Log
         {
@@ -130,9 +123,8 @@ namespace Acr.UserDialogs
 
         public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null)
         {
-            bool answer = !ConfirmAnswers.TryDequeue(out bool queued) || queued;
-            Record(DialogKind.Confirm, title, message, answer, okText ?? "OK", cancelText ?? "Cancel");
-            return Task.FromResult(answer);
+            Record(DialogKind.Confirm, title, message, true, okText ?? "OK", cancelText ?? "Cancel");
+            return Task.FromResult(true);
         }
 
         public Task<bool> ConfirmAsync(ConfirmConfig config, CancellationToken? cancelToken = null)
@@ -148,7 +140,6 @@ namespace Acr.UserDialogs
                 _loadingText = text;
             }
             Record(DialogKind.Loading, null, text, null);
-            LoadingChanged?.Invoke(this, text);
         }
 
         public void HideLoading()
@@ -161,7 +152,6 @@ namespace Acr.UserDialogs
                 }
                 _loadingText = null;
             }
-            LoadingChanged?.Invoke(this, null);
         }
 
         public IDisposable Toast(string title, TimeSpan? dismissTimer = null)

@@ -31,7 +31,6 @@ namespace AlvaNex.Phone
         public Plugin.Messaging.MessagingImplementation Messaging { get; } = new Plugin.Messaging.MessagingImplementation();
         public List<Exception> Errors { get; } = new List<Exception>();
         public IReadOnlyList<SimulatedPeripheral> Devices { get; } = SimulatedDevices.CreateAll();
-        public int KeyboardHides { get; private set; }
         public Action<string> Output { get; set; } = Console.WriteLine;
 
         /// <summary>Sets up the phone (data folder, language/region, version) and starts the app on it.</summary>
@@ -81,7 +80,7 @@ namespace AlvaNex.Phone
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IConnectivity>(new Xamarin.Essentials.Implementation.ConnectivityImplementation());
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IMainThread>(new Xamarin.Essentials.Implementation.MainThreadImplementation());
             registry.RegisterInstance<Xamarin.Essentials.Interfaces.IFileSystem>(new Xamarin.Essentials.Implementation.FileSystemImplementation());
-            registry.RegisterInstance<AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper>(new Keyboard(this));
+            registry.RegisterInstance<AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper>(new Keyboard());
             registry.RegisterInstance<AlvaNex.Services.IOperatingSystemInformationService>(new OperatingSystem());
         }
 
@@ -91,12 +90,12 @@ namespace AlvaNex.Phone
             public string GetOsVersion() => "33";
         }
 
-        /// <summary>The phone's soft keyboard: it only counts the app's requests to hide it.</summary>
+        /// <summary>The phone's soft keyboard: none shows here, so hiding it does nothing.</summary>
         private sealed class Keyboard : AlvaNex.Common.Utilities.Abstractions.IKeyboardHelper
         {
-            private readonly PhoneHost _host;
-            public Keyboard(PhoneHost host) => _host = host;
-            public void HideKeyboard() => _host.KeyboardHides++;
+            public void HideKeyboard()
+            {
+            }
         }
 
         public Task<T> OnMain<T>(Func<T> func) => _mainThread.InvokeAsync(func);

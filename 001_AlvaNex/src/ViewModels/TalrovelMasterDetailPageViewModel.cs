@@ -598,6 +598,9 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 temporalNavigationParams.Add("ParameterCharacteristics", mapResult.Item2);
                 temporalNavigationParams.Add("PumpLogRootModel", pumpLogModel);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
+                // The same key is added twice; Prism navigation parameters keep a list of pairs,
+                // so both entries are present and a lookup returns the first.
+                temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
                 break;
             }
             case PumpConfigurationModulAWizardModel pumpConfigurationModulAWizardModel:
@@ -614,6 +617,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 temporalNavigationParams.Add("InitialParameters", demoModeExternalParameters);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
                 temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
+                temporalNavigationParams.Add(nameof(PumpConfigurationModulAWizardModel), pumpConfigurationModulAWizardModel);
                 break;
             }
 
@@ -623,7 +627,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 var initCommunication = new InitCommunicationTExternalEntity();
                 var pumpLogModelResult = _talrovelMasterDetailPageManager.MapPumpParametersToLogRootModel(pumpLogRootModel, demoModeLogEntries);
                 // A new InitCommunicationTExternalEntity is not filled in, so this profile ID is
-                // the default value until it is set to ModulA below.
+                // the default value until line 560 sets ModulA.
                 pumpLogModelResult.ProfileId = initCommunication.ProfileId;
                 temporalNavigationParams.Add(nameof(PumpLogRootModel), pumpLogModelResult);
                 temporalNavigationParams.Add("Logs", demoModeLogEntries);
@@ -635,6 +639,9 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                 cockpitPumpsModulARootModel = mapResult.Item1;
                 temporalNavigationParams.Add(nameof(CockpitPumpsModulARootModel), cockpitPumpsModulARootModel);
                 temporalNavigationParams.Add("ParameterCharacteristics", mapResult.Item2);
+                // This adds the model passed in under the same key as line 556; with a list of
+                // pairs, the mapped result from line 556 is the one found first.
+                temporalNavigationParams.Add(nameof(PumpLogRootModel), pumpLogRootModel);
                 break;
             }
         }

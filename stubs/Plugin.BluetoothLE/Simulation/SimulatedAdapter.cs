@@ -35,9 +35,6 @@ namespace Plugin.BluetoothLE.Simulation
             _statusSubject = new BehaviorSubject<AdapterStatus>(_status);
         }
 
-        /// <summary>Whether the app may switch the radio on itself (Android); else the user is sent to settings.</summary>
-        public bool AppCanControlState { get; set; } = true;
-
         public IReadOnlyList<SimulatedPeripheral> Peripherals
         {
             get
@@ -99,7 +96,8 @@ namespace Plugin.BluetoothLE.Simulation
 
         public IObservable<AdapterStatus> WhenStatusChanged() => _statusSubject.AsObservable();
 
-        public bool CanControlAdapterState() => AppCanControlState;
+        /// <summary>The app may switch the radio on itself (Android).</summary>
+        public bool CanControlAdapterState() => true;
 
         /// <summary>Also the host's radio switch: off drops every link, on lets auto-connects resume.</summary>
         public void SetAdapterState(bool enable)

@@ -18,7 +18,7 @@ namespace Plugin.BluetoothLE.Simulation
     /// value of the service's first notifying characteristic and is sent as a notification on it; OnRead(c) returns the
     /// bytes read (default: the characteristic's Value). Notify(c, data) may be called from any thread (e.g. a timer);
     /// frames reach the app's subscribers in order, only while connected and notifying. SwitchOff() drops the link
-    /// (status Disconnected); SwitchOn() lets a device the app connected with AutoConnect (the default) reconnect.
+    /// (status Disconnected).
     /// </summary>
     public class SimulatedPeripheral : IDevice
     {
@@ -58,12 +58,6 @@ namespace Plugin.BluetoothLE.Simulation
         public bool IsConnected => _status == ConnectionStatus.Connected;
 
         internal bool IsAdvertising => IsOn && _status == ConnectionStatus.Disconnected;
-
-        public void SwitchOn()
-        {
-            IsOn = true;
-            TryConnect();
-        }
 
         public void SwitchOff()
         {

@@ -1,5 +1,4 @@
 // Stand-in for Rg.Plugins.Popup: the popup stack contract.
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
@@ -10,9 +9,6 @@ namespace Rg.Plugins.Popup.Contracts
     {
         /// <summary>The pages on the stack, bottom first (a snapshot).</summary>
         IReadOnlyList<PopupPage> PopupStack { get; }
-
-        /// <summary>Raised after a page was pushed or removed (for the host's display).</summary>
-        event EventHandler StackChanged;
 
         Task PushAsync(PopupPage page, bool animate = true);
 

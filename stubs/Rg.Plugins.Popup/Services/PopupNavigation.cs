@@ -22,8 +22,6 @@ namespace Rg.Plugins.Popup.Services
     {
         private readonly List<PopupPage> _stack = new List<PopupPage>();
 
-        public event EventHandler StackChanged;
-
         public IReadOnlyList<PopupPage> PopupStack
         {
             get
@@ -74,17 +72,12 @@ namespace Rg.Plugins.Popup.Services
 
         private Task OnMainThread(Action hook)
         {
-            Action run = () =>
-            {
-                hook();
-                StackChanged?.Invoke(this, EventArgs.Empty);
-            };
             if (!Device.IsInvokeRequired)
             {
-                run();
+                hook();
                 return Task.CompletedTask;
             }
-            return Device.InvokeOnMainThreadAsync(run);
+            return Device.InvokeOnMainThreadAsync(hook);
         }
     }
 }

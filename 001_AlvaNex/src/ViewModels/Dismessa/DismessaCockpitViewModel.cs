@@ -410,16 +410,15 @@ namespace AlvaNex.ViewModels.Dismessa
             }
         }
         /// <summary>
-        /// Periodic refresh reads only the status, water level range and the two pump statuses and
-        /// modes, keeping each timer tick short.
+        /// Periodic refresh reads only the status, water level range and the two pump statuses,
+        /// keeping each timer tick short.
         /// </summary>
         private async Task FetchChangingRecords()
         {
             try
             {
                 var priorityReceivingRecords = new List<RecordId> { RecordId.SystemStatus,
-                    RecordId.WaterLevelRange, RecordId.Pump1Status, RecordId.Pump2Status,
-                    RecordId.Pump1AutoMode, RecordId.Pump2AutoMode };
+                    RecordId.WaterLevelRange, RecordId.Pump1Status, RecordId.Pump2Status };
 
                 var priorityRecords = await _dismessaDeviceModel.ReadDummyDataAsync(priorityReceivingRecords);
                 UpdateRecords(priorityRecords);

@@ -280,6 +280,9 @@ namespace AlvaNex.ViewModels.Log.Pumps
 
                     navigationParameters.Add("PumpConfigurationModulAWizardModel", viewModel);
                     navigationParameters.Add("ParameterCharacteristics", result.Item2);
+                    // "InitialParameters" is already in the collection initializer; adding it
+                    // again depends on NavigationParameters accepting a duplicate key.
+                    navigationParameters.Add("InitialParameters", _initialParameters);
                     navigationParameters.Add("CockpitPumpsModulARootModel", RootModelModulA);
 
                     const string pumpConfigurationPage = "PumpConfigurationModulAForm1Page";
@@ -302,6 +305,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
 
                     navigationParameters.Add("PumpConfigurationVariAWizardModel", viewModel);
                     navigationParameters.Add("ParameterCharacteristics", result.Item2);
+                    navigationParameters.Add("InitialParameters", _initialParameters);
                     navigationParameters.Add("CockpitPumpsVariAERootModel", RootModelVariAE);
 
                     const string pumpConfigurationPage = "PumpConfigurationVariAForm1Page";
