@@ -111,6 +111,7 @@ namespace AlvaNex.Tests
         public async Task Send_email_hands_the_report_to_the_phones_mail_with_the_same_text_attached()
         {
             var (host, _) = await OpenWizard();
+            await Type(host, 0, "Kläranlage Nord");
             await Next<InitialStartupForm2SystemDataConfigurationPage>(host);
             await Next<InitialStartupForm3LevelProbeConfigurationPage>(host);
             await Next<InitialStartupForm4PumpAndMotorConfigurationPage>(host);
@@ -122,12 +123,76 @@ namespace AlvaNex.Tests
 
             Assert.True(await host.WaitFor(() => host.Messaging.Email.Sent.Count == 1));
             var mail = host.Messaging.Email.Sent[0];
-            // Subject: the unit's serial number and the time; body: the wizard's entries, the unit's values, its log.
+            // Subject: the unit's serial number and the time; body: the wizard's entries, the unit's values as just
+            // written, its log.
             Assert.StartsWith("CU2405-000123_", mail.Subject);
-            Assert.Contains($"{AppResources.InitialStartupForm1_CustomerInfoPage_ControlTitle_Name}: Muster AG", mail.Body);
+            Assert.Contains($"{AppResources.InitialStartupForm1_CustomerInfoPage_ControlTitle_Name}: Kläranlage Nord", mail.Body);
+            Assert.Contains("Customer name: Kläranlage Nord", mail.Body);
             Assert.Contains("CU2405-000123", mail.Body);
             Assert.Contains(AppResources.ControlUnit_SystemWarning_SYSTEM_MAINTENANCE, mail.Body);
             Assert.Equal(mail.Body, mail.Attachments.Single().Text);
+        }
+
+        /// <summary>How many pages of type T are open: in the menu page's stack and in the modal pages.</summary>
+        private static int Opened<T>()
+        {
+            static IEnumerable<Page> Pages(Page page) => new[] { page }.Concat(page switch
+            {
+                MasterDetailPage menu => Pages(menu.Detail),
+                NavigationPage stack => stack.Navigation.NavigationStack.SelectMany(Pages),
+                _ => Enumerable.Empty<Page>(),
+            });
+            var main = Application.Current.MainPage;
+            return Pages(main).Concat(main.Navigation.ModalStack.SelectMany(Pages)).OfType<T>().Count();
+        }
+
+        private static Task TapIcon(PhoneHost host, string file) => host.OnMain(() =>
+        {
+            View icon = Ui.Find<Image>(host.CurrentPage, i => (i.Source as FileImageSource)?.File == file);
+            while (!icon.GestureRecognizers.Any())
+            {
+                icon = (View)icon.Parent;
+            }
+            ((TapGestureRecognizer)icon.GestureRecognizers[0]).SendTapped(icon);
+        });
+
+        [Fact]
+        public async Task The_cockpit_of_a_connected_unit_opens_its_raw_list_and_its_wizard_once_with_the_units_data_through_to_Finish()
+        {
+            var host = await Ui.StartAtHome();
+            await host.TapMenu(AppResources.Hamburger_Menu_Connect);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage, 30000), await host.OnMain(host.DescribeScreen));
+            await host.Tap(host.CurrentPage, "BRATEVEL CU-01");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && Ui.Find<Label>(((MasterDetailPage)Application.Current.MainPage).Master,
+                l => l.Text == AppResources.Hamburger_Menu_Disconnect) != null, 40000), await host.OnMain(host.DescribeScreen));
+
+            // The cockpit follows the unit once it has restarted it.
+            await host.TapMenu(AppResources.Hamburger_Menu_Cockpit);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitRootPage, 40000), await host.OnMain(host.DescribeScreen));
+            var unit = (ControlUnitDevice)host.Devices.Single(d => d.Name == "BRATEVEL CU-01");
+            unit.SetValue((int)P.MotorPhase1CurrentMotor0, 57);
+            Assert.True(await host.WaitFor(() => host.Dialogs.LoadingText == null && ((CockpitControlUnitRootPageViewModel)host.CurrentPage.BindingContext).RootModel.MotorPhase1CurrentMotor0 == 5.7, 30000),
+                await host.OnMain(host.DescribeScreen));
+            await TapIcon(host, "ic_log.png");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitLogPage), await host.OnMain(host.DescribeScreen));
+            Assert.False(await host.WaitFor(() => Opened<AlvaNex.Views.Cockpit.ControlUnit.CockpitControlUnitLogPage>() > 1, 2000), await host.OnMain(host.DescribeScreen));
+            await TapIcon(host, "ic_back");
+            unit.SetValue((int)P.MotorPhase1CurrentMotor0, 61);
+            Assert.True(await host.WaitFor(() => host.Dialogs.LoadingText == null && (host.CurrentPage?.BindingContext as CockpitControlUnitRootPageViewModel)?.RootModel.MotorPhase1CurrentMotor0 == 6.1, 30000),
+                await host.OnMain(host.DescribeScreen));
+
+            await TapIcon(host, "ic_wrench.png");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is InitialStartupForm1CustomerInfoPage), await host.OnMain(host.DescribeScreen));
+            Assert.False(await host.WaitFor(() => Opened<InitialStartupForm1CustomerInfoPage>() > 1, 2000), await host.OnMain(host.DescribeScreen));
+            Assert.Equal("Muster AG", await host.OnMain(() => Nth<WizardEntry>(host, 0).Text));
+            await Next<InitialStartupForm2SystemDataConfigurationPage>(host);
+            Assert.Equal("Shaft 1", await host.OnMain(() => Nth<WizardEntry>(host, 0).Text));
+            await Next<InitialStartupForm3LevelProbeConfigurationPage>(host);
+            await Next<InitialStartupForm4PumpAndMotorConfigurationPage>(host);
+            await Next<InitialStartupForm5TimingConfigurationPage>(host);
+            await Next<InitialStartupForm6MaintenanceAndRelayConfigurationPage>(host);
+            await Finish(host);
+            Assert.Empty(host.Errors);
         }
 
         /// <summary>Taps Next on a form with a wrong value: the form stays and shows the message.</summary>

@@ -116,9 +116,9 @@ namespace AlvaNex.Tests
             Assert.Equal(ConnectionStatus.Connected, Device(host, device).Status);
             Assert.Equal(AppResources.Hamburger_Menu_Disconnect, await host.OnMain(ConnectTitle));
 
-            // The cockpit opens in a menu page of its own; its Home is a new Home, which learns from the poll that the
-            // pump is connected (Home's firmware check depends on it).
-            await host.Tap(await host.OnMain(() => ((MasterDetailPage)Application.Current.MainPage.Navigation.ModalStack.Last()).Master), AppResources.Hamburger_Menu_Home);
+            // The cockpit opens in the menu page; its Home is a new Home, which learns from the poll that the pump is
+            // connected (Home's firmware check depends on it).
+            await host.TapMenu(AppResources.Hamburger_Menu_Home);
             Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ((HomePageViewModel)host.CurrentPage.BindingContext).IsConnected), await host.OnMain(host.DescribeScreen));
             Assert.Null(await host.OnMain(() => host.CurrentPopup));
         }

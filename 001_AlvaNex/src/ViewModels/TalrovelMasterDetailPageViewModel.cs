@@ -870,7 +870,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                                 navigationParameters.Add(nameof(ControlUnitLogRootModel), logRootModel);
                                 navigationParameters.Add("Logs", initLogs);
 
-                                await OnNavigation(new NavigationItemModel { NavigationPath = "TalrovelMasterDetailPage/NavigationPage/CockpitControlUnitRootPage", Parameters = navigationParameters, IsModalNavigation = true });
+                                await OnNavigation(new NavigationItemModel { NavigationPath = "NavigationPage/CockpitControlUnitRootPage", Parameters = navigationParameters, IsModalNavigation = false });
                                 UserDialogs.HideLoading();
                                 return;
                             }
@@ -893,7 +893,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                                 navigationParameters.Add("PumpLogRootModel", pumpLogModel);
                                 navigationParameters.Add("Logs", initLogs);
 
-                                await OnNavigation(new NavigationItemModel { NavigationPath = "TalrovelMasterDetailPage/NavigationPage/CockpitPumpsModulARootPage", Parameters = navigationParameters, IsModalNavigation = true });
+                                await OnNavigation(new NavigationItemModel { NavigationPath = "NavigationPage/CockpitPumpsModulARootPage", Parameters = navigationParameters, IsModalNavigation = false });
                                 UserDialogs.HideLoading();
                                 return;
                             }
@@ -916,7 +916,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                                 navigationParameters.Add("PumpLogRootModel", pumpLogModel);
                                 navigationParameters.Add("Logs", initLogs);
 
-                                await OnNavigation(new NavigationItemModel { NavigationPath = "TalrovelMasterDetailPage/NavigationPage/CockpitPumpsVariAERootPage", Parameters = navigationParameters, IsModalNavigation = true });
+                                await OnNavigation(new NavigationItemModel { NavigationPath = "NavigationPage/CockpitPumpsVariAERootPage", Parameters = navigationParameters, IsModalNavigation = false });
                                 UserDialogs.HideLoading();
                                 return;
                             }
@@ -1021,7 +1021,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                             navigationParameters.Add(nameof(ControlUnitLogRootModel), logRootModel);
                             navigationParameters.Add("Logs", initLogs);
 
-                            await OnNavigation(new NavigationItemModel { NavigationPath = "TalrovelMasterDetailPage/NavigationPage/ControlUnitLogRootPage", Parameters = navigationParameters, IsModalNavigation = true });
+                            await OnNavigation(new NavigationItemModel { NavigationPath = "NavigationPage/ControlUnitLogRootPage", Parameters = navigationParameters, IsModalNavigation = false });
                             UserDialogs.HideLoading();
                             return;
                         }
@@ -1031,7 +1031,7 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                             // ModulA and VariAE share one builder; it chooses the cockpit model by
                             // the profile ID it copies onto the log model.
                             navigationParameters = await SetPumpNavigationParameters(navigationParameters, initLogs, initCommunication, initParameters);
-                            await OnNavigation(new NavigationItemModel { NavigationPath = "TalrovelMasterDetailPage/NavigationPage/PumpLogRootPage", Parameters = navigationParameters, IsModalNavigation = true });
+                            await OnNavigation(new NavigationItemModel { NavigationPath = "NavigationPage/PumpLogRootPage", Parameters = navigationParameters, IsModalNavigation = false });
                             UserDialogs.HideLoading();
                             return;
                         }

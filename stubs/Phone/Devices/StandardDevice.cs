@@ -15,7 +15,7 @@ namespace AlvaNex.Phone.Devices
     /// Once the app switches notifications on, the device sends the init frame, one frame per parameter and one per log
     /// entry, then keeps cycling through its parameters (FramesPerTick every Period), values it changed first; settings
     /// named in sentOnChange are left out of the cycle and sent only when they change.
-    /// Writes (parameters_t) are applied by id and show in later frames; the write itself gets no notification.
+    /// Writes (parameters_t) are applied by id; the device sends each written parameter back while it handles the write.
     /// </summary>
     public abstract class StandardDevice : SimulatedPeripheral
     {
@@ -115,6 +115,7 @@ namespace AlvaNex.Phone.Devices
 
         protected override byte[] OnWrite(SimulatedCharacteristic characteristic, byte[] data)
         {
+            var written = new List<int>();
             foreach (var parameter in Fields(data).Where(f => f.Number == 1))
             {
                 int? id = null;
@@ -134,10 +135,19 @@ namespace AlvaNex.Phone.Devices
                 if (id != null && value != null)
                 {
                     SetValue(id.Value, value);
+                    written.Add(id.Value);
                     if (id == _confirmAlarmId && value is long pressed && pressed != 0)
                     {
                         SetValue(_alarmId, 0L);
                     }
+                }
+            }
+            lock (_gate)
+            {
+                foreach (var spec in _specs.Where(s => written.Contains(s.Id)))
+                {
+                    _pending.Remove(spec.Id);
+                    Notify(_notification, ParameterFrame(spec));
                 }
             }
             return null;

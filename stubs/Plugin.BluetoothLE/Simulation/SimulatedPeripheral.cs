@@ -333,6 +333,7 @@ namespace Plugin.BluetoothLE.Simulation
 
         public IObservable<CharacteristicGattResult> WhenNotificationReceived() => _notifications.AsObservable();
 
+        /// <summary>The write's response comes after the frames the device sent while handling it.</summary>
         public IObservable<CharacteristicGattResult> Write(byte[] value) => Peripheral.Gatt(() =>
         {
             Require(CharacteristicProperties.Write);
@@ -342,7 +343,7 @@ namespace Plugin.BluetoothLE.Simulation
                 Peripheral.Reply(Service, reply);
             }
             return new CharacteristicGattResult(value);
-        });
+        }).SelectMany(result => Peripheral.Gatt(() => result));
 
         public IObservable<CharacteristicGattResult> Read() => Peripheral.Gatt(() =>
         {
