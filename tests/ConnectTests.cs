@@ -100,6 +100,23 @@ namespace AlvaNex.Tests
             Assert.Empty(host.Errors);
         }
 
+        [Fact]
+        public async Task The_item_reads_Connect_after_a_Disconnect_on_Home_and_after_the_device_goes_away_and_Disconnect_after_a_reconnect()
+        {
+            var host = await Ui.StartAtHome();
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL CU-01");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect, 30000), await host.OnMain(host.DescribeScreen));
+
+            await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
+            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect, 5000));
+            Assert.Equal(ConnectionStatus.Disconnected, Device(host, "BRATEVEL CU-01").Status);
+
+            await PickFromMenu(host, AppResources.Hamburger_Menu_Connect, "BRATEVEL CU-01");
+            Assert.True(await host.WaitFor(() => host.CurrentPage is HomePage && ConnectTitle() == AppResources.Hamburger_Menu_Disconnect, 30000), await host.OnMain(host.DescribeScreen));
+            Device(host, "BRATEVEL CU-01").SwitchOff();
+            Assert.True(await host.WaitFor(() => ConnectTitle() == AppResources.Hamburger_Menu_Connect, 5000), await host.OnMain(host.DescribeScreen));
+        }
+
         [Theory]
         [InlineData("MODULA-D 02", typeof(AlvaNex.Views.Cockpit.Pumps.ModulA.CockpitPumpsModulARootPage))]
         [InlineData("VARIA-E 03", typeof(AlvaNex.Views.Cockpit.Pumps.VariAE.CockpitPumpsVariAERootPage))]

@@ -91,6 +91,13 @@ namespace AlvaNex.Tests
             await host.Tap(host.CurrentPage, E.p2_mode_off_auto);
             Assert.True(await host.WaitFor(() => (uint)device.Records[RecordId.Pump2AutoMode] == (uint)PumpMode.Off));
             Assert.True(await host.WaitFor(() => Ui.Find<ActivityIndicator>(host.CurrentPage, a => a.IsRunning) == null));
+            Assert.Equal(E.off, await host.OnMain(() => Value(host, E.p2_mode)));
+            Assert.Equal((uint)PumpMode.Off, device.Records[RecordId.Pump1AutoMode]);
+
+            // The cockpit read the new mode back, so a second tap switches pump 2 on again.
+            await host.Tap(host.CurrentPage, E.p2_mode_off_auto);
+            Assert.True(await host.WaitFor(() => (uint)device.Records[RecordId.Pump2AutoMode] == (uint)PumpMode.Auto));
+            Assert.True(await host.WaitFor(() => Ui.Find<ActivityIndicator>(host.CurrentPage, a => a.IsRunning) == null && Value(host, E.p2_mode) == E.auto));
             Assert.Equal((uint)PumpMode.Off, device.Records[RecordId.Pump1AutoMode]);
             Assert.Empty(host.Errors);
         }

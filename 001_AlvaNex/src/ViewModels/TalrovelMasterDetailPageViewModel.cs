@@ -516,13 +516,14 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
                                      IsDismessaDeviceConnected;
 
                     // Only the connected case publishes here; a drop to false on a tick updates
-                    // IsBleConnected but publishes no ConnectionLostEvent and leaves the menu
-                    // title as it was.
+                    // IsBleConnected but publishes no ConnectionLostEvent. The menu title follows
+                    // every tick.
                     if (IsBleConnected)
                     {
                         PublishConnectionEventWhenBleConnectionChanged();
-                        SetBleMenuItemTitle();
                     }
+
+                    SetBleMenuItemTitle();
 
                     // Release must run for every tick that got the semaphore; an exception thrown
                     // above this line would leave the count at zero and every later tick would

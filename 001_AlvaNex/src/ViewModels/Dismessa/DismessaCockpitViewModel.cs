@@ -691,9 +691,9 @@ namespace AlvaNex.ViewModels.Dismessa
             if (tappedPump == "P1")
             {
                 IsPump1Busy = true;
-                // The new mode is the inverse of the device-reported value, not of the copy, so a
-                // double tap sends the same value twice. Any non-zero mode becomes 0 and 0 becomes
-                // 1.
+                // The new mode is the inverse of the device-reported value, not of the copy; the
+                // full read after sending brings that value up to date for the next tap. Any
+                // non-zero mode becomes 0 and 0 becomes 1.
                 DismessaDeviceItemCopy.Pump1AutoMode = (uint)(DismessaDeviceItem.Pump1AutoMode == 0 ? 1 : 0);
             }
             else
@@ -705,7 +705,8 @@ namespace AlvaNex.ViewModels.Dismessa
             // Sends every setting that differs from the device, not only the pump mode, so other
             // pending edits go out as well.
             await SendSettingRecords();
-            await FetchChangingRecords();
+            // As after Save, the full read brings the item and the copy in line with the device.
+            await FetchAllRecords();
             // Both busy flags are cleared, whichever pump was tapped.
             IsPump1Busy = false;
             IsPump2Busy = false;
