@@ -154,6 +154,34 @@ namespace AlvaNex.Tests
             Assert.Equal(mail.Body, mail.Attachments.Single().Text);
         }
 
+        [Fact]
+        public async Task A_left_cockpit_raises_no_lost_connection_popup_over_the_cockpit_of_the_pump_connected_next()
+        {
+            var (host, pump) = await OpenCockpit();
+            pump.SetValue((int)M.FlowRate, 77);
+            var master = await host.OnMain(() => ((MasterDetailPage)Application.Current.MainPage).Master);
+            Assert.True(await host.WaitFor(() => Texts(host.CurrentPage).Contains("7.7 m³/h") && Texts(master).Contains(AppResources.Hamburger_Menu_Disconnect)));
+            await host.TapMenu(AppResources.Hamburger_Menu_Disconnect);
+            // The user reads the popup while the menu's poll sees the drop.
+            Assert.True(await host.WaitFor(() => (host.CurrentPopup as DialogAlertSingle)?.ContentText == AppResources.Alert_Message_BLE_ManualDisconnect
+                && Texts(master).Contains(AppResources.Hamburger_Menu_Connect)));
+            await host.Tap(host.CurrentPopup, AppResources.Alert_Message_OK);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage, 30000), await host.OnMain(host.DescribeScreen));
+            await host.Tap(host.CurrentPage, "VARIA-E 03");
+            var variAE = host.Devices.Single(d => d.Name == "VARIA-E 03");
+            // The connect pages close over the ModulA cockpit, which sets up the pump now connected (restarting it);
+            // meanwhile the user goes Home.
+            Assert.True(await host.WaitFor(() => host.CurrentPage is CockpitPumpsModulARootPage && !variAE.IsConnected, 30000), await host.OnMain(host.DescribeScreen));
+            await host.TapMenu(AppResources.Hamburger_Menu_Home);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.HomePage && variAE.IsConnected, 30000), await host.OnMain(host.DescribeScreen));
+            await Task.Delay(1000);
+
+            await host.TapMenu(AppResources.Hamburger_Menu_Cockpit);
+            Assert.True(await host.WaitFor(() => host.CurrentPage is AlvaNex.Views.Cockpit.Pumps.VariAE.CockpitPumpsVariAERootPage && host.Dialogs.LoadingText == null, 30000), await host.OnMain(host.DescribeScreen));
+            Assert.False(await host.WaitFor(() => host.CurrentPopup != null, 5000), await host.OnMain(host.DescribeScreen));
+            Assert.True(variAE.IsConnected);
+        }
+
         /// <summary>Starts at Home, opens Cockpit, picks the ModulA pump from the scan and waits for its cockpit.</summary>
         private static async Task<(PhoneHost, ModulADevice)> OpenCockpit()
         {

@@ -49,6 +49,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
 
         private List<ParameterTExternalEntity> _storedParameters;
         private List<LogEntryTExternalEntity> _logs;
+        private bool _isDestroyed;
 
         #endregion
 
@@ -454,9 +455,18 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
             if (IsDemoMode)
                 return;
 
+            var characteristicSet = await SetBleCharacteristic();
+            // Destroy may have run while the device restarted: the subscriptions made since then
+            // are released, and a page that is gone neither alerts nor navigates.
+            if (_isDestroyed)
+            {
+                await UnsubscribeFromCharacteristicNotifications();
+                return;
+            }
+
             // If the reconnect fails, the user sees an alert and the app goes back to the home
             // page.
-            if (!await SetBleCharacteristic())
+            if (!characteristicSet)
             {
                 await UserDialogs.AlertAsync(Localization.Resources.AppResources.Alert_Message_CantFetchData);
                 EventAggregator.GetEvent<MasterNavigationEvent>().Publish(new NavigationItemModel
@@ -470,6 +480,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps.ModulA
 
         public async override void Destroy()
         {
+            _isDestroyed = true;
             await UnsubscribeFromCharacteristicNotifications();
 
             LostConnectionAlertDialog = null;
