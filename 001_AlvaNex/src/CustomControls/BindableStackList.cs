@@ -37,6 +37,8 @@ namespace AlvaNex.CustomControls
         {
             var list = newValue as IList;
 
+            Children.Clear();
+
             if (list is null)
                 return;
 
