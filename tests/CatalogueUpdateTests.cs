@@ -74,10 +74,17 @@ namespace AlvaNex.Tests
             await host.Tap(host.CurrentPopup, AppResources.Alert_Message_BLE_Permission_Accept);
             Assert.True(await Popup(host, AppResources.PumpReplacement_Update_Popup_NewUpdateAvailable));
             beforeUpdate?.Invoke();
-            await host.Tap(host.CurrentPopup, AppResources.PumpReplacement_Update_Popup_Update);
+            // The user taps Update twice in a row; the offer closes on the first tap and the update runs once.
+            await host.OnMain(() =>
+            {
+                var update = (IButtonController)Ui.Find<Button>(host.CurrentPopup, b => b.Text == AppResources.PumpReplacement_Update_Popup_Update);
+                update.SendClicked();
+                update.SendClicked();
+            });
             Assert.True(await host.WaitFor(() => host.CurrentPopup is DialogAlertSingle result && result.Title == AppResources.PumpReplacement_Update_Popup_Title, 60000));
             var text = await host.OnMain(() => ((DialogAlertSingle)host.CurrentPopup).ContentText);
             await host.Tap(host.CurrentPopup, AppResources.PumpReplacement_Update_Popup_Okay);
+            Assert.False(await host.WaitFor(() => host.CurrentPopup is DialogAlertSingle result && result.Title == AppResources.PumpReplacement_Update_Popup_Title, 3000));
             return text;
         }
 

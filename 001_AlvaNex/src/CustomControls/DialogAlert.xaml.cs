@@ -98,6 +98,8 @@ namespace AlvaNex.CustomControls
 
         private async void _leftButton_Clicked(object sender, EventArgs e)
         {
+            if (!_canBackPopup)
+                return;
             await ExecuteBackCommand();
             // Runs only after the pop has finished, so the command sees this pop-up already gone.
             LeftButtonCommand?.Execute(null);
@@ -105,6 +107,8 @@ namespace AlvaNex.CustomControls
 
         private async void _rightButton_Clicked(object sender, EventArgs e)
         {
+            if (!_canBackPopup)
+                return;
             await ExecuteBackCommand();
             RightButtonCommand?.Execute(null);
         }
