@@ -171,8 +171,8 @@ namespace AlvaNex.CustomControls
         {
             PopulateList();
 
-            // The pick list opens only when there is a choice. With the defaults (Minimum 0,
-            // Maximum 1, StepValue 1) the list holds just "0.0", so tapping shows nothing.
+            // The pick list opens only when there is a choice. With Minimum and Maximum equal the
+            // list holds just one entry, so tapping shows nothing.
             if (ItemsSource?.Count > 1)
             {
                 popupPage = new DialogListOverlay();
@@ -214,7 +214,7 @@ namespace AlvaNex.CustomControls
         {
             this.ItemsSource = new List<string>();
             var format = "N1";
-            for (double i = this.Minimum; i < this.Maximum; i += this.StepValue)
+            for (double i = this.Minimum; i <= this.Maximum; i += this.StepValue)
             {
                 this.ItemsSource.Add(i.ToString(format));
             }
