@@ -420,9 +420,14 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
             // Clearing the flag here means the next disconnect after a successful reconnect is
             // treated as a real loss.
             _isIntentionallyReconnecting = false;
-            await RemoveAlertForLostConnection();
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async Task OnConnectionLost()
