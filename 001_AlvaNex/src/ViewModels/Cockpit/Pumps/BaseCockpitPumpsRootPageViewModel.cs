@@ -117,9 +117,15 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
                 return;
             }
 
-            IsIntentionallyReconnecting = false;
-            await RemoveAlertForLostConnection();
-            _connectionManagementThrottle.Release();
+            try
+            {
+                IsIntentionallyReconnecting = false;
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         public virtual async Task RemoveAlertForLostConnection()
