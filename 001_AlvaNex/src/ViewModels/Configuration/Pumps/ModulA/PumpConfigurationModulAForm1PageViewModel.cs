@@ -877,7 +877,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
         /// BleParameterBufferData and decoded in batches so that frames arriving while a batch is
         /// being mapped are not decoded on top of it. A notification that arrives while the buffer
         /// is empty or a batch is running only stores its frame; the next one to find frames
-        /// waiting and no batch running decodes them. Nothing is read while ShouldAcquireNewData is
+        /// waiting and no batch running decodes them with its own. Nothing is read while ShouldAcquireNewData is
         /// false.
         /// </summary>
         public async Task ReadParameters(CharacteristicGattResult result)
@@ -893,6 +893,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
                 // Swap in a fresh buffer before decoding, so frames added by notifications during
                 // the awaits below land in the new list and not in the one being read.
                 var _bleParameterBufferData = new List<byte[]>(BleParameterBufferData);
+                if (result?.Data != null)
+                {
+                    _bleParameterBufferData.Add(result.Data);
+                }
                 BleParameterBufferData = new List<byte[]>();
 
                 var parameters = new List<ParameterTExternalEntity>();
@@ -1132,7 +1136,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             if (WizardModel != null)
             {
                 IsPowerLimitEnabled = WizardModel.PowerLimit == PumpPowerLimitValue.PowerLimitOn;
-                this.WizardErrorMessageVisibility = IsPowerLimitEnabled;
+                this.WizardErrorMessageVisibility = this.WizardErrorMessageVisibility || !IsPowerLimitEnabled;
 
                 if (!IsPowerLimitEnabled)
                 {
