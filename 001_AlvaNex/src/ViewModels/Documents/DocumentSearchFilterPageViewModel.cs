@@ -145,6 +145,10 @@ namespace AlvaNex.ViewModels.Documents
                     UserDialogs.HideLoading();
                     await UserDialogs.AlertAsync(AppResources.Document_Search_NoInternetConnection);
                 }
+                finally
+                {
+                    UserDialogs.HideLoading();
+                }
             }
             else
             {
