@@ -206,7 +206,7 @@ namespace AlvaNex.ViewModels.Documents
                     // first typed entry, the one whose Id equals its Name, or null if there is
                     // none.
                     var highlightedText = item.PageNumber > 0
-                        ? SelectedFilterItems.FirstOrDefault(x => x.Id == x.Name)?.Id
+                        ? SelectedFilterItems?.FirstOrDefault(x => x.Id == x.Name)?.Id
                         : string.Empty;
                     await ViewDocumentNavigation(item.Name, pdfLink, item.PageNumber, highlightedText);
                 }
