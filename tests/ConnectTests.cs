@@ -61,6 +61,20 @@ namespace AlvaNex.Tests
         }
 
         [Fact]
+        public async Task A_pump_switched_on_during_the_scan_is_listed_beside_the_devices_found_before_it()
+        {
+            var host = await Ui.StartAtHome();
+            await host.TapMenu(AppResources.Hamburger_Menu_Connect);
+            Assert.True(await host.WaitFor(() => host.Adapter.IsScanning));
+            // The scan hands its results on each second; the pump comes in a later batch than the others.
+            await Task.Delay(2500);
+            host.Adapter.Add(new ModulADevice("MODULA-D 05", "5A1B0C00-0000-4000-8000-000000000005"));
+            Assert.True(await host.WaitFor(() => host.CurrentPage is ConnectToGatewayListPage, 30000), await host.OnMain(host.DescribeScreen));
+            var list = await host.OnMain(() => (ConnectToGatewayListPageViewModel)host.CurrentPage.BindingContext);
+            Assert.Equal(new[] { "BRATEVEL CU-01", "DISMESSA 04", "MODULA-D 02", "MODULA-D 05", "VARIA-E 03" }, list.GatewayList.Select(g => g.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public async Task Connect_without_the_Bluetooth_permission_says_it_is_required_and_closes_without_scanning()
         {
             var host = await Ui.StartAtHome();

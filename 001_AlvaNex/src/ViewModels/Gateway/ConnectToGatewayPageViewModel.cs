@@ -258,8 +258,8 @@ namespace AlvaNex.ViewModels.Gateway
         }
 
         /// <summary>
-        /// Loops until location permission is granted and services are on. A denied request re-runs
-        /// the loop, so a user who keeps denying stays in it. If GPS is off, the user is asked once
+        /// Loops until location permission is granted and services are on. A denied request ends
+        /// the loop with a false result. If GPS is off, the user is asked once
         /// and the answer decides the result.
         /// </summary>
         private async Task<bool> GetPermissionStatus()
@@ -280,7 +280,7 @@ namespace AlvaNex.ViewModels.Gateway
 
                     if (response[Permission.Location] != PermissionStatus.Granted)
                     {
-                        continue;
+                        return false;
                     }
                 }
 
@@ -397,9 +397,9 @@ namespace AlvaNex.ViewModels.Gateway
 
             if (newItemModels.Any())
             {
-                // Each non-empty batch replaces Devices as a whole, and the list holds only
+                // Each non-empty batch adds its new gateways to Devices, and the list holds only
                 // gateways matching IsBratevelDevice.
-                Devices = new List<GatewayDeviceItemModel>(newItemModels);
+                Devices = new List<GatewayDeviceItemModel>(Devices.Concat(newItemModels));
             }
         }
 
