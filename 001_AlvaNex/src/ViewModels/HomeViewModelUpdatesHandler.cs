@@ -152,7 +152,15 @@ namespace AlvaNex.ViewModels
         internal async Task UpdatePumpReplacementAsync(IHomePageViewModel viewModel)
         {
             _dialogs.ShowLoading(AppResources.PumpReplacement_Update_Popup_Updating);
-            var result = await _pumpReplacementUpdateManager.Update();
+            bool result;
+            try
+            {
+                result = await _pumpReplacementUpdateManager.Update();
+            }
+            finally
+            {
+                _dialogs.HideLoading();
+            }
             if (result)
             {
                 // Stored in UTC, so the value does not depend on the device time zone.
@@ -168,8 +176,6 @@ namespace AlvaNex.ViewModels
                 AppResources.PumpReplacement_Update_Popup_Title,
                 updateResultMessage,
                 AppResources.PumpReplacement_Update_Popup_Okay);
-
-            _dialogs.HideLoading();
         }
 
         public void Dispose()
