@@ -488,15 +488,14 @@ namespace AlvaNex.ViewModels.InitialStartup
         private void SetMinimumMaximumValue()
         {
             var pumpAndMotorConfigurationMotorRateCurrentPump1Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor0); // Motor 1
-            if (pumpAndMotorConfigurationMotorRateCurrentPump1Param != null)
+            if (pumpAndMotorConfigurationMotorRateCurrentPump1Param?.Scaling != null)
             {
                 SetPumpAndMotorConfigurationMinMaxValues(pumpAndMotorConfigurationMotorRateCurrentPump1Param);
             }
 
             var pumpAndMotorConfigurationMotorRateCurrentPump2Param = InitialParameters.FirstOrDefault(x => x.ControlUnit == ExternalControlUnitParameterIdValue.MotorRatedCurrentMotor1); // Motor 2
             // Pump 2 limits are applied only when the parameter has Scaling. The pump 1 branch
-            // checks only for the parameter, so a pump 1 parameter without Scaling reaches the
-            // Scaling access in SetPumpAndMotorConfigurationMinMaxValues.
+            // follows the same rule.
             if (pumpAndMotorConfigurationMotorRateCurrentPump2Param?.Scaling == null)
             {
                 return;
