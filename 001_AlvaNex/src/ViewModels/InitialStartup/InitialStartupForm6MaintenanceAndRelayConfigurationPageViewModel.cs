@@ -754,9 +754,10 @@ namespace AlvaNex.ViewModels.InitialStartup
         /// </summary>
         private void SetRelayConfigurationValue(string value, int relay)
         {
-            if (WizardModel != null)
+            // An empty string, which is the initial state or a cleared selection, matches no
+            // value; it is left to the plausibility check.
+            if (WizardModel != null && !string.IsNullOrEmpty(value))
             {
-                // An empty string, which is the initial state, also matches no value.
                 var result = value.DehumanizeTo<ControlUnitCustomRelayConfigurationValue>(); // Cannot convert value if no translation for the value can be found.
 
                 switch (relay)
