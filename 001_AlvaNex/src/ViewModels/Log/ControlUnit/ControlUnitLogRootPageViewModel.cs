@@ -141,48 +141,57 @@ namespace AlvaNex.ViewModels.Log.ControlUnit
         private async Task OnShare()
         {
             CanExecuteCommand = false;
-            if (_messagingPlugin.EmailMessenger.CanSendEmail)
+            try
             {
-                UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
-                // Swaps null for an empty string so the subject and file name never hold the text
-                // "null"; with no serial they start with "_".
-                RootModel.FactorySerialNumber = RootModel.FactorySerialNumber ?? string.Empty;
-                // The same timestamp is used for subject and file name so they match.
-                var wrote = DateTime.Now;
-                var subject = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}";
-                var fileToSend = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}.txt";
-                var path = _fileService.GetFilePath(fileToSend);
-                // Line breaks are chosen per platform: "\n" on iOS, "\r\n" everywhere else.
-                var newLine = "\r\n";
-                if (_deviceInfoService.IsIos)
+                if (_messagingPlugin.EmailMessenger.CanSendEmail)
                 {
-                    newLine = "\n";
+                    UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
+                    // Swaps null for an empty string so the subject and file name never hold the text
+                    // "null"; with no serial they start with "_".
+                    RootModel.FactorySerialNumber = RootModel.FactorySerialNumber ?? string.Empty;
+                    // The same timestamp is used for subject and file name so they match.
+                    var wrote = DateTime.Now;
+                    var subject = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}";
+                    var fileToSend = $"{RootModel.FactorySerialNumber}_{wrote:yyyyMMddHHmmss}.txt";
+                    var path = _fileService.GetFilePath(fileToSend);
+                    // Line breaks are chosen per platform: "\n" on iOS, "\r\n" everywhere else.
+                    var newLine = "\r\n";
+                    if (_deviceInfoService.IsIos)
+                    {
+                        newLine = "\n";
+                    }
+
+                    var stringBuilder = _cockpitControlUnitManager.GenerateEmailContent(RootModel, newLine);
+                    var stringBuilder2 = _logControlUnitManager.GenerateEmailContent(LogRootModel, newLine);
+
+                    // A blank line separates the cockpit section from the log section.
+                    stringBuilder.Append(newLine);
+                    stringBuilder.Append(stringBuilder2);
+
+                    // The file is written before the message is built so the attachment path already
+                    // points to a file.
+                    _fileService.WriteToAFile(path, stringBuilder.ToString(), false);
+                    var m = new EmailMessageBuilder()
+                        .Subject(subject)
+                        .Body(stringBuilder.ToString())
+                        .WithAttachment(path, "text/plain")
+                        .Build();
+
+                    _messagingPlugin.EmailMessenger.SendEmail(m);
+                    // The loading popup is hidden after SendEmail returns, or in the catch below if
+                    // anything above throws.
+                    UserDialogs.HideLoading();
                 }
-
-                var stringBuilder = _cockpitControlUnitManager.GenerateEmailContent(RootModel, newLine);
-                var stringBuilder2 = _logControlUnitManager.GenerateEmailContent(LogRootModel, newLine);
-
-                // A blank line separates the cockpit section from the log section.
-                stringBuilder.Append(newLine);
-                stringBuilder.Append(stringBuilder2);
-
-                // The file is written before the message is built so the attachment path already
-                // points to a file.
-                _fileService.WriteToAFile(path, stringBuilder.ToString(), false);
-                var m = new EmailMessageBuilder()
-                    .Subject(subject)
-                    .Body(stringBuilder.ToString())
-                    .WithAttachment(path, "text/plain")
-                    .Build();
-
-                _messagingPlugin.EmailMessenger.SendEmail(m);
-                // The loading popup is hidden only after SendEmail returns; if anything above
-                // throws, it stays on screen and CanExecuteCommand stays false.
-                UserDialogs.HideLoading();
+                else
+                {
+                    await UserDialogs.AlertAsync(AppResources.Alert_Message_FailedToCreateMail_Message, AppResources.Alert_Message_FailedToCreateMail_Title);
+                }
             }
-            else
+            catch (Exception e)
             {
-                await UserDialogs.AlertAsync(AppResources.Alert_Message_FailedToCreateMail_Message, AppResources.Alert_Message_FailedToCreateMail_Title);
+                UserDialogs.HideLoading();
+                await UserDialogs.AlertAsync(e.Message, null, AppResources.Alert_Message_Control_Close);
+                Console.WriteLine(e);
             }
 
             CanExecuteCommand = true;
@@ -249,11 +258,15 @@ namespace AlvaNex.ViewModels.Log.ControlUnit
                 return;
             }
 
-            await RemoveAlertForLostConnection();
-
-            // Release is not in a finally, so if the await above throws the slot stays taken and
-            // later connection events are ignored.
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                // Released in a finally so the slot is freed even if the removal throws.
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async Task OnConnectionLost()
