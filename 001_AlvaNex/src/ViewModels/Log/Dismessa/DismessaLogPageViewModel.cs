@@ -174,7 +174,13 @@ namespace AlvaNex.ViewModels.Log.Dismessa
                 UpdateIsEmpty();
 
                 // Index -1 asks for the newest page.
+                var requestedLogs = _selectedLogs;
                 var result = await _dismessaDeviceModel.GetLogsAtIndex(_command, -1);
+                if (_selectedLogs != requestedLogs)
+                {
+                    return;
+                }
+
                 AppendLogs(result);
 
                 if (result.TotalLogCount > 0)
@@ -205,7 +211,13 @@ namespace AlvaNex.ViewModels.Log.Dismessa
                 IsBusy = true;
                 UpdateIsEmpty();
 
+                var requestedLogs = _selectedLogs;
                 var result = await _dismessaDeviceModel.GetLogsAtIndex(_command, -1);
+                if (_selectedLogs != requestedLogs)
+                {
+                    return;
+                }
+
                 // The count of entries newer than the last one loaded. It assumes the newest page
                 // starts with those entries; if it is larger than the page, GetRange throws and
                 // the exception is shown in the alert.
@@ -264,7 +276,13 @@ namespace AlvaNex.ViewModels.Log.Dismessa
                     indexToFetch = -1;
                 }
 
+                var requestedLogs = _selectedLogs;
                 var result = await _dismessaDeviceModel.GetLogsAtIndex(_command, indexToFetch);
+                if (_selectedLogs != requestedLogs)
+                {
+                    return;
+                }
+
                 AppendLogs(result);
 
                 if (result.TotalLogCount > 0)
