@@ -149,7 +149,17 @@ namespace AlvaNex.ViewModels.Log.Pumps
 
             // These handlers are removed in Destroy; without that the event aggregator would keep
             // calling into a destroyed page.
-            _configureEventSubToken = EventAggregator.GetEvent<PumpLogEvent>().Subscribe(async () => await OnConfigure());
+            _configureEventSubToken = EventAggregator.GetEvent<PumpLogEvent>().Subscribe(async () =>
+            {
+                try
+                {
+                    await OnConfigure();
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex);
+                }
+            });
             _connectionEstablishedSubToken = EventAggregator.GetEvent<ConnectionEstablishedEvent>().Subscribe(async () => await OnConnectionEstablished());
             _connectionLostSubToken = EventAggregator.GetEvent<ConnectionLostEvent>().Subscribe(async () => await OnConnectionLost ());
             ShareCommand = new AsyncCommand(OnShare, allowsMultipleExecutions: false);
@@ -227,24 +237,33 @@ namespace AlvaNex.ViewModels.Log.Pumps
                     stringBuilder = _cockpitPumpsVariAEManager.GenerateEmailContent(RootModelVariAE, platformNewLine);
                 }
 
-                string path = _fileService.GetFilePath(fileName);
-                StringBuilder logPumpModelStringBuilder = _logPumpManager.GenerateEmailContent(LogRootModel, platformNewLine);
+                try
+                {
+                    string path = _fileService.GetFilePath(fileName);
+                    StringBuilder logPumpModelStringBuilder = _logPumpManager.GenerateEmailContent(LogRootModel, platformNewLine);
 
-                // The pump data always comes first, a blank line, then the log text.
-                stringBuilder.Append(platformNewLine);
-                stringBuilder.Append(logPumpModelStringBuilder);
+                    // The pump data always comes first, a blank line, then the log text.
+                    stringBuilder.Append(platformNewLine);
+                    stringBuilder.Append(logPumpModelStringBuilder);
 
-                // The file must be written before the email is built, since the attachment refers
-                // to this path.
-                _fileService.WriteToAFile(path, stringBuilder.ToString(), false);
+                    // The file must be written before the email is built, since the attachment refers
+                    // to this path.
+                    _fileService.WriteToAFile(path, stringBuilder.ToString(), false);
 
-                var email = new EmailMessageBuilder()
-                    .Subject(emailSubject)
-                    .Body(stringBuilder.ToString())
-                    .WithAttachment(path, "text/plain")
-                    .Build();
+                    var email = new EmailMessageBuilder()
+                        .Subject(emailSubject)
+                        .Body(stringBuilder.ToString())
+                        .WithAttachment(path, "text/plain")
+                        .Build();
 
-                _messagingPlugin.EmailMessenger.SendEmail(email);
+                    _messagingPlugin.EmailMessenger.SendEmail(email);
+                }
+                catch (Exception ex)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(ex.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(ex);
+                }
 
                 UserDialogs.HideLoading();
             }
@@ -358,9 +377,14 @@ namespace AlvaNex.ViewModels.Log.Pumps
                 return;
             }
 
-            await RemoveAlertForLostConnection();
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async Task OnConnectionLost()
