@@ -94,6 +94,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
             {
                 var model = parameters.GetValue<PumpLogRootModel>("PumpLogRootModel");
                 SetWarningModel(model);
+                WarningLogList = new List<PumpAlarmAndWarningLogModel>();
 
                 if (WarningModel.WarningPumpLogList.Any())
                 {
