@@ -290,6 +290,12 @@ namespace AlvaNex.ViewModels.PumpReplacement
                         await RunOcr(mediaFile, CancellationTokenSource.Token);
                     }
                 }
+                catch (AlvaNex.Common.Exceptions.OcrProcessCancelledException)
+                {
+                }
+                catch (System.OperationCanceledException)
+                {
+                }
                 finally
                 {
                     await RemoveDialogLoader();
@@ -339,7 +345,6 @@ namespace AlvaNex.ViewModels.PumpReplacement
                                             try
                                             {
                                                 CancellationTokenSource.Cancel();
-                                                DialogLoading = null;
                                             }
                                             catch (Exception ex)
                                             {
