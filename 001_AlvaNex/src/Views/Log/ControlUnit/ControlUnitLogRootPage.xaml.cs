@@ -62,10 +62,8 @@ namespace AlvaNex.Views.Log.ControlUnit
             {
                 (customTab.Content as IInitialize)?.Initialize(parameters);
                 (customTab.Content as INavigationAware)?.OnNavigatedTo(parameters);
-                (customTab.Content as INavigationAware)?.OnNavigatedFrom(parameters);
                 (customTab.Content?.BindingContext as IInitialize)?.Initialize(parameters);
                 (customTab.Content?.BindingContext as INavigationAware)?.OnNavigatedTo(parameters);
-                (customTab.Content?.BindingContext as INavigationAware)?.OnNavigatedFrom(parameters);
             }
         }
 
