@@ -237,10 +237,16 @@ namespace AlvaNex.Managers
 
                     await readCharacteristic.EnableNotifications().GetAwaiter();
                     var count = 0;
-                    // Polls every 100 ms and leaves only once at least 70 notification frames have
-                    // arrived. Frames past 70 that arrive before the loop notices are kept too.
+                    // Polls every 100 ms and leaves once at least 70 notification frames have
+                    // arrived or the device is no longer connected. Frames past 70 that arrive
+                    // before the loop notices are kept too.
                     while (count < 70)
                     {
+                        if (restartConnectedDevice.Status != ConnectionStatus.Connected)
+                        {
+                            break;
+                        }
+
                         count = bleParameterData.Count;
                         await Task.Delay(100);
                     }
@@ -491,12 +497,13 @@ namespace AlvaNex.Managers
             var contractPumpModulA = new WriteParametersPumpModulAExternalContract();
             foreach (var parameter in parametersEntity.Parameters)
             {
-                var parameterContract = CreateParameterExternalContract(idCase, parameter);
                 // Parameters without a value are left out of the write.
                 if (parameter.Value == null)
                 {
                     continue;
                 }
+
+                var parameterContract = CreateParameterExternalContract(idCase, parameter);
 
                 switch (idCase)
                 {
