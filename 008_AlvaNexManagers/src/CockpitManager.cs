@@ -39,10 +39,9 @@ namespace AlvaNex.Managers
         {
             foreach (var newParameter in parameters)
             {
-                // An initial parameter matches when either its VariA or its ModulA id equals the
-                // new one, and only the first match is taken, so a new parameter can pick up an
-                // entry from the other pump family that has the same id.
-                var oldParameter = initialParameters.FirstOrDefault(x => x.VariA == newParameter.VariA || x.ModulA == newParameter.ModulA);
+                // An initial parameter matches when both its VariA and its ModulA ids equal the
+                // new ones, and only the first match is taken.
+                var oldParameter = initialParameters.FirstOrDefault(x => x.VariA == newParameter.VariA && x.ModulA == newParameter.ModulA);
                 if (oldParameter == null) continue;
 
                 // The value is always taken from the fresh reading, even when it is null.
