@@ -107,7 +107,7 @@ namespace AlvaNex.Managers
             // parameterIdValue, at most two per list in declaration order. Example: five matches
             // give lists of 2, 2 and 1. No match gives an empty sequence.
             return (from property in rootModel.GetType().GetProperties().Where(p => p.CustomAttributes.Any(catt => catt.AttributeType == typeof(PumpModulAParamAttribute)))
-                    let attribute = (PumpModulAParamAttribute)property.GetCustomAttributes(false).FirstOrDefault()
+                    let attribute = (PumpModulAParamAttribute)property.GetCustomAttributes(typeof(PumpModulAParamAttribute), false).FirstOrDefault()
                     where attribute != null && attribute.CanWrite && attribute.ModulAParameterId == parameterIdValue
                     select GetParameter(attribute.ModulAParameterId, characteristics, attribute.Type, property.GetValue(rootModel))
                     into parameter
