@@ -106,7 +106,11 @@ namespace AlvaNex.Managers
 
             Action<CharacteristicGattResult> onDataReceived = (result) =>
             {
-                bleParameterData.Add(ReadParameters(result));
+                var packet = ReadParameters(result);
+                lock (bleParameterData)
+                {
+                    bleParameterData.Add(packet);
+                }
             };
 
             // Only one notification subscription is kept; without disposing the old one, two
@@ -138,7 +142,11 @@ namespace AlvaNex.Managers
 
             // The list is copied because the subscription stays active and its handler can still
             // add to bleParameterData.
-            var data = new List<byte[]>(bleParameterData);
+            List<byte[]> data;
+            lock (bleParameterData)
+            {
+                data = new List<byte[]>(bleParameterData);
+            }
             var initialData = _bleManager.GetInitialData(data);
 
             _initialData = new Tuple<InitCommunicationTExternalEntity, List<ParameterTExternalEntity>, List<LogEntryTExternalEntity>, IDevice>(initialData.Item1, initialData.Item2, initialData.Item3, device);
@@ -161,7 +169,10 @@ namespace AlvaNex.Managers
             {
                 System.Threading.SpinWait.SpinUntil(() =>
                 {
-                    return bleParameterData.Count >= PARAMETER_COUNT_THRASHOLD;
+                    lock (bleParameterData)
+                    {
+                        return bleParameterData.Count >= PARAMETER_COUNT_THRASHOLD;
+                    }
                 }, TimeSpan.FromSeconds(WITHDATAFILL_TIMEOUT_IN_SECONDS));
             });
         }
