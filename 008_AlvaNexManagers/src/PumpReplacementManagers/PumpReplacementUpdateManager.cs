@@ -78,9 +78,16 @@ namespace AlvaNex.Managers.PumpReplacementManagers
 
             // Categories, comments and connectors are shared across markets, so they are merged
             // over all exchanges after the per-market pump data is written.
-            PopulateCategories(exchanges);
-            PopulateComments(exchanges);
-            PopulateConnectors(exchanges);
+            try
+            {
+                PopulateCategories(exchanges);
+                PopulateComments(exchanges);
+                PopulateConnectors(exchanges);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
 
             return true;
         }
@@ -152,13 +159,13 @@ namespace AlvaNex.Managers.PumpReplacementManagers
                     }
                 }
 
-                // Any exception while merging or saving is swallowed, so Update still returns true
-                // even if categories were not stored.
+                // Any exception while merging or saving is passed on, so Update returns false
+                // if categories were not stored.
                 _masterPumpReplacementManager.PopulateCategories(categories);
             }
             catch (Exception e)
             {
-                return;
+                throw;
             }
         }
 
@@ -221,12 +228,12 @@ namespace AlvaNex.Managers.PumpReplacementManagers
                     }
                 }
 
-                // Failures are swallowed as for categories; Update's result does not reflect them.
+                // Failures are passed on as for categories; Update then returns false.
                 _masterPumpReplacementManager.PopulateComments(comments);
             }
             catch (Exception e)
             {
-                return;
+                throw;
             }
         }
 
@@ -289,12 +296,12 @@ namespace AlvaNex.Managers.PumpReplacementManagers
                     }
                 }
 
-                // Failures are swallowed as for categories; Update's result does not reflect them.
+                // Failures are passed on as for categories; Update then returns false.
                 _masterPumpReplacementManager.PopulateConnectors(connectors);
             }
             catch (Exception e)
             {
-                return;
+                throw;
             }
         }
     }
