@@ -569,10 +569,15 @@ namespace AlvaNex.ViewModels
                 return;
             }
 
-            await RemoveAlertForLostConnection();
-            IsConnected = true;
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+                IsConnected = true;
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         public async System.Threading.Tasks.Task RemoveAlertForLostConnection()
