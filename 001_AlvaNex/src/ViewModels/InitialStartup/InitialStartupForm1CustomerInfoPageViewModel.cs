@@ -300,16 +300,20 @@ namespace AlvaNex.ViewModels.InitialStartup
 
         private async Task OnConnectionEstablished()
         {
-            // Zero wait: while another connection handler runs, this event is dropped. Release is
-            // not in a finally.
+            // Zero wait: while another connection handler runs, this event is dropped.
             if (!await _connectionManagementThrottle.WaitAsync(0))
             {
                 return;
             }
 
-            await RemoveAlertForLostConnection();
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async Task OnConnectionLost()
