@@ -364,9 +364,14 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
 
             _isIntentionallyReconnecting = false;
 
-            await RemoveAlertForLostConnection();
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async void OnConnectionLost()
