@@ -806,9 +806,14 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
 
             _isIntentionallyReconnecting = false;
 
-            await RemoveAlertForLostConnection();
-
-            _connectionManagementThrottle.Release();
+            try
+            {
+                await RemoveAlertForLostConnection();
+            }
+            finally
+            {
+                _connectionManagementThrottle.Release();
+            }
         }
 
         private async Task OnConnectionLost()
