@@ -221,6 +221,10 @@ namespace AlvaNex.ViewModels.Documents
                 UserDialogs.HideLoading();
                 await UserDialogs.AlertAsync(AppResources.Document_Search_NoInternetConnection);
             }
+            finally
+            {
+                UserDialogs.HideLoading();
+            }
         }
 
         private async Task OnRemoveSelectedFilter(SearchFilterEntity item)
