@@ -113,9 +113,10 @@ namespace AlvaNex.ViewModels.Log.Pumps
                 var logModel = parameters.GetValue<PumpLogRootModel>("PumpLogRootModel");
 
                 SetAlarmModel(logModel);
+                AlarmLogList = new List<PumpAlarmAndWarningLogModel>();
 
                 // Mapping must yield a non-null AlarmPumpLogList, or this check throws; an empty
-                // list leaves the previous AlarmLogList in place.
+                // list leaves AlarmLogList empty.
                 if (AlarmModel.AlarmPumpLogList.Any())
                 {
                     // Skip keeps only the last five entries in list order before sorting, so with
