@@ -215,7 +215,7 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
 
         /// <summary>
         /// CanExecuteCommand blocks the failure code help while the email is being prepared. It is
-        /// turned back on only on the paths shown here; an exception in between would leave it off.
+        /// turned back on at the end, also after an exception while building the mail is alerted.
         /// </summary>
         protected virtual async Task OnShare()
         {
@@ -226,39 +226,48 @@ namespace AlvaNex.ViewModels.Cockpit.Pumps
             {
                 UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
 
-                var serialNumber = GetAndSetRootModelSerialNumber();
-
-                var dateTime = DateTime.Now;
-                // hh is the 12-hour clock, so times in the morning and the afternoon give the same
-                // stamp. For example, 3:05:09 PM on the 7th gives …07030509.
-                var mailSubject = string.Format("{0}_{1:yyyyMMddhhmmss}", serialNumber, dateTime);
-                var fileName = string.Format("{0}_{1:yyyyMMddhhmmss}.txt", serialNumber, dateTime);
-                var filePath = _fileService.GetFilePath(fileName);
-
-                // LF on iOS and CRLF elsewhere, the same separator for the cockpit and the log
-                // parts.
-                var newLine = "\r\n";
-                if (DeviceInfoService.IsIos)
+                try
                 {
-                     newLine = "\n";
-                }
+                    var serialNumber = GetAndSetRootModelSerialNumber();
+
+                    var dateTime = DateTime.Now;
+                    // hh is the 12-hour clock, so times in the morning and the afternoon give the same
+                    // stamp. For example, 3:05:09 PM on the 7th gives …07030509.
+                    var mailSubject = string.Format("{0}_{1:yyyyMMddhhmmss}", serialNumber, dateTime);
+                    var fileName = string.Format("{0}_{1:yyyyMMddhhmmss}.txt", serialNumber, dateTime);
+                    var filePath = _fileService.GetFilePath(fileName);
+
+                    // LF on iOS and CRLF elsewhere, the same separator for the cockpit and the log
+                    // parts.
+                    var newLine = "\r\n";
+                    if (DeviceInfoService.IsIos)
+                    {
+                         newLine = "\n";
+                    }
                 
-                StringBuilder mailBodyText = GetCockpitPumpsGeneratedEmailContentStringBuilder(newLine);
-                StringBuilder logPumpText = _logPumpManager.GenerateEmailContent(LogRootModel, newLine);
-                mailBodyText.Append(newLine);
-                mailBodyText.Append(logPumpText);
+                    StringBuilder mailBodyText = GetCockpitPumpsGeneratedEmailContentStringBuilder(newLine);
+                    StringBuilder logPumpText = _logPumpManager.GenerateEmailContent(LogRootModel, newLine);
+                    mailBodyText.Append(newLine);
+                    mailBodyText.Append(logPumpText);
 
-                // The file is written before the message is built because the attachment refers to
-                // its path.
-                _fileService.WriteToAFile(filePath, mailBodyText.ToString(), false);
+                    // The file is written before the message is built because the attachment refers to
+                    // its path.
+                    _fileService.WriteToAFile(filePath, mailBodyText.ToString(), false);
 
-                var email = new EmailMessageBuilder()
-                    .Subject(mailSubject)
-                    .Body(mailBodyText.ToString())
-                    .WithAttachment(filePath, "text/plain")
-                    .Build();
+                    var email = new EmailMessageBuilder()
+                        .Subject(mailSubject)
+                        .Body(mailBodyText.ToString())
+                        .WithAttachment(filePath, "text/plain")
+                        .Build();
 
-                _messagingPlugin.EmailMessenger.SendEmail(email);
+                    _messagingPlugin.EmailMessenger.SendEmail(email);
+                }
+                catch (Exception ex)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(ex.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(ex);
+                }
                 UserDialogs.HideLoading();
             }
             else
