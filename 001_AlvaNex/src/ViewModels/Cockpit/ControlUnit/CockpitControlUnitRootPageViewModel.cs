@@ -160,36 +160,45 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
             if (_messagingPlugin.EmailMessenger.CanSendEmail)
             {
                 UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
-                // The null serial number is replaced on RootModel itself, not only in the
-                // generated names, so the content generated below sees an empty string.
-                RootModel.FactorySerialNumber = RootModel.FactorySerialNumber ?? string.Empty;
-                var dateTimeNow = DateTime.Now;
-                // Subject and file name share one timestamp taken once, so the attachment name
-                // always matches the subject.
-                var subject = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}";
-                var fileName = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}.txt";
-                var path = _fileService.GetFilePath(fileName);
-                var lineBreak = "\r\n";
-                // iOS uses LF line breaks; every other platform gets CRLF.
-                if (_deviceInfoService.IsIos)
+                try
                 {
-                    lineBreak = "\n";
+                    // The null serial number is replaced on RootModel itself, not only in the
+                    // generated names, so the content generated below sees an empty string.
+                    RootModel.FactorySerialNumber = RootModel.FactorySerialNumber ?? string.Empty;
+                    var dateTimeNow = DateTime.Now;
+                    // Subject and file name share one timestamp taken once, so the attachment name
+                    // always matches the subject.
+                    var subject = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}";
+                    var fileName = $"{RootModel.FactorySerialNumber}_{dateTimeNow:yyyyMMddHHmmss}.txt";
+                    var path = _fileService.GetFilePath(fileName);
+                    var lineBreak = "\r\n";
+                    // iOS uses LF line breaks; every other platform gets CRLF.
+                    if (_deviceInfoService.IsIos)
+                    {
+                        lineBreak = "\n";
+                    }
+
+					var configuration = _cockpitControlUnitManager.GenerateEmailContent(RootModel, lineBreak);
+					StringBuilder log = _logControlUnitManager.GenerateEmailContent(LogRootModel, lineBreak);
+					// The configuration text comes first, then the log after one line break. The same
+					// text is both written to the attached file and used as the mail body.
+					configuration.Append(lineBreak);
+					configuration.Append(log);
+                    _fileService.WriteToAFile(path, configuration.ToString(), false);
+                    var builder = new EmailMessageBuilder()
+                                  .Subject(subject)
+                                  .Body(configuration.ToString())
+		                          .WithAttachment(path, "text/plain")
+                                  .Build();
+
+                    _messagingPlugin.EmailMessenger.SendEmail(builder);
                 }
-
-				var configuration = _cockpitControlUnitManager.GenerateEmailContent(RootModel, lineBreak);
-				StringBuilder log = _logControlUnitManager.GenerateEmailContent(LogRootModel, lineBreak);
-				// The configuration text comes first, then the log after one line break. The same
-				// text is both written to the attached file and used as the mail body.
-				configuration.Append(lineBreak);
-				configuration.Append(log);
-                _fileService.WriteToAFile(path, configuration.ToString(), false);
-                var builder = new EmailMessageBuilder()
-                              .Subject(subject)
-                              .Body(configuration.ToString())
-	                          .WithAttachment(path, "text/plain")
-                              .Build();
-
-                _messagingPlugin.EmailMessenger.SendEmail(builder);
+                catch (Exception e)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(e.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(e);
+                }
                 UserDialogs.HideLoading();
             }
             else
