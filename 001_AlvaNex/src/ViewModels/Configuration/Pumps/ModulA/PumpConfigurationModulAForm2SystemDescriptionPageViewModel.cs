@@ -174,41 +174,50 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.ModulA
             {
                 UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
 
-                //we want to make sure Serial number is not null
-                CockpitPumpsRootModel.SerialNumber = CockpitPumpsRootModel.SerialNumber ?? string.Empty;
-                string newLine = "\r\n";
-                // iOS mail takes a bare LF; other platforms get CRLF. The same separator is passed
-                // to every generator so the line endings match in one report.
-                if (_deviceInfoService.IsIos)
+                try
                 {
-                    newLine = "\n";
+                    //we want to make sure Serial number is not null
+                    CockpitPumpsRootModel.SerialNumber = CockpitPumpsRootModel.SerialNumber ?? string.Empty;
+                    string newLine = "\r\n";
+                    // iOS mail takes a bare LF; other platforms get CRLF. The same separator is passed
+                    // to every generator so the line endings match in one report.
+                    if (_deviceInfoService.IsIos)
+                    {
+                        newLine = "\n";
+                    }
+
+                    StringBuilder mailBodyText = _configurationPumpModulAManager.GenerateEmailContent(WizardModel, newLine);
+                    mailBodyText.Append(newLine);   
+
+                    StringBuilder cockpitPumpText = _cockpitPumpsModulAManager.GenerateEmailContent(CockpitPumpsRootModel, newLine);
+                    mailBodyText.Append(cockpitPumpText);
+                    mailBodyText.Append(newLine);
+
+                    StringBuilder logPumpText = _logPumpManager.GenerateEmailContent(LogRootModel, newLine);
+                    mailBodyText.Append(logPumpText);
+
+                    // The subject and the attachment name both come from the serial number, so one
+                    // report has a matching subject and file.
+                    var (mailSubject, fileName) = GetEmailSubject(CockpitPumpsRootModel.SerialNumber);
+                    var filePath = FileService.GetFilePath(fileName);
+
+                    // The file has to exist before the attachment is added that points to its path.
+                    FileService.WriteToAFile(filePath, mailBodyText.ToString(), false);
+
+                    var email = new EmailMessageBuilder()
+                        .Subject(mailSubject)
+                        .Body(mailBodyText.ToString())
+                        .WithAttachment(filePath, "text/plain")
+                        .Build();
+
+                    _messagingPlugin.EmailMessenger.SendEmail(email);
                 }
-
-                StringBuilder mailBodyText = _configurationPumpModulAManager.GenerateEmailContent(WizardModel, newLine);
-                mailBodyText.Append(newLine);   
-
-                StringBuilder cockpitPumpText = _cockpitPumpsModulAManager.GenerateEmailContent(CockpitPumpsRootModel, newLine);
-                mailBodyText.Append(cockpitPumpText);
-                mailBodyText.Append(newLine);
-
-                StringBuilder logPumpText = _logPumpManager.GenerateEmailContent(LogRootModel, newLine);
-                mailBodyText.Append(logPumpText);
-
-                // The subject and the attachment name both come from the serial number, so one
-                // report has a matching subject and file.
-                var (mailSubject, fileName) = GetEmailSubject(CockpitPumpsRootModel.SerialNumber);
-                var filePath = FileService.GetFilePath(fileName);
-
-                // The file has to exist before the attachment is added that points to its path.
-                FileService.WriteToAFile(filePath, mailBodyText.ToString(), false);
-
-                var email = new EmailMessageBuilder()
-                    .Subject(mailSubject)
-                    .Body(mailBodyText.ToString())
-                    .WithAttachment(filePath, "text/plain")
-                    .Build();
-
-                _messagingPlugin.EmailMessenger.SendEmail(email);
+                catch (Exception e)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(e.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(e);
+                }
                 // The loading overlay is hidden right after the mail composer is handed the
                 // message; the send itself is not awaited.
                 UserDialogs.HideLoading();
