@@ -130,39 +130,48 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
             if (_messagingPlugin.EmailMessenger.CanSendEmail)
             {
                 UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
-                // GetEmailSubject and the cockpit content generator receive the serial number; a
-                // null is replaced with an empty string first so both see a string.
-                CockpitPumpsRootModel.SerialNumber = CockpitPumpsRootModel.SerialNumber ?? string.Empty;
-                //Apple mail is clearing from `\r` hence skipping it.
-                string lineBreak = _deviceInfoService.IsIos ? "\n" : "\r\n";
-                // Order of sections in the mail is fixed: configuration, then cockpit status, then
-                // log data, each separated by an extra line break.
-                System.Text.StringBuilder configurationData
-                    = _configurationPumpVariAManager.GenerateEmailContent(WizardModel, lineBreak);
-                configurationData.Append(lineBreak);
-                System.Text.StringBuilder cockpitData
-                    = _cockpitPumpsVariAEManager.GenerateEmailContent(CockpitPumpsRootModel, lineBreak);
-                configurationData.Append(cockpitData);
-                configurationData.Append(lineBreak);
-                System.Text.StringBuilder logData = _logPumpManager.GenerateEmailContent(LogRootModel, lineBreak);
-                configurationData.Append(logData);
+                try
+                {
+                    // GetEmailSubject and the cockpit content generator receive the serial number; a
+                    // null is replaced with an empty string first so both see a string.
+                    CockpitPumpsRootModel.SerialNumber = CockpitPumpsRootModel.SerialNumber ?? string.Empty;
+                    //Apple mail is clearing from `\r` hence skipping it.
+                    string lineBreak = _deviceInfoService.IsIos ? "\n" : "\r\n";
+                    // Order of sections in the mail is fixed: configuration, then cockpit status, then
+                    // log data, each separated by an extra line break.
+                    System.Text.StringBuilder configurationData
+                        = _configurationPumpVariAManager.GenerateEmailContent(WizardModel, lineBreak);
+                    configurationData.Append(lineBreak);
+                    System.Text.StringBuilder cockpitData
+                        = _cockpitPumpsVariAEManager.GenerateEmailContent(CockpitPumpsRootModel, lineBreak);
+                    configurationData.Append(cockpitData);
+                    configurationData.Append(lineBreak);
+                    System.Text.StringBuilder logData = _logPumpManager.GenerateEmailContent(LogRootModel, lineBreak);
+                    configurationData.Append(logData);
 
-                (string emailSubject, string attachmentFileName) =
-                    GetEmailSubject(CockpitPumpsRootModel.SerialNumber);
-                // The same text is written to a file and also used as the body, so the attachment
-                // and the body always match.
-                string path = _fileService.GetFilePath(attachmentFileName);
-                // The file is written before the message is built, because the attachment path
-                // must point to existing content when the mail client opens it.
-                _fileService.WriteToAFile(path, configurationData.ToString(), false);
-                IEmailMessage message = new EmailMessageBuilder()
-                    .Subject(emailSubject)
-                    .Body(configurationData.ToString())
-                    .WithAttachment(path, "text/plain")
-                    .Build();
-                // SendEmail hands off to the platform mail client without awaiting, so the loading
-                // indicator is hidden right after the hand-off, not after the mail is sent.
-                _messagingPlugin.EmailMessenger.SendEmail(message);
+                    (string emailSubject, string attachmentFileName) =
+                        GetEmailSubject(CockpitPumpsRootModel.SerialNumber);
+                    // The same text is written to a file and also used as the body, so the attachment
+                    // and the body always match.
+                    string path = _fileService.GetFilePath(attachmentFileName);
+                    // The file is written before the message is built, because the attachment path
+                    // must point to existing content when the mail client opens it.
+                    _fileService.WriteToAFile(path, configurationData.ToString(), false);
+                    IEmailMessage message = new EmailMessageBuilder()
+                        .Subject(emailSubject)
+                        .Body(configurationData.ToString())
+                        .WithAttachment(path, "text/plain")
+                        .Build();
+                    // SendEmail hands off to the platform mail client without awaiting, so the loading
+                    // indicator is hidden right after the hand-off, not after the mail is sent.
+                    _messagingPlugin.EmailMessenger.SendEmail(message);
+                }
+                catch (Exception e)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(e.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(e);
+                }
                 UserDialogs.HideLoading();
             }
             else
