@@ -508,45 +508,54 @@ namespace AlvaNex.ViewModels.InitialStartup
             if (_messagingPlugin.EmailMessenger.CanSendEmail)
             {
                 UserDialogs.ShowLoading(AppResources.Loading_Message_EmailRedirect);
-                // One timestamp is taken so the subject and the file name always carry the same
-                // value.
-                var date = DateTime.Now;
-
-                // Get current content
-                ControlUnitRootModel.FactorySerialNumber = ControlUnitRootModel.FactorySerialNumber ?? string.Empty;
-                var emailSubject = ControlUnitRootModel.FactorySerialNumber + "_" + date.ToString("yyyyMMddhhmmss");
-                var fileName = ControlUnitRootModel.FactorySerialNumber + "_" + date.ToString("yyyyMMddhhmmss") + ".txt";
-
-                var filePath = FileService.GetFilePath(fileName);
-                // The line separator is "\r\n", except on iOS where "\n" is used. It is passed to
-                // all three content generators so the whole body uses one style.
-                var emailBodyText = "\r\n";
-
-                if (_deviceInfoService.IsIos)
+                try
                 {
-                    emailBodyText = "\n";
+                    // One timestamp is taken so the subject and the file name always carry the same
+                    // value.
+                    var date = DateTime.Now;
+
+                    // Get current content
+                    ControlUnitRootModel.FactorySerialNumber = ControlUnitRootModel.FactorySerialNumber ?? string.Empty;
+                    var emailSubject = ControlUnitRootModel.FactorySerialNumber + "_" + date.ToString("yyyyMMddhhmmss");
+                    var fileName = ControlUnitRootModel.FactorySerialNumber + "_" + date.ToString("yyyyMMddhhmmss") + ".txt";
+
+                    var filePath = FileService.GetFilePath(fileName);
+                    // The line separator is "\r\n", except on iOS where "\n" is used. It is passed to
+                    // all three content generators so the whole body uses one style.
+                    var emailBodyText = "\r\n";
+
+                    if (_deviceInfoService.IsIos)
+                    {
+                        emailBodyText = "\n";
+                    }
+
+                    var content = _configurationControlUnitManager.GenerateEmailContent(WizardModel, emailBodyText);
+                    var cockpitContent = _cockpitControlUnitManager.GenerateEmailContent(ControlUnitRootModel, emailBodyText);
+                    var logContent = _logControlUnitManager.GenerateEmailContent(LogRootModel, emailBodyText);
+                    // The order is wizard inputs, then cockpit values, then log entries, each block
+                    // separated by one line break.
+                    content.Append(emailBodyText);
+                    content.Append(cockpitContent);
+                    content.Append(emailBodyText);
+                    content.Append(logContent);
+
+                    // Save file
+                    FileService.WriteToAFile(filePath, content.ToString(), false);
+
+                    var eMail = new Plugin.Messaging.EmailMessageBuilder()
+                        .Subject(emailSubject)
+                        .Body(content.ToString())
+                        .WithAttachment(filePath, "text/plain")
+                        .Build();
+
+                    _messagingPlugin.EmailMessenger.SendEmail(eMail);
                 }
-
-                var content = _configurationControlUnitManager.GenerateEmailContent(WizardModel, emailBodyText);
-                var cockpitContent = _cockpitControlUnitManager.GenerateEmailContent(ControlUnitRootModel, emailBodyText);
-                var logContent = _logControlUnitManager.GenerateEmailContent(LogRootModel, emailBodyText);
-                // The order is wizard inputs, then cockpit values, then log entries, each block
-                // separated by one line break.
-                content.Append(emailBodyText);
-                content.Append(cockpitContent);
-                content.Append(emailBodyText);
-                content.Append(logContent);
-
-                // Save file
-                FileService.WriteToAFile(filePath, content.ToString(), false);
-
-                var eMail = new Plugin.Messaging.EmailMessageBuilder()
-                    .Subject(emailSubject)
-                    .Body(content.ToString())
-                    .WithAttachment(filePath, "text/plain")
-                    .Build();
-
-                _messagingPlugin.EmailMessenger.SendEmail(eMail);
+                catch (Exception e)
+                {
+                    UserDialogs.HideLoading();
+                    await UserDialogs.AlertAsync(e.Message, null, AppResources.Alert_Message_Control_Close);
+                    Console.WriteLine(e);
+                }
                 UserDialogs.HideLoading();
             }
             else
