@@ -439,7 +439,7 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
         /// <summary>
         /// Notifications are buffered, not decoded one by one. The first notification after
         /// ShouldAcquireNewData is set only stores its bytes. A later notification that finds the
-        /// buffer non-empty takes it and resets it before the await, so bytes that arrive during
+        /// buffer non-empty takes it with its own bytes and resets it before the await, so bytes that arrive during
         /// decoding go into a fresh list. IsUpdating stops a second decode from running at the
         /// same time; notifications and the decode's continuation run on different threads, so
         /// the check and the buffer swap are done under one lock.
@@ -455,6 +455,10 @@ namespace AlvaNex.ViewModels.Configuration.Pumps.VariAE
                     {
                         IsUpdating = true;
                         initializeParameterBufferData = BleParameterBufferData;
+                        if (result?.Data != null)
+                        {
+                            initializeParameterBufferData.Add(result.Data);
+                        }
                         BleParameterBufferData = new List<byte[]>();
                     }
                     else if (result?.Data != null)
