@@ -151,7 +151,15 @@ namespace AlvaNex.ViewModels.Settings
         {
             UserDialogs.ShowLoading(AppResources.PumpReplacement_Update_Popup_Updating);
 
-            var result = await _pumpReplacementUpdateManager.Update();
+            bool result;
+            try
+            {
+                result = await _pumpReplacementUpdateManager.Update();
+            }
+            finally
+            {
+                UserDialogs.HideLoading();
+            }
             DialogAlertSingle = new DialogAlertSingle();
 
             if (result == true)
@@ -171,8 +179,6 @@ namespace AlvaNex.ViewModels.Settings
             DialogAlertSingle.ButtonText = AppResources.PumpReplacement_Update_Popup_Okay;
 
             await _popupNavigation.PushAsync(DialogAlertSingle, false);
-
-            UserDialogs.HideLoading();
         }
 
         /// <summary>
