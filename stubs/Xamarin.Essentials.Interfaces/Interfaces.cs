@@ -39,11 +39,3 @@ namespace Xamarin.Essentials.Implementation
         public string CacheDirectory => FileSystem.CacheDirectory;
     }
 }
-
-namespace Essential.Interfaces
-{
-    /// <summary>The app imports this namespace (ViewModelBase) without using anything from it.</summary>
-    public static class EssentialInterfacesNamespace
-    {
-    }
-}

@@ -10,7 +10,7 @@ using Rg.Plugins.Popup.Contracts;
 using Plugin.BluetoothLE;
 using AlvaNex.Managers.Abstractions;
 using AlvaNex.Services;
-using Essential.Interfaces;
+using Xamarin.Essentials.Interfaces;
 using System.Globalization;
 using AlvaNex.Common.Utilities;
 
