@@ -471,9 +471,9 @@ namespace AlvaNex.ViewModels.Cockpit.ControlUnit
                 return;
             }
 
-            var test = IsManualDisconnect ? AppResources.Alert_Message_BLE_ManualDisconnect : AppResources.Alert_MessageBody_BLE_LostConnection;
+            var message = IsManualDisconnect ? AppResources.Alert_Message_BLE_ManualDisconnect : AppResources.Alert_MessageBody_BLE_LostConnection;
 
-            LostConnectionAlertDialog = DialogAlertSingle.Create(AppResources.Alert_Message_OK, test, AppResources.Alert_MessageHeader_BLE_LostConnection);
+            LostConnectionAlertDialog = DialogAlertSingle.Create(AppResources.Alert_Message_OK, message, AppResources.Alert_MessageHeader_BLE_LostConnection);
             LostConnectionAlertDialog.ButtonCommand = new DelegateCommand(()  =>
             {
                 // Cleared before navigating to device search, so a later connection loss can show
