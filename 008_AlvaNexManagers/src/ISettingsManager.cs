@@ -18,7 +18,7 @@ namespace AlvaNex.Managers
         /// First-run state is tracked per key, so separate features can each detect their own first
         /// run.
         /// </summary>
-        bool IsFirstRun(string key);
+        bool IsNotFirstRun(string key);
         
         void SetToNotFirstRun(string key);
         

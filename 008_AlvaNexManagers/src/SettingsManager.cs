@@ -77,7 +77,7 @@ namespace AlvaNex.Managers
         /// True only once a value has been stored for the key. A missing or unreadable value gives
         /// false.
         /// </summary>
-        public bool IsFirstRun(string key)
+        public bool IsNotFirstRun(string key)
         {
             return GetValue<bool>(key);
         }

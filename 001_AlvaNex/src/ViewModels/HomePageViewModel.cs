@@ -419,7 +419,7 @@ namespace AlvaNex.ViewModels
 
             // The order here matters: IsNotFirstRun has to be set before
             // TryDisplayNewFeatureAsync, which returns early on it.
-            IsNotFirstRun = _settingsManager.IsFirstRun("NotFirstRun");
+            IsNotFirstRun = _settingsManager.IsNotFirstRun("NotFirstRun");
             await TryDisplayNewFeatureAsync();
             
             // A missing "HasUpdate" key counts as false. GetValue is only reached when the key
