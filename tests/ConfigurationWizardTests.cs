@@ -15,7 +15,7 @@ using P = AlvaNex.Common.Enum.External.ExternalControlUnitParameterIdValue;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J17: the control unit's configuration wizard (forms 1-6), opened from the menu.</summary>
+    /// <summary>The control unit's configuration wizard (forms 1-6), opened from the menu.</summary>
     public class ConfigurationWizardTests
     {
         /// <summary>Menu "Configuration" with no device: the connect list, the control unit picked, form 1 opens.</summary>

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J14 connect / disconnect and J33 lost connection, driven from the hamburger menu.</summary>
+    /// <summary>Connect / disconnect and lost connection, driven from the hamburger menu.</summary>
     public class ConnectTests
     {
         private static SimulatedPeripheral Device(PhoneHost host, string name) => host.Devices.Single(d => d.Name == name);

@@ -18,7 +18,7 @@ using P = AlvaNex.Common.Enum.External.ExternalControlUnitParameterIdValue;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J15, J16, J18, J19, J25 with the simulated control unit "BRATEVEL CU-01", started from the hamburger menu.</summary>
+    /// <summary>Cockpit, commands, event log, raw parameter list and report of the simulated control unit "BRATEVEL CU-01", started from the hamburger menu.</summary>
     public class ControlUnitCockpitTests
     {
         private const string Unit = "BRATEVEL CU-01";

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J30: App settings' demo mode opens the ModulA cockpit, wizard and log without a device.</summary>
+    /// <summary>App settings' demo mode opens the ModulA cockpit, wizard and log without a device.</summary>
     public class DemoModeTests
     {
         [Fact]

@@ -17,7 +17,7 @@ using E = AlvaNex.Localization.Resources.eControl.Resources;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J26-J29: the Dismessa page after connecting the simulated Dismessa from the menu.</summary>
+    /// <summary>The Dismessa page after connecting the simulated Dismessa from the menu.</summary>
     public class DismessaTests
     {
         private static async Task<(PhoneHost Host, DismessaDevice Device)> Connect()

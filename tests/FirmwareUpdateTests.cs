@@ -15,7 +15,7 @@ using Xunit;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J31: needs the firmware blob storage stand-in (Azurite filled by stubs/FirmwareBlobSetup), as tests/run.sh starts it.</summary>
+    /// <summary>Firmware update; needs the firmware blob storage stand-in (Azurite filled by stubs/FirmwareBlobSetup), as tests/run.sh starts it.</summary>
     public class FirmwareUpdateTests
     {
         private static string Folder => Path.Combine(FileSystem.CacheDirectory, "firmware");

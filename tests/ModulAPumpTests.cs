@@ -16,7 +16,7 @@ using M = AlvaNex.Common.Enum.External.ExternalPumpModulAParameterIdValue;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J20 cockpit, J22 wizard, J24 log and J25 report of the simulated ModulA pump, started from the menu.</summary>
+    /// <summary>Cockpit, wizard, log and report of the simulated ModulA pump, started from the menu.</summary>
     public class ModulAPumpTests
     {
         [Fact]

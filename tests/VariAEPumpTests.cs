@@ -18,7 +18,7 @@ using V = AlvaNex.Common.Enum.External.ExternalPumpVariAParameterIdValue;
 
 namespace AlvaNex.Tests
 {
-    /// <summary>J21 cockpit, J23 wizard, J24 log and J25 report of the simulated VariA-E pump "VARIA-E 03".</summary>
+    /// <summary>Cockpit, wizard, log and report of the simulated VariA-E pump "VARIA-E 03".</summary>
     public class VariAEPumpTests
     {
         /// <summary>Taps the menu entry, picks the pump from the connect list and waits for the page of type T.</summary>
