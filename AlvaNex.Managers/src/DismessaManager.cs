@@ -29,6 +29,7 @@ namespace AlvaNex.Managers
 
         private const int RequestMtuSizeB = 256;
         private const int RequestMtuOverheadB = 3;
+        private const int ResponseTimeoutMs = 5000;
 
         #endregion
 
@@ -68,10 +69,6 @@ namespace AlvaNex.Managers
                     // the agreed value.
                     _requestMtuSize = await DismessaDevice.RequestMtu(RequestMtuSizeB);
 
-                    // Connection is reported before the channels are found, so subscribers may see
-                    // true while the characteristics are still unset.
-                    DismessaIsConnectedSubject.OnNext(true);
-
                     var availableServices = _bleBratevelCustomServiceManager.GetAvailableServices();
                     _requestCharacteristic = await GetWriteCharacteristic(availableServices);
                     _responseCharacteristic = await GetReadCharacteristic(availableServices);
@@ -93,6 +90,10 @@ namespace AlvaNex.Managers
                         {
                         }
                     });
+
+                    // Connection is reported once the channels are found and notifications are on,
+                    // so subscribers can send requests as soon as they see true.
+                    DismessaIsConnectedSubject.OnNext(true);
                 }
             }
             catch (Exception e)
@@ -170,8 +171,9 @@ namespace AlvaNex.Managers
             {
                 var payload = new DismessaEntity(records).ToByteArray();
                 // A fresh semaphore with count 0 and max 1 is created per request, so the wait
-                // below blocks until the next notification releases it; a second notification
-                // before the wait throws inside the handler and is swallowed there.
+                // below blocks until the next notification releases it or the timeout ends; a
+                // second notification before the wait throws inside the handler and is swallowed
+                // there.
                 _notificationReceived = new SemaphoreSlim(0, 1);
                 // The request must fit one write: the agreed MTU less the 3-byte ATT header. With
                 // an agreed MTU of 256, payloads above 253 bytes are rejected before anything is
@@ -181,9 +183,11 @@ namespace AlvaNex.Managers
                     throw new Exception($"The Request Data Length ({payload.Length}) is bigger than the supported MTU size ({_requestMtuSize - RequestMtuOverheadB})");
                 }
                 await _requestCharacteristic?.Write(payload);
-                // The wait has no timeout or cancellation, so the call stays pending until the
-                // device sends a notification.
-                await _notificationReceived.WaitAsync();
+                // A device that sends no notification within the timeout fails the request.
+                if (!await _notificationReceived.WaitAsync(ResponseTimeoutMs))
+                {
+                    throw new TimeoutException("The device did not answer the request.");
+                }
                 return await GetDismessaEntity();
             }
             catch (Exception e)
@@ -207,7 +211,10 @@ namespace AlvaNex.Managers
                 var payload = new DismessaEntity(recordIds).ToByteArray();
                 _notificationReceived = new SemaphoreSlim(0, 1);
                 await _requestCharacteristic?.Write(payload);
-                await _notificationReceived.WaitAsync();
+                if (!await _notificationReceived.WaitAsync(ResponseTimeoutMs))
+                {
+                    throw new TimeoutException("The device did not answer the request.");
+                }
                 return await GetDismessaEntity();
             }
             catch (Exception e)
@@ -239,7 +246,10 @@ namespace AlvaNex.Managers
                 var payload = new DismessaEntity(request).ToByteArray();
                 _notificationReceived = new SemaphoreSlim(0, 1);
                 await _requestCharacteristic?.Write(payload);
-                await _notificationReceived.WaitAsync();
+                if (!await _notificationReceived.WaitAsync(ResponseTimeoutMs))
+                {
+                    throw new TimeoutException("The device did not answer the request.");
+                }
                 return (await GetDismessaEntity()).MessageWrapper.LogResponse;
             }
             catch (Exception e)
