@@ -57,9 +57,11 @@ namespace AlvaNex.ViewModels.Log.Pumps
             _serviceEntityMapper = serviceEntityMapper;
             _popupNavigation = popupNavigation;
 
+            // The pushed log goes the same way as a navigated one, so the alarm list is rebuilt
+            // from it.
             SetPumpLogAlertEvent = model =>
             {
-                SetAlarmModel(model);
+                OnNavigatedTo(new NavigationParameters { { "PumpLogRootModel", model } });
             };
         }
 
@@ -96,8 +98,7 @@ namespace AlvaNex.ViewModels.Log.Pumps
         }
 
         /// <summary>
-        /// Only replaces AlarmModel; AlarmLogList is rebuilt in OnNavigatedTo, so a model set
-        /// through SetPumpLogAlertEvent leaves the list as it was.
+        /// Only replaces AlarmModel; AlarmLogList is rebuilt in OnNavigatedTo.
         /// </summary>
         private void SetAlarmModel(PumpLogRootModel model)
         {

@@ -41,9 +41,9 @@ namespace AlvaNex.ViewModels.Log.Pumps
             _serviceEntityMapper = serviceEntityMapper;
             _popupNavigation = popupNavigation;
 
-            // Exposes the mapping step so another owner can push a new root model in without
-            // navigating; it replaces WarningModel but does not rebuild WarningLogList.
-            SetPumpLogWarningEvent = model => SetWarningModel(model);
+            // Lets another owner push a new root model in without navigating; it goes the same way
+            // as a navigated one, so WarningLogList is rebuilt from it.
+            SetPumpLogWarningEvent = model => OnNavigatedTo(new NavigationParameters { { "PumpLogRootModel", model } });
         }
 
         /// <summary>
