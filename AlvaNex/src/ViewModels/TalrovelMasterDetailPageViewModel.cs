@@ -93,7 +93,8 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
         _operatingSystemInformationService = operatingSystemInformationService;
         _deviceInfoService = deviceInfoService;
         // The handlers are async void lambdas, so the event aggregator does not wait for them and
-        // their exceptions, such as a failed navigation, are not returned to the publisher.
+        // their exceptions are not returned to the publisher; a failed navigation is shown and
+        // logged where it happens.
         _masterNavigationEventSubToken = EventAggregator.GetEvent<MasterNavigationEvent>().Subscribe(async item => await OnNavigation(item));
         _hamburgerMenuItemExecuteEventSubToken = EventAggregator.GetEvent<HamburgerMenuItemExecuteEvent>().Subscribe(async item => await OnHamburgerMenuSelect(item));
         _gatewayParametersEventSubToken = EventAggregator.GetEvent<GatewayParametersEvent>().Subscribe(async item => await OnNavigateToGatewayPage(item));
@@ -214,9 +215,10 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
         var result = await NavigationUtilities.NavigateAsync(NavigationService, uri, parameters, isModalNavigation, false);
         if (!result.Success)
         {
-            // A failed navigation is rethrown; in the event-aggregator handlers there is no caller
-            // to catch it.
-            throw result.Exception;
+            // A failed navigation is shown and logged here; in the event-aggregator handlers and
+            // the menu actions there is no caller to catch it.
+            await UserDialogs.AlertAsync(result.Exception.Message, null, AppResources.Alert_Message_Control_Close);
+            Console.WriteLine(result.Exception);
         }
     }
 
@@ -234,7 +236,8 @@ public class TalrovelMasterDetailPageViewModel : ViewModelBase
         
         if (!result.Success)
         {
-            throw result.Exception;
+            await UserDialogs.AlertAsync(result.Exception.Message, null, AppResources.Alert_Message_Control_Close);
+            Console.WriteLine(result.Exception);
         }
     }
 
